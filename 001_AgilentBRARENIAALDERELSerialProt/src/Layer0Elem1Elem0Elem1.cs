@@ -1,0 +1,221 @@
+using System;
+using System.IO;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+	/// <summary>
+	/// Sixteen-bit lane number. Values 0 to 31 are valid, and so is 503 (PAD).
+	/// </summary>
+	public class Layer0Elem1Elem0Elem1 : Field
+	{
+		protected UInt32 FieldData=0;
+		public Layer0Elem1Elem0Elem1(Variables theVariables) : base(theVariables)
+		{
+			DisplayFormat=ProtocolInterface.DisplayTypes.Enumerated;
+		}
+
+		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
+		{
+		}
+
+		protected override bool ExecuteConditions(int DataLeft)
+		{
+			bool Valid=true;
+			return Valid;
+		}
+
+		protected override string ExecuteCheck(int DataLeft)
+		{
+			string Error="";
+			// Any value above 31 other than PAD is flagged but still decoded.
+			if (FieldData>31 && FieldData!=503) { Error+="Invalid LaneNumber field\n";}
+			return Error;
+		}
+
+		protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
+		{
+			if (Layer0Elem1Elem0Elem1Value1.Check(FieldData,TheVariables))
+				return 68;
+			return UInt16.MaxValue;
+		}
+
+		protected override int ExecuteLength(int DataLeft, int DataPtr)
+		{
+			return 16;
+		}
+
+		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
+		{
+			return ExecuteMain(ref FieldData, Data, mask, ref DataPtr, ignoreBufferUnderrun, false);
+		}
+
+		public override void Save(System.IO.Stream packetWriter)
+		{
+			SaveGeneric(packetWriter, (short)ElementEnum.Layer0Elem1Elem0Elem1, FieldData, 2);
+		}
+
+		public override bool Load(System.IO.Stream packetReader, ref short type)
+		{
+			return LoadGeneric(packetReader, ref type, (short)ElementEnum.Layer0Elem1Elem0Elem1, ref FieldData, 2);
+		}
+
+		public override DataTransport GetVisual()
+		{
+			DataTransport dt=new DataTransport();
+			if (!DataValid)
+			{
+				dt.TransportType=DataTransport.TransportTypes.InvalidData;				
+			}
+			else
+			{
+				dt.ID=0x7597284500030043;
+				dt.Name="LaneNumber";
+				dt.Description="";
+				dt.TransportType=DataTransport.TransportTypes.Normal;				
+				dt.Error=this.Error;
+				dt.Value=GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
+				dt.ValueDescription="";
+				switch (ValueID)
+				{
+					case 68: dt.ValueDescription="PAD"; break;
+					default: break;
+				}
+				dt.ChildElems=null;
+			}
+			return dt;
+		}
+
+		public override string GetValue()
+		{
+			if(DataValid)
+			{
+				string suffix="";
+				if (ValueID!=UInt16.MaxValue)
+				{
+					switch (ValueID)
+					{
+						case 68: suffix="PAD"; break;
+						default: break;
+					}
+				}
+				if (suffix!="")
+					return GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat)+"("+suffix+")";
+				else
+				   return GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
+			}
+			else
+				return null;
+		}
+
+		public override string GetValue(ProtocolInterface.DisplayTypes dt)
+		{
+			if(DataValid)
+			   return GlobalFunctions.StringFromField(FieldData,Length,Mask,dt);
+			else
+				return null;
+		}
+			
+		public override ProtocolInterface.FieldInformation GetFieldType()
+		{
+			ProtocolInterface.FieldInformation fi=new ProtocolInterface.FieldInformation();
+			fi.FieldType=ProtocolInterface.FieldTypes.PartiallyEnumerated;
+			fi.Variability=ProtocolInterface.FieldVariability.Dependent;
+			fi.Length=Math.Max((UInt16)Length,(UInt16)16);
+			fi.MinValue=(Int64)0;
+			fi.MaxValue=(UInt64)(Math.Pow(2,16)-1);
+			fi.KnownValues=new ProtocolInterface.FieldInformation.KnownValueType[1];
+			fi.KnownValues[0]=new ProtocolInterface.FieldInformation.KnownValueType("PAD",503,68,fi.Length);
+
+			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.Enumerated,ProtocolInterface.DisplayTypes.Binary};
+			return fi;
+		}
+
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("LaneNumber",this);
+		}
+
+		public override bool Search(ProtocolInterface.SearchConditions cond)
+		{
+			if (!DataValid)
+				return false;
+			if (!(cond.Value is UInt64))
+				return false;
+			switch(cond.Type)
+			{
+				case ProtocolInterface.SearchType.ExactMatch:
+					if (cond.ValueID!=UInt16.MaxValue)
+					{
+						if (cond.ValueID==ValueID)
+							return true;
+					}
+					else
+						if (FieldData==(UInt64)cond.Value)
+							return true;
+					break;
+				case ProtocolInterface.SearchType.LessThenEqual:
+					if (FieldData<=(UInt64)cond.Value)
+						return true;
+					break;
+				case ProtocolInterface.SearchType.LessThen:
+					if (FieldData<(UInt64)cond.Value)
+						return true;
+					break;
+				case ProtocolInterface.SearchType.GreaterThenEqual:
+					if (FieldData>=(UInt64)cond.Value)
+						return true;
+					break;
+				case ProtocolInterface.SearchType.GreaterThen:
+					if (FieldData>(UInt64)cond.Value)
+						return true;
+					break;
+			}
+			return false;
+		}
+
+		public override byte[] CreateBitStream(byte [] payload)
+		{
+			if (!DataValid)
+				return new byte[0];
+			byte[] bitstream=new byte[Length];
+			for (int i=0;i<Length;i++)
+			{
+				bitstream[i]=(byte)((FieldData>>(UInt16)((Length-i-1)))&1);
+			}
+			return bitstream;
+		}
+
+		public override byte [] GetMask(byte [] payloadMask)
+		{
+			if(!DataValid)
+				return new byte[0];
+			
+			if (Mask == null)
+				return new byte[Length];
+			return Mask;
+		}
+
+		public override void SetValue(byte[] Data, byte[] mask)
+		{
+			if(DataValid)
+			{
+				FieldData=0;
+				int i=0;
+				for (;i<Length&&i<Data.Length;i++)
+				{ FieldData|=(UInt32)((((UInt32)Data[i])&0x01)<<(Length-i-1)); }
+				Mask=new byte[Math.Max(i,Length)];
+				SetValueGeneric(mask,i);
+			}
+		}
+
+		public override UInt64 ID
+		{
+			get
+			{
+				return 0x7597284500030043;
+			}
+		}
+
+	}
+}

@@ -1,0 +1,254 @@
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+using System;
+using ProtocolInterface;
+
+
+/// <summary>
+/// Requester device number, ReqID bits 7 to 3.
+/// </summary>
+public class Layer0Elem3Elem17Elem0Elem1 : Field
+{
+    // Field data
+    protected uint FieldData = 0;
+
+    // The constructor
+    public Layer0Elem3Elem17Elem0Elem1(Variables theVariables) : base(theVariables)
+    {
+		this.DisplayFormat = DisplayTypes.Dec;
+	} // End of Layer0Elem3Elem17Elem0Elem1 (constructor)
+
+
+    protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
+    {
+	    // ORs into the ReqID set by the bus field, so it must run after it; device 2 on bus 3
+	    // gives 0x0310.
+	    this.TheVariables.ReqID |= (ushort)(FieldData << 3);
+    } // End of ExecuteActions
+
+
+    protected override bool ExecuteConditions(int DataLeft)
+    {
+        bool success = true;
+        return success;
+    } // End of ExecuteConditions
+    
+
+    protected override string ExecuteCheck(int DataLeft)
+    {
+        string Error = "";
+        return Error;
+    } // End of ExecuteCheck
+
+
+    protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
+    {
+	return 0xFFFF;
+    } // End of ExecuteValue
+
+
+    protected override int ExecuteLength(int DataLeft, int DataPtr)
+    {
+        // 5 bits, occupying ReqID bits 7 to 3.
+        return 5;
+    } // End of ExecuteLength
+
+
+    // Extract the field from the byte stream
+    public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
+    {
+	return ExecuteMain(ref FieldData, Data, mask, ref DataPtr, ignoreBufferUnderrun, false);
+    } // End of Execute
+
+
+    public override void Save(System.IO.Stream packetWriter)
+    {
+        // Record type 173 with a 1-byte payload.
+        SaveGeneric(packetWriter, 173, FieldData, 1);
+    }
+    
+    
+    public override bool Load(System.IO.Stream packetReader, ref short type)
+    {
+        return LoadGeneric(packetReader, ref type, 173, ref FieldData, 1);
+    }
+
+    
+    public override DataTransport GetVisual()
+    {
+	DataTransport Transport = new DataTransport();
+	
+	if (!this.DataValid)
+	{
+	    Transport.TransportType = DataTransport.TransportTypes.tt_NOTVALID;
+	    return Transport;
+	}
+	else
+	{
+	    // Must stay equal to the ID property.
+	    Transport.ID = 8473285500738928811UL;
+	    Transport.Name = "Device Number (Requester)";
+	    Transport.Description = "";
+	    Transport.TransportType = DataTransport.TransportTypes.tt_Field;
+	    Transport.Error = this.Error;
+	    Transport.Value = GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
+	    Transport.ValueDescription = "";
+	    Transport.ChildElems = null;
+
+	    return Transport;
+	}
+    } // End of GetVisual
+
+
+    public override string GetValue()
+    {
+	// Check data validity
+	if (this.DataValid)
+	{
+	    // Check if this value id has translation
+	    string ValTrans = "";
+	    _ = this.ValueID;
+	    
+	    if (ValTrans != "")
+	    {
+	        return GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat) + "(" + ValTrans + ")";
+	    }
+	    else
+	    {
+	        return GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
+	    }
+	}
+    	return null;
+    } // End of GetValue
+
+
+    public override string GetValue(DisplayTypes dt)
+    {
+	// Check data validity
+	if (this.DataValid)
+	{
+	    return GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, dt);
+	}
+    	return null;
+    } // End of GetValue
+
+
+    public override FieldInformation GetFieldType()
+    {
+	FieldInformation myInfo = new FieldInformation();
+	
+	myInfo.FieldType = FieldTypes.HexString;
+	myInfo.Variability = FieldVariability.Constant;
+	
+	// Field length
+	myInfo.Length = Math.Max((ushort)this.Length, (ushort)5);
+	        
+	myInfo.MinValue = 0;
+	// Range 0 to 31.
+	myInfo.MaxValue = (ulong)Math.Pow(2.0, 5.0) - 1;
+	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Dec, DisplayTypes.Hex, DisplayTypes.Bin};
+	
+	
+
+	return myInfo;
+    } // End of GetFieldType
+
+
+    // This function fills a hashtable with all the elements accessible from this element.
+    // This list is used when searching within layers
+    public override void FillElementList(ObjectHashTable ElementList)
+    {
+	ElementList.Add("Device Number (Requester)", this);
+    } // End of FillElementList
+
+    // This function is called during a search within a layer
+    public override bool Search(SearchConditions cond)
+    {
+	// Do not search invalid fields
+	if (!DataValid) return false;
+	    
+	// Do not search fields with different type than "Numeric"
+ 	if (!(cond.Value is ulong)) return false;
+	    
+	// Apply sign
+	long lvalue = (long)(ulong)cond.Value * cond.Sign;
+
+	switch(cond.Type)
+	{
+	case SearchType.Equal:
+	    if (cond.ValueID != 0xFFFF)
+	    {
+		if (cond.ValueID == this.ValueID) return true;
+	    }
+	    else
+	    {
+	        if (FieldData == lvalue) return true;
+	    }
+	break;
+	    
+	case SearchType.LessOrEqual:
+	    if (FieldData <= lvalue) return true;
+	break;
+
+	case SearchType.Less:
+	    if (FieldData < lvalue) return true;
+	break;
+
+	case SearchType.GreaterOrEqual:
+	    if (FieldData >= lvalue) return true;
+	break;
+	    
+	case SearchType.Greater:
+	    if (FieldData > lvalue) return true;
+	break;
+	}
+	return false;
+    } // End of Search
+
+
+    // Extract the bit vector for the given byte offset
+    public override byte[] CreateBitStream(byte[] payload)
+    {
+        if (!(this.DataValid))
+            return new byte[0];
+        byte[] data = new byte[this.Length];
+        for (int k = 0; k < this.Length; k++)
+        {
+            // Most significant bit first, one bit per byte: 2 gives 0,0,0,1,0.
+            data[k] = (byte)(this.FieldData >> (this.Length - k - 1) & 1);
+        }
+        return data;
+    }
+
+
+    public override byte[] GetMask(byte[] payloadMask)
+    {
+        if (!(this.DataValid))
+            return new byte[0];
+        else if (this.Mask == null)
+            return new byte[this.Length];
+        else
+            return this.Mask;
+    }
+
+    public override void SetValue(byte[] Data, byte[] mask)
+    {
+        if (!(this.DataValid))
+            return;
+
+        this.FieldData = 0;
+        int i;
+        for (i = 0; (i < this.Length) & (i < Data.Length); i++)
+        {
+            // Bit 0 of each input byte fills the value from the top; short input leaves the low
+            // bits zero.
+            this.FieldData |= (uint)(Data[i] & 1) << (this.Length - i - 1);
+        }
+        this.Mask = new byte[Math.Max(i, this.Length)];
+        this.SetValueGeneric(mask, i);
+    }
+    
+    public override ulong ID
+    {
+        get { return 8473285500738928811UL; }
+    }
+}    // End of CLayer0Elem3Elem17Elem0Elem1

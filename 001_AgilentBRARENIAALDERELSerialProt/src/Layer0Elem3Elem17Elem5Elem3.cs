@@ -1,0 +1,177 @@
+using System;
+using System.IO;
+using Agilent.BRARENIA.ALDEREL.ProtocolClasses;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+	/// <summary>
+	/// Six-bit register number, shown in hex. It has no validity check, so values from 0 to 63 are
+	/// accepted.
+	/// </summary>
+	public class Layer0Elem3Elem17Elem5Elem3 : Field
+	{
+		protected uint FieldData = 0;
+		public Layer0Elem3Elem17Elem5Elem3(Variables theVariables)
+			: base(theVariables)
+		{
+			DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
+		}
+		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft) {}
+		protected override bool ExecuteConditions(int DataLeft)
+		{
+			bool Result = true;
+			return Result;
+		}
+		protected override string ExecuteCheck(int DataLeft)
+		{
+			string Error = "";
+			return Error;
+		}
+		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
+		{
+			// 65535 means no named value applies. Search then compares the raw number.
+			return 65535;
+		}
+		protected override int ExecuteLength(int DataLeft, int DataPtr)
+		{
+			// Fixed width of six bits, so the maximum is 63.
+			return 6;
+
+		} // 6
+		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
+		{
+			return ExecuteMain(ref FieldData, Data, mask, ref DataPtr, ignoreBufferUnderrun, false);
+		}
+		public override void Save(Stream packetWriter)
+		{
+			// Tag 188 identifies this field in saved data. It must stay the same in Save and Load.
+			SaveGeneric(packetWriter, 188, FieldData, 1);
+		}
+		public override bool Load(Stream packetReader, ref short type)
+		{
+			return LoadGeneric(packetReader, ref type, 188, ref FieldData, 1);
+		}
+		public override DataTransport GetVisual()
+		{
+			DataTransport theNode = new DataTransport();
+			if (!DataValid)
+				theNode.TransportType = DataTransport.TransportTypes.Invalid;
+			else
+			{
+				// This must match the ID property so the display node and the element line up.
+				theNode.ID = 8473285500738928826;
+				theNode.Name =  "Register Number";
+				theNode.Description = "";
+				theNode.TransportType = DataTransport.TransportTypes.Data;
+				theNode.Error = this.Error;
+				theNode.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
+				theNode.ValueDescription = "";
+				theNode.ChildElems = null;
+			}
+			return theNode;
+		}
+		public override string GetValue()
+		{
+			if (DataValid)
+			{
+				switch (ValueID)
+				{
+					default:
+						return GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
+				}
+			}
+			else
+				return null;
+		}
+		public override string GetValue(ProtocolInterface.DisplayTypes dt)
+		{
+			if (DataValid)
+				return GlobalFunctions.StringFromField(FieldData, Length, Mask, dt);
+			else
+				return null;
+		}
+		public override ProtocolInterface.FieldInformation GetFieldType()
+		{
+			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
+			info.FieldType = ProtocolInterface.FieldTypes.Integer;
+			info.Variability = ProtocolInterface.FieldVariability.Constant;
+			// Reports a width of at least six bits, even if Length is smaller.
+			info.Length = Math.Max((ushort)Length, (ushort)6);
+			info.MinValue = (ulong)(0);
+			info.MaxValue =  (ulong)(Math.Pow(2, 6) - 1);
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Unsigned,
+				ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary };
+			return info;
+		}
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Register Number", this);
+		}
+		public override Boolean Search(ProtocolInterface.SearchConditions cond)
+		{
+			if (!DataValid) return false;
+
+			if (!(cond.Value is ulong)) return false;
+			// The search value is multiplied by Sign. For example, 10 with Sign -1 gives -10,
+			// which every stored value exceeds.
+			long newvalue = (long)(ulong)cond.Value * cond.Sign;
+
+			switch (cond.Type)
+			{
+				case ProtocolInterface.SearchType.Equal:
+					// With a named ValueID, equality is decided by the value name rather than the
+					// number.
+					if (cond.ValueID == 65535)
+					{
+						if ((long)FieldData == newvalue) return true;
+					}
+					else
+					{
+						if (cond.ValueID == ValueID) return true;
+					}
+					break;
+				case ProtocolInterface.SearchType.LessEqual:
+					if ((long)FieldData <= newvalue) return true;
+					break;
+				case ProtocolInterface.SearchType.Less:
+					if ((long)FieldData < newvalue) return true;
+					break;
+				case ProtocolInterface.SearchType.GreaterEqual:
+					if ((long)FieldData >= newvalue) return true;
+					break;
+				case ProtocolInterface.SearchType.Greater:
+					if ((long)FieldData > newvalue) return true;
+					break;
+			}
+			return false;
+		}
+		public override byte[] CreateBitStream(byte[] payload)
+		{
+			if (!DataValid) return new byte[0];
+			byte[] dataa = new byte[Length];
+			for (int i = 0; i < Length; i++)
+				dataa[i] = (byte)((FieldData >> (Length - i - 1)) & 1);
+			return dataa;
+		}
+		public override byte[] GetMask(byte[] payloadMask)
+		{
+			if (!DataValid) return new byte[0];
+			if (Mask == null) return new byte[Length];
+			return Mask;
+		}
+		public override void SetValue(byte[] Data, byte[] mask)
+		{
+			if (!DataValid) return;
+
+			FieldData = 0;
+			int i;
+			for (i = 0; i < Length && i < Data.Length; i++)
+				FieldData |= (uint)((Data[i] & 1) << Length - i - 1);
+			// The mask is sized to at least Length, whatever the input length.
+			Mask = new byte[Math.Max(i, Length)];
+			SetValueGeneric(mask, i);
+		}
+		public override ulong ID {get {return 8473285500738928826;}}
+	}
+}

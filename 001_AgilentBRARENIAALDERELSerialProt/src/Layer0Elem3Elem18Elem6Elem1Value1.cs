@@ -1,0 +1,18 @@
+using Agilent.BRARENIA.ALDEREL;
+
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+public class Layer0Elem3Elem18Elem6Elem1Value1
+{
+	/// <summary>
+	/// Matches only the raw vendor identifier 0x15B4. TheVariables is not consulted.
+	/// </summary>
+	public static bool Check(int Value, Variables TheVariables)
+	{
+		bool Choice = true;
+		Choice = Choice && ((Value == 0X15B4));
+		return Choice;
+	}
+}
+
+} // namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite

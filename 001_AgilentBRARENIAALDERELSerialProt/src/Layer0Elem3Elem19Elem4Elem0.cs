@@ -1,0 +1,225 @@
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+  using System;
+  /////////////////////////////////////////
+  public class Layer0Elem3Elem19Elem4Elem0 : Field
+  {
+    /////////////////////////////////////////
+    protected uint FieldData = 0;
+    /////////////////////////////////////////
+    public Layer0Elem3Elem19Elem4Elem0(Variables theVariables) : base(theVariables)
+    {
+      this.DisplayFormat = ProtocolInterface.DisplayTypes.AUTO;
+    }
+    /////////////////////////////////////////
+    override protected void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
+    {
+      // The bus number starts the requester ID in bits 15 to 8 and overwrites any value from an
+      // earlier packet, so this field must run before the device and function fields, which only
+      // OR into it.
+      TheVariables.ReqID=(ushort)(this.FieldData<<8);
+    } // ExecuteActions
+    /////////////////////////////////////////
+    override protected bool ExecuteConditions(int DataLeft)
+    {
+      bool retVal=true;
+      return retVal;
+    } // ExecuteConditions
+    /////////////////////////////////////////
+    override protected string ExecuteCheck(int DataLeft)
+    {
+      string retVal="";
+      return retVal;
+    } // ExecuteCheck
+    /////////////////////////////////////////
+    override protected ushort ExecuteValue(ref string Error, bool DisableCheck)
+    {
+      return 0xFFFF;
+    } // ExecuteValue
+    /////////////////////////////////////////
+    override protected int ExecuteLength(int DataLeft, int DataPtr)
+    {
+      // Bus number is 8 bits wide.
+      return 8;
+    } // ExecuteLength
+    /////////////////////////////////////////
+    public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
+    {
+      return ExecuteMain(ref FieldData, Data, mask, ref DataPtr, ignoreBufferUnderrun, false);
+    } // Execute
+    /////////////////////////////////////////
+    public override void Save(System.IO.Stream packetWriter)
+    {
+    // Record type 251 with a 1-byte payload, matched by Load.
+    SaveGeneric(packetWriter, 251, this.FieldData, 1);
+    }
+
+    /////////////////////////////////////////
+    public override bool Load(System.IO.Stream packetReader, ref short type)
+    {
+    return LoadGeneric(packetReader, ref type, 251, ref this.FieldData, 1);
+    }
+
+    /////////////////////////////////////////
+    public override DataTransport GetVisual()
+    {
+      DataTransport retVal=new DataTransport();
+      if (!DataValid)
+      {
+        retVal.TransportType=DataTransport.TransportTypes.EmptyElement;
+        return retVal;
+      }
+      retVal.ID=8473285500738928889;
+      retVal.Name="Bus Number (Requester)";
+      retVal.Description="";
+      retVal.TransportType=DataTransport.TransportTypes.Field;
+      retVal.Error=Error;
+      retVal.Value=Agilent.BRARENIA.GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
+      retVal.ValueDescription="";
+      retVal.ChildElems=null;
+      return retVal;
+    } // GetVisual
+    /////////////////////////////////////////
+    public override string GetValue()
+    {
+      if (DataValid)
+      {
+        string desc="";
+        if (desc!="")
+        {
+          return Agilent.BRARENIA.GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat)+"("+desc+")";
+        }
+        return Agilent.BRARENIA.GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
+      }
+      return null;
+    } // GetValue
+    /////////////////////////////////////////
+    public override string GetValue(ProtocolInterface.DisplayTypes dt)
+    {
+      if (DataValid)
+      {
+        return Agilent.BRARENIA.GlobalFunctions.StringFromField(FieldData,Length,Mask,dt);
+      }
+      return null;
+    } // GetValue
+    /////////////////////////////////////////
+    public override ProtocolInterface.FieldInformation GetFieldType()
+    {
+      ProtocolInterface.FieldInformation retVal=new ProtocolInterface.FieldInformation();
+      retVal.FieldType=ProtocolInterface.FieldTypes.FT_UINT;
+      retVal.Variability=ProtocolInterface.FieldVariability.Deduced;
+
+      int index=0;
+      retVal.Length = Math.Max((ushort)Length,(ushort)8); index++;
+
+      retVal.MinValue=0;
+      retVal.MaxValue=
+        (ulong)(Math.Pow(2,8))-1;
+      retVal.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[]
+      {
+        ProtocolInterface.DisplayTypes.AUTO,
+        ProtocolInterface.DisplayTypes.HEX,
+        ProtocolInterface.DisplayTypes.DEC
+      };
+      return retVal;
+    } // GetFieldType
+    /////////////////////////////////////////
+    public override void FillElementList(ObjectHashTable ElementList)
+    {
+      ElementList.Add("Bus Number (Requester)",this);
+    } // FillElementList
+    /////////////////////////////////////////
+    public override bool Search(ProtocolInterface.SearchConditions cond)
+    {
+      if (!DataValid)
+        return false;
+
+      if (!(cond.Value is ulong))
+        return false;
+
+      // Unsigned value times Sign; for example 3 with Sign -1 yields -3, which every stored bus
+      // number exceeds.
+      long val=(long)(ulong)(cond.Value)*cond.Sign;
+
+      switch (cond.Type)
+      {
+        case ProtocolInterface.SearchType.EQUAL:
+          // 65535 selects numeric comparison; otherwise the named value IDs are compared.
+          if (cond.ValueID==65535)
+          {
+            if (((long)FieldData)==val)
+              return true;
+          }
+          else
+          {
+            if (this.ValueID==cond.ValueID)
+              return true;
+          }
+          break;
+        case ProtocolInterface.SearchType.LESS:
+          if (((long)FieldData)<val) return true;
+          break;
+        case ProtocolInterface.SearchType.GREATER:
+          if (((long)FieldData)>val) return true;
+          break;
+        case ProtocolInterface.SearchType.NOT_LESSER:
+          if (((long)FieldData)>=val) return true;
+          break;
+        case ProtocolInterface.SearchType.NOT_GREATER:
+          if (((long)FieldData)<=val) return true;
+          break;
+      }
+      return false;
+    } // Search     
+    /////////////////////////////////////////
+    public override byte[] CreateBitStream(byte[] payload)
+    {
+      if (!DataValid)
+        return new byte[]{};
+
+      byte[] retVal=new byte[Length];
+      for (int i=0;i<Length;i++)
+      {
+        // One byte per bit, most significant first; bus 0x81 gives 1,0,0,0,0,0,0,1.
+        retVal[i]=(byte)((this.FieldData>>(Length-1-i))&0x01);
+      }
+      return retVal;
+    } // CreateBitStream
+    /////////////////////////////////////////
+    public override byte[] GetMask(byte[] payloadMask)
+    {
+      if (!DataValid)
+        return new byte[]{};
+
+      if (Mask==null)
+        return new byte[this.Length];
+
+      return this.Mask;
+    } // GetMask
+    /////////////////////////////////////////
+    public override void SetValue(byte[] Data, byte[] mask)
+    {
+      if (!DataValid)
+        return;
+
+      // Only bit 0 of each input byte counts; missing trailing bits stay zero.
+      this.FieldData=0x00;
+      int i=0;
+      for (;(i<this.Length)&&(i<Data.Length);i++)
+      {
+        this.FieldData|=((uint)((Data[i]&0x01))<<(this.Length-i-1));
+      }
+      // The mask is at least Length bytes long.
+      this.Mask=new byte[Math.Max(i,this.Length)];
+      SetValueGeneric(mask, i);
+
+    } // SetValue
+    /////////////////////////////////////////
+    override public ulong ID
+    { 
+      get {return 8473285500738928889; }
+    } // ID
+    /////////////////////////////////////////
+
+  }; // class Layer0Elem3Elem19Elem4Elem0
+}; // namespace

@@ -1,0 +1,66 @@
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+using Agilent.OpenLab.Framework;
+using Agilent.BRARENIA.ALDEREL.EventLib;
+using Agilent.BRARENIA.ALDEREL.PacketWriterReader;
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+	/// <summary>
+	/// These value checks compare only the raw value and ignore TheVariables; unlike the ValueN
+	/// classes above, they set no PacketType and increase no counter.
+	/// </summary>
+	public class Layer0Elem3Elem5Value1
+	{
+		public static bool Check(uint Value, Variables TheVariables)
+		{
+			// Matches only raw value 0; the other classes match 1 through 5 in turn.
+			bool r =  (Value == 0);
+			return r;
+		}
+	}
+
+	public class Layer0Elem3Elem5Value2
+	{
+		public static bool Check(uint Value, Variables TheVariables)
+		{
+			bool r =  (Value == 1);
+			return r;
+		}
+	}
+
+	public class Layer0Elem3Elem5Value3
+	{
+		public static bool Check(uint Value, Variables TheVariables)
+		{
+			bool r =  (Value == 2);
+			return r;
+		}
+	}
+
+	public class Layer0Elem3Elem5Value4
+	{
+		public static bool Check(uint Value, Variables TheVariables)
+		{
+			bool r =  (Value == 3);
+			return r;
+		}
+	}
+
+	public class Layer0Elem3Elem5Value5
+	{
+		public static bool Check(uint Value, Variables TheVariables)
+		{
+			bool r =  (Value == 4);
+			return r;
+		}
+	}
+
+	public class Layer0Elem3Elem5Value6
+	{
+		public static bool Check(uint Value, Variables TheVariables)
+		{
+			bool r =  (Value == 5);
+			return r;
+		}
+	}
+
+}

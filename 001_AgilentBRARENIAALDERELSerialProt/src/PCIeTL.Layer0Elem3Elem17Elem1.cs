@@ -1,0 +1,284 @@
+using System.IO;
+using Agilent.BRARENIA.Protocol._43xxx.PCI_Express;
+
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+	/// <summary>
+	/// 8-bit "Tag" field with no condition and no check: it is always decoded when the parent runs.
+	/// </summary>
+	public class Layer0Elem3Elem17Elem1 : Field
+	{
+		#region constructor
+		public Layer0Elem3Elem17Elem1(Variables theVariables)
+					:
+					base(theVariables)
+		{
+			DisplayFormat = ProtocolInterface.DisplayTypes.Hexadecimal;
+		}
+		#endregion
+
+
+		#region variables
+		protected uint FieldData = 0;
+		#endregion
+
+		#region execute
+
+		#region ExecuteActions
+		/// <summary>
+		/// This function is responsible for executing the actions of that field.
+		/// </summary>
+		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
+		{
+			
+		}
+		#endregion
+
+		#region ExecuteConditions
+		/// <summary>
+		/// This function is responsible for executing the condition of that field.
+		/// </summary>
+		protected override bool ExecuteConditions(int DataLeft)
+		{
+			bool retVal = true;
+
+			return retVal;
+		}
+		#endregion
+
+		#region ExecuteCheck
+		/// <summary>
+		/// This function is responsible for executing the check of that field.
+		/// </summary>
+		protected override string ExecuteCheck(int DataLeft)
+		{
+			string retVal = "";
+
+			return retVal;
+		}
+		#endregion
+
+		#region ExecuteValue
+		/// <summary>
+		/// This function is responsible for executing the value of that field.
+		/// </summary>
+		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
+		{
+			return 65535;
+		}
+		#endregion
+				
+		#region ExecuteLength
+		/// <summary>
+		/// This function is responsible for executing the length of that field.
+		/// </summary>
+		protected override int ExecuteLength(int DataLeft, int DataPtr)
+		{
+			// Fixed width of 8 bits, which matches MaxValue 255 in GetFieldType.
+			return 8;
+		}
+		#endregion
+		
+		#region Execute
+		/// <summary>
+		/// This function is responsible for executing that object and pass the
+		/// bit data to it's childs.
+		/// </summary>
+		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
+		{
+			return ExecuteMain(ref FieldData, Data, mask, ref DataPtr, ignoreBufferUnderrun, false);
+		}
+		#endregion
+		
+		#endregion
+
+
+		#region Save
+		public override void Save(Stream packetWriter)
+		{
+			// Record tag 175 with a 1-byte payload, which is enough for an 8-bit value;
+			// LoadGeneric must be given the same tag and size.
+			SaveGeneric(packetWriter, 175, FieldData, 1);
+		}
+		#endregion
+
+		#region Load
+		public override bool Load(Stream packetReader, ref short type)
+		{
+			return LoadGeneric(packetReader, ref type, (short)175, ref FieldData, 1);
+		}
+		#endregion
+
+		#region GetVisual
+		public override DataTransport GetVisual()
+		{
+			DataTransport dt = new DataTransport();
+			if (!DataValid) 
+			{
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
+				return dt;
+			}
+
+			dt.ID = 8473285500738928813;
+			dt.Name = "Tag";;
+			dt.Description = "";
+			dt.TransportType = DataTransport.TransportTypes.Normal;
+			dt.Error = Error;
+			dt.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
+			dt.ValueDescription = "";
+			dt.ChildElems = null;
+
+			return dt;
+		}
+		#endregion
+
+		#region GetValue
+		public override string GetValue()
+		{
+			if (DataValid)
+			{
+				return GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
+			}
+			return null;
+		}
+		#endregion
+
+		#region GetValue with specified DisplayFormat
+		public override string GetValue(ProtocolInterface.DisplayTypes dt)
+		{
+			if (DataValid)
+			{
+				return GlobalFunctions.StringFromField((long)FieldData, Length, Mask, dt);
+			}
+			return null;
+		}
+		#endregion
+
+		
+		#region GetFieldType()
+		public override ProtocolInterface.FieldInformation GetFieldType()
+		{
+			ProtocolInterface.FieldInformation Field = new ProtocolInterface.FieldInformation();
+			Field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+			Field.Variability = ProtocolInterface.FieldVariability.Fixed;
+			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hexadecimal, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
+
+			// Reports at least 8 bits even if Length was never set by a decode.
+			Field.Length = System.Math.Max((ushort)Length, (ushort)8);
+			Field.MinValue = 0;
+			Field.MaxValue = ((ulong)256)-1;
+			
+			return Field;
+		}
+		#endregion
+
+		#region FillElementList()
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Tag",this);
+		}
+		#endregion
+
+		#region Search
+		public override bool Search(ProtocolInterface.SearchConditions cond)
+		{
+			if (DataValid)
+			{
+				if (cond.Value is ulong)
+				{
+					// The unsigned search value is made signed with cond.Sign so it can be
+					// compared with the uint. For example, a value of 3 with Sign -1 gives -3, and
+					// no tag is ever less than that.
+					long dummy=(long)((ulong)cond.Value) * cond.Sign;
+					switch(cond.Type)
+					{
+						case ProtocolInterface.SearchType.Equal:
+							// 65535 means a plain numeric match. Any other ValueID matches on the
+							// symbolic value ID and ignores FieldData.
+							if (cond.ValueID == 65535)
+							{
+								if (FieldData == dummy) return true;
+							}
+							else if (cond.ValueID == this.ValueID) return true;
+							break;
+						case ProtocolInterface.SearchType.LessEqual:
+							if (FieldData <= dummy) return true;
+							break;
+						case ProtocolInterface.SearchType.Less:
+							if (FieldData < dummy) return true;
+							break;
+						case ProtocolInterface.SearchType.GreatEqual:
+							if (FieldData >= dummy) return true;
+							break;
+						case ProtocolInterface.SearchType.Great:
+							if (FieldData > dummy) return true;
+							break;
+					}
+				}
+			}
+			
+			return false;
+		}
+		#endregion
+
+		#region CreateBitStream
+		public override byte[] CreateBitStream(byte[] payload)
+		{
+			if (!DataValid) return new byte[0];
+			// One byte per bit, most significant bit first. For example, tag 0xA5 gives
+			// 1,0,1,0,0,1,0,1.
+			byte[] tmp = new byte[Length];
+
+			for (int i=0; i<Length; i++)
+			{
+				tmp[i] = (byte) ((FieldData >> (Length - i - 1))&0x01);		
+			}
+			return tmp;
+		}
+		#endregion
+
+		#region get bitmask
+		public override byte[] GetMask(byte[] payloadMask)
+		{
+			if (!DataValid) return new byte[0];
+			// Without a stored mask, an all-zero mask of field length is returned.
+			if (Mask==null)
+			{
+				return new byte[Length];
+			}
+			return Mask;
+		}
+		#endregion
+
+		#region SetValue
+		/// <summary>
+		/// Set the value of this field to the given bitstream from the graphical user interface
+		/// </summary>
+		public override void SetValue(byte[] Data, byte[] mask)
+		{
+			int i;
+			// Edits are ignored for a field that was not decoded.
+			if (DataValid)
+			{
+				FieldData = 0;
+				// Takes the low bit of each input byte, MSB first. Input shorter than Length
+				// leaves the low bits as zero, and extra bytes are ignored.
+				for (i=0; i<Length&&i<Data.Length; i++)
+				{
+					FieldData |= (uint) ((Data[i]&0x01)<<(Length-i-1));
+				}
+				// The mask is sized to at least Length even when fewer input bits were given.
+				Mask = new byte[System.Math.Max(i,Length)];
+				SetValueGeneric(mask, i);
+			}
+		}
+		#endregion
+
+		#region ID property
+		public override ulong ID
+		{
+			get { return 8473285500738928813; }
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,283 @@
+using System.IO;
+using Agilent.BRARENIA.Protocol._43xxx.PCI_Express;
+
+namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
+{
+	/// <summary>
+	/// 4-bit "Last DW BE" field, shown in decimal by default, that must be zero when TypeB is above
+	/// 2.
+	/// </summary>
+	public class Layer0Elem3Elem17Elem2 : Field
+	{
+		#region constructor
+		public Layer0Elem3Elem17Elem2(Variables theVariables)
+					:
+					base(theVariables)
+		{
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
+		}
+		#endregion
+
+
+		#region variables
+		protected uint FieldData = 0;
+		#endregion
+
+		#region execute
+
+		#region ExecuteActions
+		/// <summary>
+		/// This function is responsible for executing the actions of that field.
+		/// </summary>
+		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
+		{
+			
+		}
+		#endregion
+
+		#region ExecuteConditions
+		/// <summary>
+		/// This function is responsible for executing the condition of that field.
+		/// </summary>
+		protected override bool ExecuteConditions(int DataLeft)
+		{
+			bool retVal = true;
+
+			return retVal;
+		}
+		#endregion
+
+		#region ExecuteCheck
+		/// <summary>
+		/// This function is responsible for executing the check of that field.
+		/// </summary>
+		protected override string ExecuteCheck(int DataLeft)
+		{
+			string retVal = "";
+
+			// When TypeB is greater than 2, any nonzero value is flagged. The error text is only
+			// reported and does not stop decoding.
+			if (TheVariables.TypeB > 2 && FieldData != 0)
+				retVal += "Value must be 0\n";
+			return retVal;
+		}
+		#endregion
+
+		#region ExecuteValue
+		/// <summary>
+		/// This function is responsible for executing the value of that field.
+		/// </summary>
+		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
+		{
+			return 65535;
+		}
+		#endregion
+				
+		#region ExecuteLength
+		/// <summary>
+		/// This function is responsible for executing the length of that field.
+		/// </summary>
+		protected override int ExecuteLength(int DataLeft, int DataPtr)
+		{
+			// Four bits, so values 0 to 15, which matches MaxValue in GetFieldType.
+			return 4;
+		}
+		#endregion
+		
+		#region Execute
+		/// <summary>
+		/// This function is responsible for executing that object and pass the
+		/// bit data to it's childs.
+		/// </summary>
+		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
+		{
+			return ExecuteMain(ref FieldData, Data, mask, ref DataPtr, ignoreBufferUnderrun, false);
+		}
+		#endregion
+		
+		#endregion
+
+
+		#region Save
+		public override void Save(Stream packetWriter)
+		{
+			// Tag 176 with a 1-byte payload; it must stay distinct from the sibling tags 175 and
+			// 177 because all children read from one shared tag.
+			SaveGeneric(packetWriter, 176, FieldData, 1);
+		}
+		#endregion
+
+		#region Load
+		public override bool Load(Stream packetReader, ref short type)
+		{
+			return LoadGeneric(packetReader, ref type, (short)176, ref FieldData, 1);
+		}
+		#endregion
+
+		#region GetVisual
+		public override DataTransport GetVisual()
+		{
+			DataTransport dt = new DataTransport();
+			if (!DataValid) 
+			{
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
+				return dt;
+			}
+
+			dt.ID = 8473285500738928814;
+			dt.Name = "Last DW BE";;
+			dt.Description = "";
+			dt.TransportType = DataTransport.TransportTypes.Normal;
+			dt.Error = Error;
+			dt.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
+			dt.ValueDescription = "";
+			dt.ChildElems = null;
+
+			return dt;
+		}
+		#endregion
+
+		#region GetValue
+		public override string GetValue()
+		{
+			if (DataValid)
+			{
+				return GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
+			}
+			return null;
+		}
+		#endregion
+
+		#region GetValue with specified DisplayFormat
+		public override string GetValue(ProtocolInterface.DisplayTypes dt)
+		{
+			if (DataValid)
+			{
+				return GlobalFunctions.StringFromField((long)FieldData, Length, Mask, dt);
+			}
+			return null;
+		}
+		#endregion
+
+		
+		#region GetFieldType()
+		public override ProtocolInterface.FieldInformation GetFieldType()
+		{
+			ProtocolInterface.FieldInformation Field = new ProtocolInterface.FieldInformation();
+			Field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+			Field.Variability = ProtocolInterface.FieldVariability.Fixed;
+			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hexadecimal, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
+
+			// Never reports fewer than 4 bits, even before decoding.
+			Field.Length = System.Math.Max((ushort)Length, (ushort)4);
+			Field.MinValue = 0;
+			Field.MaxValue = ((ulong)16)-1;
+			
+			return Field;
+		}
+		#endregion
+
+		#region FillElementList()
+		public override void FillElementList(ObjectHashTable ElementList)
+		{
+			ElementList.Add("Last DW BE",this);
+		}
+		#endregion
+
+		#region Search
+		public override bool Search(ProtocolInterface.SearchConditions cond)
+		{
+			if (DataValid)
+			{
+				if (cond.Value is ulong)
+				{
+					// The sign is applied before comparing. For example, a Less search for 0 never
+					// matches, because the value is unsigned.
+					long dummy=(long)((ulong)cond.Value) * cond.Sign;
+					switch(cond.Type)
+					{
+						case ProtocolInterface.SearchType.Equal:
+							// 65535 selects numeric comparison; otherwise only the value ID is
+							// compared.
+							if (cond.ValueID == 65535)
+							{
+								if (FieldData == dummy) return true;
+							}
+							else if (cond.ValueID == this.ValueID) return true;
+							break;
+						case ProtocolInterface.SearchType.LessEqual:
+							if (FieldData <= dummy) return true;
+							break;
+						case ProtocolInterface.SearchType.Less:
+							if (FieldData < dummy) return true;
+							break;
+						case ProtocolInterface.SearchType.GreatEqual:
+							if (FieldData >= dummy) return true;
+							break;
+						case ProtocolInterface.SearchType.Great:
+							if (FieldData > dummy) return true;
+							break;
+					}
+				}
+			}
+			
+			return false;
+		}
+		#endregion
+
+		#region CreateBitStream
+		public override byte[] CreateBitStream(byte[] payload)
+		{
+			if (!DataValid) return new byte[0];
+			// Expands to 4 bit-bytes, MSB first. For example, 0b1010 gives 1,0,1,0.
+			byte[] tmp = new byte[Length];
+
+			for (int i=0; i<Length; i++)
+			{
+				tmp[i] = (byte) ((FieldData >> (Length - i - 1))&0x01);		
+			}
+			return tmp;
+		}
+		#endregion
+
+		#region get bitmask
+		public override byte[] GetMask(byte[] payloadMask)
+		{
+			if (!DataValid) return new byte[0];
+			if (Mask==null)
+			{
+				return new byte[Length];
+			}
+			return Mask;
+		}
+		#endregion
+
+		#region SetValue
+		/// <summary>
+		/// Set the value of this field to the given bitstream from the graphical user interface
+		/// </summary>
+		public override void SetValue(byte[] Data, byte[] mask)
+		{
+			int i;
+			if (DataValid)
+			{
+				FieldData = 0;
+				// Reads at most 4 low bits from the input; missing trailing bits stay 0.
+				for (i=0; i<Length&&i<Data.Length; i++)
+				{
+					FieldData |= (uint) ((Data[i]&0x01)<<(Length-i-1));
+				}
+				Mask = new byte[System.Math.Max(i,Length)];
+				SetValueGeneric(mask, i);
+			}
+		}
+		#endregion
+
+		#region ID property
+		public override ulong ID
+		{
+			get { return 8473285500738928814; }
+		}
+		#endregion
+	}
+}

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Collections;
-using Agilent.BRARENIA.Protocol.Access;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
   /// Layer 'Packet Layer'
@@ -176,6 +175,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
       // The packet type is copied out of the shared variables, because they are reset on the next
       // Execute.
       PacketType = TheVariables.PacketType;
+      DataValid = true;
       return true;
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
-using Agilent.BRARENIA.Protocol;
-using static Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.GlobalFunctions;
+using static Agilent.BRARENIA.GlobalFunctions;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {
     //************************************************************************
@@ -16,7 +15,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem0Elem1(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = Agilent.BRARENIA.Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
          
       }
 
@@ -251,7 +250,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // value only visual with known display format
-      public override string GetValue(Protocol.ProtocolInterface.DisplayTypes dt)
+      public override string GetValue(ProtocolInterface.DisplayTypes dt)
       {
       if (DataValid)
          return StringFromField(FieldData, Length, Mask, dt);
@@ -259,11 +258,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // get information about the field
-      public override Protocol.ProtocolInterface.FieldInformation GetFieldType()
+      public override ProtocolInterface.FieldInformation GetFieldType()
       {
-      Protocol.ProtocolInterface.FieldInformation info = new Protocol.ProtocolInterface.FieldInformation();
-      info.FieldType = Protocol.ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = Protocol.ProtocolInterface.FieldVariability.CONSTANT_FIELD;
+      ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
+      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
+      info.Variability = ProtocolInterface.FieldVariability.CONSTANT_FIELD;
       int index = 0;
       // Never reports fewer than 5 bits, even when Length is not yet set.
       info.Length = (ushort)Math.Max(Length, (ushort)5);
@@ -271,23 +270,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MinValue = 0;
       // 2^5 - 1 = 31, the largest 5-bit value.
       info.MaxValue = (ulong)Math.Pow(2.0, 5.0) -1;
-      info.KnownValues = new Protocol.ProtocolInterface.FieldInformation.KnownValueType[9];
+      info.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[9];
       // Each entry pairs a name with its raw field value and the ValueID from ExecuteValue. The
       // raw values are not in ID order; for example, ID 103 is 0x18 and ID 106 is 0x10.
-      info.KnownValues[0] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("InitFC1-P", (object) 0x8, (ushort) 100, info.Length);
-      info.KnownValues[1] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("InitFC1-NP", (object) 0xA, (ushort) 101, info.Length);
-      info.KnownValues[2] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("InitFC1-Cpl", (object) 0xC, (ushort) 102, info.Length);
-      info.KnownValues[3] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("InitFC2-P", (object) 0x18, (ushort) 103, info.Length);
-      info.KnownValues[4] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("InitFC2-NP", (object) 0x1A, (ushort) 104, info.Length);
-      info.KnownValues[5] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("InitFC2-Cpl", (object) 0x1C, (ushort) 105, info.Length);
-      info.KnownValues[6] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-P", (object) 0x10, (ushort) 106, info.Length);
-      info.KnownValues[7] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-NP", (object) 0x12, (ushort) 107, info.Length);
-      info.KnownValues[8] = new Protocol.ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-Cpl", (object) 0x14, (ushort) 108, info.Length);
-      Protocol.ProtocolInterface.FieldInformation fieldInformation1 = info;
+      info.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-P", (object) 0x8, (ushort) 100, info.Length);
+      info.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-NP", (object) 0xA, (ushort) 101, info.Length);
+      info.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-Cpl", (object) 0xC, (ushort) 102, info.Length);
+      info.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-P", (object) 0x18, (ushort) 103, info.Length);
+      info.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-NP", (object) 0x1A, (ushort) 104, info.Length);
+      info.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-Cpl", (object) 0x1C, (ushort) 105, info.Length);
+      info.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-P", (object) 0x10, (ushort) 106, info.Length);
+      info.KnownValues[7] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-NP", (object) 0x12, (ushort) 107, info.Length);
+      info.KnownValues[8] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-Cpl", (object) 0x14, (ushort) 108, info.Length);
+      ProtocolInterface.FieldInformation fieldInformation1 = info;
       // Only slots 1 and 2 are assigned; slot 0 keeps the enum's default value.
-      Protocol.ProtocolInterface.DisplayTypes[] displayTypesArray1 = new Protocol.ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -299,7 +298,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // compares with the field data
-      public override bool Search(Protocol.ProtocolInterface.SearchConditions cond)
+      public override bool Search(ProtocolInterface.SearchConditions cond)
       {
       if (!DataValid)
          return false;
@@ -309,7 +308,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case Protocol.ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_EQUAL:
             // When the search names a known value, the ValueIDs are compared instead of the raw
             // data.
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
@@ -323,19 +322,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.SEARCH_LESS:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.SEARCH_GREATER:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -412,7 +411,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem0Elem2(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = Agilent.BRARENIA.Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
          
       }
 
@@ -517,7 +516,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // value only visual with known display format
-      public override string GetValue(Protocol.ProtocolInterface.DisplayTypes dt)
+      public override string GetValue(ProtocolInterface.DisplayTypes dt)
       {
       if (DataValid)
          return StringFromField(FieldData, Length, Mask, dt);
@@ -525,11 +524,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // get information about the field
-      public override Protocol.ProtocolInterface.FieldInformation GetFieldType()
+      public override ProtocolInterface.FieldInformation GetFieldType()
       {
-      Protocol.ProtocolInterface.FieldInformation info = new Protocol.ProtocolInterface.FieldInformation();
-      info.FieldType = Protocol.ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = Protocol.ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
+      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
+      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
       int index = 0;
       // Never reports fewer than 3 bits.
       info.Length = (ushort)Math.Max(Length, (ushort)3);
@@ -537,10 +536,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MinValue = 0;
       // 2^3 - 1 = 7.
       info.MaxValue = (ulong)Math.Pow(2.0, 3.0) -1;
-      Protocol.ProtocolInterface.FieldInformation fieldInformation1 = info;
-      Protocol.ProtocolInterface.DisplayTypes[] displayTypesArray1 = new Protocol.ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      ProtocolInterface.FieldInformation fieldInformation1 = info;
+      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -552,7 +551,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // compares with the field data
-      public override bool Search(Protocol.ProtocolInterface.SearchConditions cond)
+      public override bool Search(ProtocolInterface.SearchConditions cond)
       {
       if (!DataValid)
          return false;
@@ -562,7 +561,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case Protocol.ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_EQUAL:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -574,19 +573,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.SEARCH_LESS:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.SEARCH_GREATER:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -686,7 +685,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem1Elem0(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = Agilent.BRARENIA.Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
          
       }
 
@@ -795,7 +794,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // value only visual with known display format
-      public override string GetValue(Protocol.ProtocolInterface.DisplayTypes dt)
+      public override string GetValue(ProtocolInterface.DisplayTypes dt)
       {
       if (DataValid)
          return StringFromField(FieldData, Length, Mask, dt);
@@ -803,11 +802,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // get information about the field
-      public override Protocol.ProtocolInterface.FieldInformation GetFieldType()
+      public override ProtocolInterface.FieldInformation GetFieldType()
       {
-      Protocol.ProtocolInterface.FieldInformation info = new Protocol.ProtocolInterface.FieldInformation();
-      info.FieldType = Protocol.ProtocolInterface.FieldTypes.SIGNED_INT_FIELD;
-      info.Variability = Protocol.ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
+      info.FieldType = ProtocolInterface.FieldTypes.SIGNED_INT_FIELD;
+      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)12);
       ++index;
@@ -815,10 +814,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
       // 2^11 - 1 = 2047 is the maximum.
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;
-      Protocol.ProtocolInterface.FieldInformation fieldInformation1 = info;
-      Protocol.ProtocolInterface.DisplayTypes[] displayTypesArray1 = new Protocol.ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      ProtocolInterface.FieldInformation fieldInformation1 = info;
+      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -830,7 +829,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // compares with the field data
-      public override bool Search(Protocol.ProtocolInterface.SearchConditions cond)
+      public override bool Search(ProtocolInterface.SearchConditions cond)
       {
       if (!DataValid)
          return false;
@@ -840,7 +839,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case Protocol.ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_EQUAL:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -852,19 +851,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.SEARCH_LESS:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.SEARCH_GREATER:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -938,7 +937,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       {
          // The value is shown as signed decimal unless another format is requested through
          // GetValue(dt).
-         DisplayFormat = Agilent.BRARENIA.Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_DEC_SIGNED;
+         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_DEC_SIGNED;
          
       }
 
@@ -1039,7 +1038,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // value only visual with known display format
-      public override string GetValue(Protocol.ProtocolInterface.DisplayTypes dt)
+      public override string GetValue(ProtocolInterface.DisplayTypes dt)
       {
       if (DataValid)
          return StringFromField(FieldData, Length, Mask, dt);
@@ -1047,21 +1046,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // get information about the field
-      public override Protocol.ProtocolInterface.FieldInformation GetFieldType()
+      public override ProtocolInterface.FieldInformation GetFieldType()
       {
-      Protocol.ProtocolInterface.FieldInformation info = new Protocol.ProtocolInterface.FieldInformation();
-      info.FieldType = Protocol.ProtocolInterface.FieldTypes.SIGNED_INT_FIELD;
-      info.Variability = Protocol.ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
+      info.FieldType = ProtocolInterface.FieldTypes.SIGNED_INT_FIELD;
+      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)12);
       ++index;
       // For 12 signed bits, the range is -2048 to 2047.
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;
-      Protocol.ProtocolInterface.FieldInformation fieldInformation1 = info;
-      Protocol.ProtocolInterface.DisplayTypes[] displayTypesArray1 = new Protocol.ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = Protocol.ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      ProtocolInterface.FieldInformation fieldInformation1 = info;
+      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -1073,7 +1072,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // compares with the field data
-      public override bool Search(Protocol.ProtocolInterface.SearchConditions cond)
+      public override bool Search(ProtocolInterface.SearchConditions cond)
       {
       if (!DataValid)
          return false;
@@ -1083,7 +1082,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case Protocol.ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_EQUAL:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -1095,19 +1094,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.SEARCH_LESS:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case Protocol.ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.SEARCH_GREATER:
             if ((long) FieldData > searchValue)
                return true;
             break;

@@ -1,7 +1,5 @@
 using System;
-using ProtocolInterface;
-using Common;
-using Agilent.BRARENIA.ALDEREL.StatisticsReport;
+using static Agilent.BRARENIA.ALDEREL.ProtocolInterface;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 
 

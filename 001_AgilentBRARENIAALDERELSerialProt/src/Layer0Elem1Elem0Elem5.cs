@@ -1,8 +1,6 @@
 using System;
-using ProtocolInterface;
+using static Agilent.BRARENIA.ALDEREL.ProtocolInterface;
 using System.Text.RegularExpressions;
-using Common;
-using Agilent.BRARENIA.ALDEREL.StatisticsReport;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 
 

@@ -134,7 +134,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             }
 
-            public override string GetValue(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.DisplayTypes dt)
+            public override string GetValue(ProtocolInterface.DisplayTypes dt)
             {
                 if (DataValid == false)
                 {
@@ -162,7 +162,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 ElementList.Add("CRC", this);
             }
 
-            public override bool Search(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.SearchConditions cond)
+            public override bool Search(ProtocolInterface.SearchConditions cond)
             {
                 if (DataValid == false)
                 {

@@ -102,7 +102,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             }
 
-            public override string GetValue(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.DisplayTypes dt)
+            public override string GetValue(ProtocolInterface.DisplayTypes dt)
             {
                 if (DataValid == false)
                 {
@@ -130,7 +130,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 ElementList.Add("Sequence Number", this);
             }
 
-            public override bool Search(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.SearchConditions cond)
+            public override bool Search(ProtocolInterface.SearchConditions cond)
             {
                 if (DataValid == false)
                 {
@@ -352,7 +352,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             }
 
-            public override string GetValue(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.DisplayTypes dt)
+            public override string GetValue(ProtocolInterface.DisplayTypes dt)
             {
                 if (DataValid == false)
                 {
@@ -380,7 +380,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 ElementList.Add("Reserved", this);
             }
 
-            public override bool Search(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.SearchConditions cond)
+            public override bool Search(ProtocolInterface.SearchConditions cond)
             {
                 if (DataValid == false)
                 {
@@ -724,7 +724,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             }
 
-            public override string GetValue(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.DisplayTypes dt)
+            public override string GetValue(ProtocolInterface.DisplayTypes dt)
             {
                 if (DataValid == false)
                 {
@@ -755,7 +755,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 ElementList.Add("Fmt", this);
             }
 
-            public override bool Search(Agilent.BRARENIA.Serial_Protocol_Protocol_Classes.ProtocolInterface.SearchConditions cond)
+            public override bool Search(ProtocolInterface.SearchConditions cond)
             {
                 if (DataValid == false)
                 {

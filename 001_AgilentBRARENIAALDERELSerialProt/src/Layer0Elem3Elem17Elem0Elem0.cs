@@ -1,6 +1,6 @@
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 using System;
-using ProtocolInterface;
+using static Agilent.BRARENIA.ALDEREL.ProtocolInterface;
 
 /// <summary>
 /// Requester bus number, the top 8 bits of ReqID.

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Agilent.BRARENIA.ALDEREL.ProtocolClasses;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite

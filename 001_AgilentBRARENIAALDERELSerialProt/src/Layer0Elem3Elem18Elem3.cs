@@ -1,5 +1,3 @@
-using Agilent.BRARENIA.ALDEREL.Logic;
-using Agilent.BRARENIA.ALDEREL.DataHandling;
 using System.Runtime.CompilerServices;
 
 

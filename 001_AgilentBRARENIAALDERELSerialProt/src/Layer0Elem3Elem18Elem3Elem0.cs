@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using Agilent.BRARENIA.ALDEREL.Logic;
-using Agilent.BRARENIA.ALDEREL.DataHandling;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 

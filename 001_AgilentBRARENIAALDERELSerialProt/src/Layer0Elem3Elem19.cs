@@ -1,5 +1,3 @@
-using Agilent.BRARENIA.PROTOCOL_INTERFACE.Protocol_Suite;
-using Agilent.BRARENIA.ALDEREL.Support;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {

@@ -1,6 +1,4 @@
 using System;
-using Agilent.BRARENIA.PROTOCOL_INTERFACE.Protocol_Suite;
-using Agilent.BRARENIA.ALDEREL.Support;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using Agilent.BRARENIA.Protocol.Access;
+using Agilent.BRARENIA.Serial_Protocol_Protocol_Classes;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
 /// Field 'ECRC' in Layer 'Packet Layer'

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
-using Agilent.OpenLab.Framework;
-using Agilent.BRARENIA.ALDEREL.EventLib;
-using Agilent.BRARENIA.ALDEREL.PacketWriterReader;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {
 	/// <summary>
@@ -594,8 +591,8 @@ public class Layer0Elem3Elem4 : Field
         if(!(cond.Value is ulong))
             return false;
             
-        // Sign is applied before the cast, so a negative search value compares as a negative long.
-        long TempT = (long)((ulong)cond.Value * cond.Sign);
+        // Sign is applied after the cast to long, so a negative search value compares as a negative long.
+        long TempT = (long)(ulong)cond.Value * cond.Sign;
         
         switch(cond.Type)
         {

@@ -1,7 +1,4 @@
 using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
-using Agilent.OpenLab.Framework;
-using Agilent.BRARENIA.ALDEREL.EventLib;
-using Agilent.BRARENIA.ALDEREL.PacketWriterReader;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {
 	/// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.ComponentModel;
 
-using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.Common;
-using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite.ProtocolUtils;
 
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Text;
-using Agilent.BRARENIA.Protocol._43xxx.PCI_Express;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {

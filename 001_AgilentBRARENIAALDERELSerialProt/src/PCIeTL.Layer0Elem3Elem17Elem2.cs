@@ -1,5 +1,4 @@
 using System.IO;
-using Agilent.BRARENIA.Protocol._43xxx.PCI_Express;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {

@@ -3,7 +3,7 @@ using System.Text;
 using System.IO;
 using System.Runtime.InteropServices;
 
-using Agilent.BRARENIA.ALDEREL.ProtocolInterface;
+using static Agilent.BRARENIA.ALDEREL.ProtocolInterface;
 
 //-------------------------------------------------------------------------
 

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Resources;
 using System.Text;
-using Agilent.BRARENIA.ALDEREL.Hardware;
-using Agilent.BRARENIA.ALDEREL.Data;
 
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {

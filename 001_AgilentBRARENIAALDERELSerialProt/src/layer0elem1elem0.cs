@@ -531,7 +531,7 @@ public class Layer0Elem2Elem0Elem0Value1
     if(Retval)
     {
       TheVariables.PacketType = 13;
-      Statistics.Increase("Vendor Specific");
+      Statistics.Increase("Vendor defined");
     }
     return Retval;
   }

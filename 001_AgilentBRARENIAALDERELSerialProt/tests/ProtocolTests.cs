@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Agilent.BRARENIA.ALDEREL;
+using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
+using Xunit;
+
+namespace PacketLayer.Tests
+{
+	/// <summary>What the analyzer does with the protocol class and its decoded packets.</summary>
+	public class ProtocolTests
+	{
+		[Fact]
+		public void GlobalFieldsShowInTheirOwnFormatOrAnother()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			Packets.Decode(protocol, Packets.MemoryRead);
+
+			Assert.Equal(new[] { "Type", "Address", "Data" }, protocol.Layer.GetGlobalFields());
+			Assert.Equal("Memory Read", protocol.GetValue("Type"));
+			Assert.Equal("0xF0000000", protocol.GetValue("Address"));
+			Assert.Equal("4026531840", protocol.GetValue("Address", ProtocolInterface.DisplayTypes.Decimal));
+			Assert.Null(protocol.GetValue("Data"));
+		}
+
+		[Fact]
+		public void FieldInformationCarriesTheKnownValuesOfEveryFieldOfTheName()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			string[] known = protocol.GetFieldType("Type", 0).KnownValues.Select(kv => kv.ToString()).ToArray();
+
+			Assert.Contains("Memory Read", known);
+			Assert.Contains("Ack", known);
+			Assert.Contains("Skip Ordered Set", known);
+			Assert.Contains("TS1", known);
+			Assert.Null(protocol.GetFieldType("No such field", 0));
+		}
+
+		[Fact]
+		public void StatisticsFilterSelectsThePacketsItCounts()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			ProtocolInterface.SearchConditions memoryRead = Statistics.Retrieve(protocol).Child[0].Child[0].FilterCond[0];
+
+			Packets.Decode(protocol, Packets.MemoryRead);
+			Assert.True(protocol.Search(memoryRead));
+			Packets.Decode(protocol, Packets.MemoryWrite);
+			Assert.False(protocol.Search(memoryRead));
+			Assert.False(protocol.Search(new ProtocolInterface.SearchConditions { FieldName = "No such field", Value = 0UL }));
+		}
+
+		[Fact]
+		public void StatisticsCountDecodedPacketsAndKeepThem()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			Statistics.Reset();
+			Packets.Decode(protocol, Packets.MemoryRead);
+			Packets.Decode(protocol, Packets.MemoryRead);
+			Packets.Decode(protocol, Packets.Ack);
+			Packets.Decode(protocol, "5C 30 12 34 56 21 60 FD");
+			MemoryStream saved = new MemoryStream();
+			Statistics.Save(saved);
+			Statistics.Reset();
+			Assert.Equal(0, Statistics.Retrieve(protocol).Child[0].Val);
+
+			saved.Position = 0;
+			Statistics.Load(saved);
+			ProtocolWrapper.StatisticStruct root = Statistics.Retrieve(protocol);
+			ProtocolWrapper.StatisticStruct tlp = root.Child[0], dllp = root.Child[1];
+			Assert.Equal(new[] { 2, 2, 2, 1, 1 }, new[] { tlp.Val, tlp.Child[0].Val, dllp.Val, dllp.Child[0].Val, dllp.Child[3].Val });
+		}
+
+		[Fact]
+		public void SavedAndLoadedPacketShowsTheSameTree()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			string decoded = Text(Packets.Decode(protocol, Packets.MemoryWrite));
+			MemoryStream stream = new MemoryStream();
+			protocol.Layer.Save(stream);
+
+			Layer layer = new PacketLayerProtocol().Layer;
+			stream.Position = 0;
+			short type = BitConverter.ToInt16(new[] { (byte)stream.ReadByte(), (byte)stream.ReadByte() }, 0);
+			Assert.True(layer.Load(stream, ref type));
+			Assert.Equal(decoded, Text(layer.GetVisual()));
+			Assert.Equal(protocol.Layer.GetPacketType(), layer.GetPacketType());
+		}
+
+		[Fact]
+		public void RebuiltBitsEqualTheInputAndFollowAFieldChange()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			Packets.Decode(protocol, Packets.MemoryRead);
+			Layer layer = protocol.Layer;
+			Assert.Equal(Packets.Bits(Packets.MemoryRead), layer.CreateBitStream(null));
+			Assert.Equal(new byte[160], layer.GetMask(null));
+
+			List<ulong> walk = new List<ulong>();
+			for (ulong id = ulong.MaxValue; (id = layer.GetNextID(ref id)) != ulong.MaxValue;)
+				walk.Add(id);
+			List<DataTransport> named = Packets.Nodes(layer.GetVisual()).Where(n => n.Name != "").Skip(1).ToList();
+			Assert.Equal(named.Select(n => n.ID), walk);
+			ulong address = named.Single(n => n.Name == "Address").ID;
+			byte[] value = Packets.Bits("F0 00 01 00");
+			byte[] mask = new byte[32];
+			layer.SetField(ref address, ref value, ref mask);
+
+			Assert.Equal(Packets.Bits(Packets.MemoryRead.Replace("F0 00 00 00 B2", "F0 00 01 00 B2")), layer.CreateBitStream(null));
+			Assert.Equal("0xF0000100", protocol.GetValue("Address"));
+		}
+
+		private static string Text(DataTransport tree)
+		{
+			return string.Join("\n", Packets.Nodes(tree).Select(n => n.Name + "=" + n.Value + " " + n.Error));
+		}
+	}
+}

@@ -34,6 +34,15 @@ namespace PacketLayer.Tests
 				Assert.Equal("END", Packets.Value(tree, "EndTag"));
 		}
 
+		[Fact]
+		public void DataOfAnotherDeviceIsLeftAlone()
+		{
+			byte[] bits = Packets.Bits(Packets.Ack);
+			DataTransport tree = new PacketLayerProtocol().Decode(bits, new byte[bits.Length], "another device", 0);
+
+			Assert.Equal(DataTransport.TransportTypes.Invalid, tree.TransportType);
+		}
+
 		[Theory]
 		[InlineData("5C 00 00 01 23 00 00 FD", "Incorrect CRC: 0000, expected 85E2")]
 		[InlineData("FB 00 05 00 00 00 01 01 00 0A 0F F0 00 00 00 12 34 56 78 FD", "Incorrect LCRC: 12345678, expected B2E87C19")]

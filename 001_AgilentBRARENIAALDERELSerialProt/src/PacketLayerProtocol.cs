@@ -79,8 +79,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			FieldInformation info = elements[index].GetFieldType();
 			List<FieldInformation.KnownValueType> known = new List<FieldInformation.KnownValueType>();
 			foreach (Element e in elements)
-				if (e.GetFieldType().KnownValues != null)
-					known.AddRange(e.GetFieldType().KnownValues);
+				known.AddRange(e.GetFieldType().KnownValues ?? new FieldInformation.KnownValueType[0]);
 			info.KnownValues = known.ToArray();
 			return info;
 		}

@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Typ = 8473285500738928819;
 
 			Elems = new Element[5];
-			Elems[0] = new Layer0Elem3Elem18Elem5Elem0(theVariables);
+			Elems[0] = new Layer0Elem3Elem17Elem5Elem0(theVariables);
 			Elems[1] = new Layer0Elem3Elem17Elem5Elem1(theVariables);
 			Elems[2] = new Layer0Elem3Elem17Elem5Elem2(theVariables);
 			Elems[3] = new Layer0Elem3Elem17Elem5Elem3(theVariables);

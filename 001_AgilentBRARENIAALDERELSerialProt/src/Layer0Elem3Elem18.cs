@@ -12,7 +12,7 @@ public class Layer0Elem3Elem18 : Group
 	{
 		Typ = 0X75972845000300BC;
 		Elems = new Element[7]; 
-		Elems[0] = new Layer0Elem3Elem19Elem4(theVariables); 
+		Elems[0] = new Layer0Elem3Elem18Elem0(theVariables); 
 		Elems[1] = new Layer0Elem3Elem17Elem1(theVariables); 
 		Elems[2] = new Layer0Elem3Elem18Elem2(theVariables); 
 		Elems[3] = new Layer0Elem3Elem18Elem3(theVariables); 

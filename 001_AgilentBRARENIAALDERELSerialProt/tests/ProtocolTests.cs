@@ -110,6 +110,30 @@ namespace PacketLayer.Tests
 			Assert.Equal("0xF0000100", protocol.GetValue("Address"));
 		}
 
+		[Theory]
+		[InlineData("FB 00 0B 04 00 00 01 01 00 0C 0F 02 08 00 10 A2 9A 37 3B FD")]
+		[InlineData("FB 00 0A 32 00 00 00 01 00 00 7F 03 00 12 34 00 00 00 01 74 07 BA 5C FD")]
+		[InlineData("FB 00 07 4A 00 00 01 02 00 00 04 01 00 0A 00 11 22 33 44 CA 82 88 F3 FD")]
+		public void RequesterAndCompleterIdsWalkSaveAndRebuildInEveryTree(string packet)
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			DataTransport tree = Packets.Decode(protocol, packet);
+			Layer layer = protocol.Layer;
+			List<ulong> walk = new List<ulong>();
+			for (ulong id = ulong.MaxValue; walk.Count < 100 && (id = layer.GetNextID(ref id)) != ulong.MaxValue;)
+				walk.Add(id);
+			Assert.Equal(Packets.Nodes(tree).Where(n => n.Name != "").Skip(1).Select(n => n.ID), walk);
+			Assert.Equal(Packets.Bits(packet), layer.CreateBitStream(null));
+
+			MemoryStream stream = new MemoryStream();
+			layer.Save(stream);
+			Layer loaded = new PacketLayerProtocol().Layer;
+			stream.Position = 0;
+			short type = BitConverter.ToInt16(new[] { (byte)stream.ReadByte(), (byte)stream.ReadByte() }, 0);
+			Assert.True(loaded.Load(stream, ref type));
+			Assert.Equal(Text(tree), Text(loaded.GetVisual()));
+		}
+
 		private static string Text(DataTransport tree)
 		{
 			return string.Join("\n", Packets.Nodes(tree).Select(n => n.Name + "=" + n.Value + " " + n.Error));

@@ -76,13 +76,8 @@ namespace PacketLayer.Tests
 		{
 			PacketLayerProtocol protocol = new PacketLayerProtocol();
 			string decoded = Text(Packets.Decode(protocol, Packets.MemoryWrite));
-			MemoryStream stream = new MemoryStream();
-			protocol.Layer.Save(stream);
 
-			Layer layer = new PacketLayerProtocol().Layer;
-			stream.Position = 0;
-			short type = BitConverter.ToInt16(new[] { (byte)stream.ReadByte(), (byte)stream.ReadByte() }, 0);
-			Assert.True(layer.Load(stream, ref type));
+			Layer layer = Reloaded(protocol.Layer);
 			Assert.Equal(decoded, Text(layer.GetVisual()));
 			Assert.Equal(protocol.Layer.GetPacketType(), layer.GetPacketType());
 		}
@@ -124,14 +119,19 @@ namespace PacketLayer.Tests
 				walk.Add(id);
 			Assert.Equal(Packets.Nodes(tree).Where(n => n.Name != "").Skip(1).Select(n => n.ID), walk);
 			Assert.Equal(Packets.Bits(packet), layer.CreateBitStream(null));
+			Assert.Equal(Text(tree), Text(Reloaded(layer).GetVisual()));
+		}
 
+		/// <summary>The packet saved by the layer and loaded into a new one.</summary>
+		private static Layer Reloaded(Layer layer)
+		{
 			MemoryStream stream = new MemoryStream();
 			layer.Save(stream);
 			Layer loaded = new PacketLayerProtocol().Layer;
 			stream.Position = 0;
 			short type = BitConverter.ToInt16(new[] { (byte)stream.ReadByte(), (byte)stream.ReadByte() }, 0);
 			Assert.True(loaded.Load(stream, ref type));
-			Assert.Equal(Text(tree), Text(loaded.GetVisual()));
+			return loaded;
 		}
 
 		private static string Text(DataTransport tree)

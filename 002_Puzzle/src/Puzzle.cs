@@ -96,7 +96,12 @@ namespace Puzzle {
             int itemsNumber = rows * cols - 1;
             itemsArray = new PuzzleItem[rows, cols];
             itemsArraySolved = new PuzzleItem[rows, cols];
+            // Clear only removes the old tiles, so they are disposed with their bitmaps.
+            Control[] oldItems = new Control[panel1.Controls.Count];
+            panel1.Controls.CopyTo(oldItems, 0);
             panel1.Controls.Clear();
+            foreach(Control oldItem in oldItems)
+                oldItem.Dispose();
             for(int i = 0; i < cols; i++) {
                 for(int j = 0; j < rows; j++) {
                     if((i + 1) * (j + 1) >= itemsNumber)
@@ -121,6 +126,7 @@ namespace Puzzle {
                             new Rectangle(i * pi.Size.Width, j * pi.Size.Height, pi.Size.Width, pi.Size.Height),
                             GraphicsUnit.Pixel
                         );
+                        g.Dispose();
                         pi.Image = itemImage;
                     }
                     pi.PuzzleItemClick += new EventHandler(puzzleItem_Click);
@@ -157,6 +163,7 @@ namespace Puzzle {
         private void createScaledImage() {
             if(img == null) return;
             // scaling
+            if(scaledImg != null) scaledImg.Dispose();
             scaledImg = new Bitmap(img, Size);
             // Every rescale, including every resize, rebuilds and reshuffles the tiles.
             initializePuzzle();
@@ -209,6 +216,29 @@ namespace Puzzle {
                 itemsArray[tempPoint.X, tempPoint.Y] = (PuzzleItem)items[0];
                 items.RemoveAt(0);
                 positions.RemoveAt(tempPointNumber);
+            }
+
+            // Only half of the arrangements can be slid back: the inversions of the numbers, the
+            // gap counted as the last one, must have the parity of the gap's distance from its
+            // own cell. Swapping tiles 1 and 2 flips that parity.
+            int[] order = new int[cols * rows];
+            int parity = 0;
+            Point one = Point.Empty, two = Point.Empty;
+            for(int i = 0; i < cols; i++) {
+                for(int j = 0; j < rows; j++) {
+                    order[i + rows * j] = itemsArray[i, j] == null ? cols * rows : itemsArray[i, j].Number;
+                    if(itemsArray[i, j] == null) parity += (cols - 1 - i) + (rows - 1 - j);
+                    else if(itemsArray[i, j].Number == 1) one = new Point(i, j);
+                    else if(itemsArray[i, j].Number == 2) two = new Point(i, j);
+                }
+            }
+            for(int a = 0; a < order.Length; a++)
+                for(int b = a + 1; b < order.Length; b++)
+                    if(order[a] > order[b]) parity++;
+            if(parity % 2 != 0) {
+                PuzzleItem temp = itemsArray[one.X, one.Y];
+                itemsArray[one.X, one.Y] = itemsArray[two.X, two.Y];
+                itemsArray[two.X, two.Y] = temp;
             }
         }
 

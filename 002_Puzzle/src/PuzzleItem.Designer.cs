@@ -12,6 +12,12 @@ namespace Puzzle {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) {
+                pen.Dispose();
+                brush.Dispose();
+                font.Dispose();
+                if (img != null) img.Dispose();
+            }
             base.Dispose(disposing);
         }
 

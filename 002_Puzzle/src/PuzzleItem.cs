@@ -16,7 +16,7 @@ namespace Puzzle {
         /// One-pixel pen; the border below is inset by its width so the right and bottom edges stay
         /// inside the control.
         /// </summary>
-        private Pen pen = new Pen(new SolidBrush(Color.Black), 1);
+        private Pen pen = new Pen(Color.Black, 1);
         private Brush brush = new SolidBrush(Color.LightGreen);
         private Font font = new Font(FontFamily.GenericMonospace, 14, FontStyle.Bold);
         private Image img = null;
@@ -60,7 +60,8 @@ namespace Puzzle {
         /// Image for puzzle item
         /// </summary>
         public Image Image { 
-            // No repaint here; the image appears on the next paint.
+            // No repaint here; the image appears on the next paint. The tile disposes it with
+            // itself.
             set { img = value; } 
         }
 

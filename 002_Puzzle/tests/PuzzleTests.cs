@@ -46,6 +46,28 @@ namespace Puzzle.Tests {
         }
 
         [Fact]
+        public void EveryShuffleCanBeSlidBack() {
+            Puzzle puzzle = newPuzzle();
+            for(int n = 0; n < 20; n++) {
+                puzzle.Image = new Bitmap(160, 160);
+                // Solvable when the inversions in row order, the gap as 16, and the gap's
+                // distance from cell (3, 3) add up to an even number.
+                PuzzleItem[,] items = grid(puzzle);
+                int[] order = new int[16];
+                int parity = 0;
+                for(int i = 0; i < 4; i++)
+                    for(int j = 0; j < 4; j++) {
+                        order[i + 4 * j] = items[i, j] == null ? 16 : items[i, j].Number;
+                        if(items[i, j] == null) parity += 6 - i - j;
+                    }
+                for(int a = 0; a < 16; a++)
+                    for(int b = a + 1; b < 16; b++)
+                        if(order[a] > order[b]) parity++;
+                Assert.Equal(0, parity % 2);
+            }
+        }
+
+        [Fact]
         public void OnlyTileBesideGapMoves() {
             Puzzle puzzle = newPuzzle();
             PuzzleItem[,] items = grid(puzzle);
@@ -105,6 +127,7 @@ namespace Puzzle.Tests {
             puzzle.Size = new Size(200, 120);
             PuzzleItem[,] items = grid(puzzle);
             Assert.Empty(items.Cast<PuzzleItem>().Where(pi => pi != null).Intersect(old.Cast<PuzzleItem>()));
+            Assert.All(old.Cast<PuzzleItem>().Where(pi => pi != null), pi => Assert.True(pi.IsDisposed));
             assertLaidOut(items, new Size(50, 30));
             FieldInfo img = typeof(PuzzleItem).GetField("img", Hidden);
             Assert.All(items.Cast<PuzzleItem>().Where(pi => pi != null),

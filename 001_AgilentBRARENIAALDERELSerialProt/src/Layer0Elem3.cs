@@ -143,8 +143,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 }
 
 
-                // FieldData is unsigned, so it is compared directly with the unsigned condition
-                // value, and cond.Sign is ignored. Widening uint to UInt64 loses nothing.
+                // The search value arrives unsigned with a separate sign, as in the other fields.
+                long val = (long)(System.UInt64)cond.Value * cond.Sign;
                 switch (cond.Type)
                 {
                     case ProtocolInterface.SearchType.LongEquals:
@@ -157,32 +157,32 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         }
                         else
                         {
-                                        if (FieldData == (System.UInt64)cond.Value)
+                                        if (FieldData == val)
                             {
                                 return true;
                             }
                         }
                         break;
                     case ProtocolInterface.SearchType.LongEqualOrLess:
-                                        if (FieldData <= (System.UInt64)cond.Value)
+                                        if (FieldData <= val)
                         {
                             return true;
                         }
                         break;
                     case ProtocolInterface.SearchType.LongLess:
-                                        if (FieldData < (System.UInt64)cond.Value)
+                                        if (FieldData < val)
                         {
                             return true;
                         }
                         break;
                     case ProtocolInterface.SearchType.LongEqualOrGreater:
-                                        if (FieldData >= (System.UInt64)cond.Value)
+                                        if (FieldData >= val)
                         {
                             return true;
                         }
                         break;
                     case ProtocolInterface.SearchType.LongGreater:
-                                        if (FieldData > (System.UInt64)cond.Value)
+                                        if (FieldData > val)
                         {
                             return true;
                         }

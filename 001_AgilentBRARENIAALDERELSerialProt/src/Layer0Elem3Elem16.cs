@@ -165,9 +165,9 @@ public class Layer0Elem3Elem16 : Field
 	// Field length
 	myInfo.Length = Math.Max((ushort)this.Length, (ushort)10);
 	        
-	// Editing range is -512 to 511, so the 1024 substituted for 0 lies outside it.
-	myInfo.MinValue = (long)(-Math.Pow(2.0, 9.0));
-	myInfo.MaxValue = (ulong)Math.Pow(2.0, 9.0) - 1;
+	// Editing range is the unsigned 10 bits, 0 to 1023, so the 1024 substituted for 0 lies outside it.
+	myInfo.MinValue = (long)0;
+	myInfo.MaxValue = (ulong)Math.Pow(2.0, 10.0) - 1;
 	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Dec, DisplayTypes.Hex, DisplayTypes.Bin};
 	
 	

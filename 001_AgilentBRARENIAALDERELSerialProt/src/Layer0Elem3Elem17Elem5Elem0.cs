@@ -177,7 +177,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override bool Search(ProtocolInterface.SearchConditions cond)
 		{
-			if (DataValid)
+			if (DataValid && cond.Value is ulong)
 			{
 				switch (cond.Type)
 				{

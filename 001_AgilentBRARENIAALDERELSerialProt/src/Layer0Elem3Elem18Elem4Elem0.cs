@@ -128,9 +128,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       curExit++;
 
       returnValue.MinValue = 0;
-      // The double 2^64 has no exact ulong value, so this cast and subtraction depend on the
-      // runtime's out-of-range conversion.
-      returnValue.MaxValue = ((ulong)Math.Pow(2, ((double)(64))) - 1);
+      // The full 64-bit maximum; the double 2^64 has no ulong value to cast.
+      returnValue.MaxValue = ulong.MaxValue;
       returnValue.SupportedDisplayTypes = 
         new ProtocolInterface.DisplayTypes[]{
         ProtocolInterface.DisplayTypes.Default,

@@ -206,6 +206,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
 
             if (DataValid == false) return false;
+            if ((cond.Value is ulong) == false) return false;
             switch (cond.Type)
             {
                 case ProtocolInterface.SearchType.ST_EQUALS:

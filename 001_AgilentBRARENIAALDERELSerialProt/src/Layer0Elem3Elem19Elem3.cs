@@ -121,10 +121,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       // Reports at least 12 bits even when Length is smaller.
       retVal.Length = Math.Max((ushort)Length,(ushort)12); index++;
 
-      // The range is signed 12-bit, -2048 to 2047, even though a decoded zero is stored as 4096.
-      retVal.MinValue=(long)(-Math.Pow(2,11));
+      // The range is the unsigned 12 bits, 0 to 4095, so the 4096 stored for a decoded zero lies
+      // outside it.
+      retVal.MinValue=(long)0;
       retVal.MaxValue=
-        (ulong)(Math.Pow(2,11))-1;
+        (ulong)(Math.Pow(2,12))-1;
       retVal.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[]
       {
         ProtocolInterface.DisplayTypes.AUTO,

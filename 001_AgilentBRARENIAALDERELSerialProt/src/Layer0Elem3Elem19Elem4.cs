@@ -179,6 +179,8 @@ public class Layer0Elem3Elem19Elem4 : Group
   {
     if (!DataValid)
       return false; // can't compare invalid data
+    if (!(cond.Value is ulong))
+      return false;
     switch (cond.Type)
     {
       case ProtocolInterface.SearchType.EQUAL:

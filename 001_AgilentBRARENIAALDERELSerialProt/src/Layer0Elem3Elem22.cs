@@ -9,10 +9,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
 public class Layer0Elem3Elem22 : Field
 	{
 		/// <summary>
-		/// The ECRC value is held as a signed int, so its reported range in GetFieldType is signed
-		/// and Search compares it against a signed value.
+		/// The ECRC value is held as an unsigned 32-bit number, and Search compares it against the
+		/// signed search value.
 		/// </summary>
-		protected int FieldData = 0 ;
+		protected uint FieldData = 0 ;
 		public Layer0Elem3Elem22(Variables theVariables):base(theVariables)
 		{
 			DisplayFormat = ProtocolInterface.DisplayTypes.Automatic;
@@ -118,10 +118,10 @@ public class Layer0Elem3Elem22 : Field
 			// Length is never reported below the fixed 32-bit width, even before a decode has set
 			// it.
 			info.Length = (ushort)Math.Max(Length,32);it++;
-			// These bounds follow from FieldData being a signed 32-bit int: -2147483648 to
-			// 2147483647.
-			info.MinValue = (long)-Math.Pow(2,31);
-			info.MaxValue = (ulong)Math.Pow(2,31)-1;
+			// These bounds follow from FieldData being an unsigned 32-bit number: 0 to
+			// 4294967295.
+			info.MinValue = (long)0;
+			info.MaxValue = (ulong)Math.Pow(2,32)-1;
 			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hexadecimal,ProtocolInterface.DisplayTypes.Binary};
 			return info;
 		}
@@ -155,19 +155,19 @@ public class Layer0Elem3Elem22 : Field
 							return true;
 					break;
 				case ProtocolInterface.SearchType.greater:
-					if(FieldData<val)
-						return true;
-					break;
-				case ProtocolInterface.SearchType.less:
 					if(FieldData>val)
 						return true;
 					break;
+				case ProtocolInterface.SearchType.less:
+					if(FieldData<val)
+						return true;
+					break;
 				case ProtocolInterface.SearchType.greaterOrEqual:
-					if(FieldData<=val)
+					if(FieldData>=val)
 						return true;
 					break;
 				case ProtocolInterface.SearchType.lessOrEqual:
-					if(FieldData>=val)
+					if(FieldData<=val)
 						return true;
 					break;
 			}
@@ -211,7 +211,7 @@ public class Layer0Elem3Elem22 : Field
 				int i;
 				for(i=0;i<Length && i<Data.Length;i++)
 				{
-					FieldData|=(Data[i]&1)<<(Length-i-1);
+					FieldData|=(Data[i]&1u)<<(Length-i-1);
 				}
 				// The mask is at least Length long even when Data supplied fewer bits.
 				Mask = new byte[Math.Max(i,Length)];
@@ -454,19 +454,19 @@ public class Layer0Elem3Elem22 : Field
 							return true;
 					break;
 				case ProtocolInterface.SearchType.greater:
-					if(FieldData<(ulong)cond.Value)
-						return true;
-					break;
-				case ProtocolInterface.SearchType.less:
 					if(FieldData>(ulong)cond.Value)
 						return true;
 					break;
+				case ProtocolInterface.SearchType.less:
+					if(FieldData<(ulong)cond.Value)
+						return true;
+					break;
 				case ProtocolInterface.SearchType.greaterOrEqual:
-					if(FieldData<=(ulong)cond.Value)
+					if(FieldData>=(ulong)cond.Value)
 						return true;
 					break;
 				case ProtocolInterface.SearchType.lessOrEqual:
-					if(FieldData>=(ulong)cond.Value)
+					if(FieldData<=(ulong)cond.Value)
 						return true;
 					break;
 			}
@@ -734,19 +734,19 @@ public class Layer0Elem3Elem22 : Field
 							return true;
 					break;
 				case ProtocolInterface.SearchType.greater:
-					if(FieldData<val)
-						return true;
-					break;
-				case ProtocolInterface.SearchType.less:
 					if(FieldData>val)
 						return true;
 					break;
+				case ProtocolInterface.SearchType.less:
+					if(FieldData<val)
+						return true;
+					break;
 				case ProtocolInterface.SearchType.greaterOrEqual:
-					if(FieldData<=val)
+					if(FieldData>=val)
 						return true;
 					break;
 				case ProtocolInterface.SearchType.lessOrEqual:
-					if(FieldData>=val)
+					if(FieldData<=val)
 						return true;
 					break;
 			}

@@ -250,13 +250,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		#region Search
 		public override bool Search(ProtocolInterface.SearchConditions cond)
 		{
-			if (DataValid)
+			if (DataValid && cond.Value is ulong)
 			{
 				switch(cond.Type)
 				{
 					case ProtocolInterface.SearchType.Equal:
-						// The casts unbox cond.Value, so they throw if it holds any type other
-						// than ulong, unlike the fields, which check for ulong first.
 						if ( FieldData == (ulong)cond.Value ) return true;
 						break;
 					case ProtocolInterface.SearchType.LessEqual:

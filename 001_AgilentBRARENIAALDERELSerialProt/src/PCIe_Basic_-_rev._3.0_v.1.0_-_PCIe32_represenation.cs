@@ -1068,10 +1068,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public override bool Search(SearchConditions cond)
 		{
-			if (DataValid)
+			if (DataValid && cond.Value is ulong)
 			{
-                // Unlike the leaf fields, this does not check that cond.Value is a ulong before
-                // the cast, and it does not apply cond.Sign.
+                // Unlike the leaf fields, this does not apply cond.Sign.
                 switch(cond.Type)
                 {
                     case SearchType.Equal:

@@ -110,7 +110,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.Length=(UInt16)Math.Max(Length,0);
 			fi.MinValue=(Int64)0;
 			// MaxValue here is the byte count of the field, not a numeric limit.
-			fi.MaxValue=(UInt64)(Length/8);
+			fi.MaxValue=(UInt64)((Length+7)/8);
 			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.ASCII,ProtocolInterface.DisplayTypes.Binary};
 			return fi;
 		}
@@ -123,6 +123,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override bool Search(ProtocolInterface.SearchConditions cond)
 		{
 			if (!DataValid)
+				return false;
+			if (!(cond.Value is string))
 				return false;
 
 			switch(cond.Type)

@@ -120,6 +120,20 @@ namespace PacketLayer.Tests
 			Assert.Equal(Packets.Nodes(tree).Where(n => n.Name != "").Skip(1).Select(n => n.ID), walk);
 			Assert.Equal(Packets.Bits(packet), layer.CreateBitStream(null));
 			Assert.Equal(Text(tree), Text(Reloaded(layer).GetVisual()));
+			Assert.False(protocol.Search(new ProtocolInterface.SearchConditions { FieldName = "Completer ID", Value = 1L }));
+			Assert.False(protocol.Search(new ProtocolInterface.SearchConditions { FieldName = "Requester ID", Value = 1L }));
+		}
+
+		[Fact]
+		public void EcrcAndLengthAreUnsignedInSearchAndRange()
+		{
+			PacketLayerProtocol protocol = new PacketLayerProtocol();
+			Packets.Decode(protocol, "FB 00 05 00 00 80 01 01 00 0A 0F F0 00 00 00 DE AD BE EF 3C DD 6E DD FD");
+
+			Assert.True(protocol.Search(new ProtocolInterface.SearchConditions { FieldName = "ECRC", Value = 0xDEADBEEFUL }));
+			Assert.True(protocol.Search(new ProtocolInterface.SearchConditions { FieldName = "ECRC", Type = ProtocolInterface.SearchType.Greater, Value = 0x7FFFFFFFUL }));
+			ProtocolInterface.FieldInformation ecrc = protocol.GetFieldType("ECRC", 0), length = protocol.GetFieldType("Length", 0);
+			Assert.Equal(new object[] { 0L, 0xFFFFFFFFUL, 0L, 1023UL }, new object[] { ecrc.MinValue, ecrc.MaxValue, length.MinValue, length.MaxValue });
 		}
 
 		/// <summary>The packet saved by the layer and loaded into a new one.</summary>

@@ -8,17 +8,17 @@ namespace Agilent.BRARENIA.ALDEREL
 	/// <summary>One node of the decoded packet's tree.</summary>
 	public class DataTransport
 	{
-		/// <summary>Kinds of node. Each meaning has one value; the other names are aliases.</summary>
+		/// <summary>Kinds of node.</summary>
 		public enum TransportTypes
 		{
 			/// <summary>Not present, or not shown.</summary>
-			Invalid = 0, TransportError = Invalid, InvalidData = Invalid, INVALID = Invalid, ElementInvalid = Invalid, EmptyElement = Invalid, FIELD_SKIPPED = Invalid, NOTPRESENT = Invalid, NA = Invalid, TRANSPORT_NODATA = Invalid, TRANSTYPE_EMPTY = Invalid, TextElem = Invalid, tt_NOTVALID = Invalid, DATA_TRANSPORT_UNKNOWN = Invalid,
+			Invalid = 0,
 			/// <summary>A field.</summary>
-			Field = 1, Normal = Field, FIELD = Field, Data = Field, DATA = Field, OK = Field, ElementLeaf = Field, TRANSPORT_FIELD = Field, TRANSTYPE_SIMPLE = Field, tt_Field = Field, Element = Field, value = Field, Child = Field, TransportData = Field, DATA_TRANSPORT_HEADER = Field,
+			Field = 1,
 			/// <summary>A group of nodes.</summary>
-			Group = 2, Compound = Group, ElementContainer = Group, TRANSTYPE_COMPLEX = Group,
+			Group = 2,
 			/// <summary>A protocol layer.</summary>
-			TransportNormal = 3
+			Layer = 3
 		}
 
 		public TransportTypes TransportType;

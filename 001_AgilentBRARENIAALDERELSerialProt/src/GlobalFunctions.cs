@@ -14,7 +14,7 @@ namespace Agilent.BRARENIA
 		/// </summary>
 		public static string StringFromField(long value, double length, byte[] Mask, ProtocolInterface.DisplayTypes format)
 		{
-			if (format == ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_DEC_SIGNED && !IsMasked(Mask, (int)length))
+			if (format == ProtocolInterface.DisplayTypes.SignedDecimal && !IsMasked(Mask, (int)length))
 				return value.ToString();
 			return StringFromField(unchecked((ulong)value), length, Mask, format);
 		}
@@ -65,12 +65,12 @@ namespace Agilent.BRARENIA
 			{
 				case ProtocolInterface.DisplayTypes.Binary:
 				case ProtocolInterface.DisplayTypes.Decimal when masked:
-				case ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_DEC_SIGNED when masked:
+				case ProtocolInterface.DisplayTypes.SignedDecimal when masked:
 					for (int i = 0; i < bits.Length; i++)
 						text.Append(IsMasked(Mask, i) ? 'X' : (char)('0' + bits[i]));
 					return text.ToString();
 				case ProtocolInterface.DisplayTypes.Decimal:
-				case ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_DEC_SIGNED:
+				case ProtocolInterface.DisplayTypes.SignedDecimal:
 					BigInteger number = 0;
 					foreach (byte bit in bits)
 						number = number * 2 + bit;

@@ -95,10 +95,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
     public override DataTransport GetVisual() {
       DataTransport data = new DataTransport();
       if(!DataValid) {
-        data.TransportType = DataTransport.TransportTypes.TransportError;
+        data.TransportType = DataTransport.TransportTypes.Invalid;
         return data;
       }
-      data.TransportType = DataTransport.TransportTypes.TransportNormal;
+      data.TransportType = DataTransport.TransportTypes.Layer;
       data.ID = 8473285500738928695;
       data.Name = "PCI Express Packet Layer";
       data.Description = "";

@@ -15,7 +15,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem0Elem1(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+         DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
          
       }
 
@@ -140,14 +140,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "Type";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          // The raw value is set first; it is replaced by the name below only when no mask bit is
          // set and the value is known.
@@ -261,8 +261,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.CONSTANT_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      info.Variability = ProtocolInterface.FieldVariability.Constant;
       int index = 0;
       // Never reports fewer than 5 bits, even when Length is not yet set.
       info.Length = (ushort)Math.Max(Length, (ushort)5);
@@ -285,8 +285,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       // Only slots 1 and 2 are assigned; slot 0 keeps the enum's default value.
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -308,7 +308,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             // When the search names a known value, the ValueIDs are compared instead of the raw
             // data.
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
@@ -322,19 +322,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -411,7 +411,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem0Elem2(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+         DisplayFormat = ProtocolInterface.DisplayTypes.Binary;
          
       }
 
@@ -478,14 +478,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "Virtual Channel";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -527,8 +527,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       // Never reports fewer than 3 bits.
       info.Length = (ushort)Math.Max(Length, (ushort)3);
@@ -538,8 +538,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 3.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -561,7 +561,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -573,19 +573,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -685,7 +685,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem1Elem0(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+         DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
          
       }
 
@@ -757,14 +757,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "Reserved";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -805,8 +805,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.SIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Signed;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)12);
       ++index;
@@ -816,8 +816,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -839,7 +839,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -851,19 +851,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -937,7 +937,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       {
          // The value is shown as signed decimal unless another format is requested through
          // GetValue(dt).
-         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_DEC_SIGNED;
+         DisplayFormat = ProtocolInterface.DisplayTypes.SignedDecimal;
          
       }
 
@@ -1001,14 +1001,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "Sequence Number";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -1049,8 +1049,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.SIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Signed;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)12);
       ++index;
@@ -1059,8 +1059,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -1082,7 +1082,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -1094,19 +1094,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;

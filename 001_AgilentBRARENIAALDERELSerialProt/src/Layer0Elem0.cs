@@ -12,7 +12,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected UInt32 FieldData=0;
 		public Layer0Elem0(Variables theVariables) : base(theVariables)
 		{
-			DisplayFormat=ProtocolInterface.DisplayTypes.HEX;
+			DisplayFormat=ProtocolInterface.DisplayTypes.Hex;
 		}
 
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -90,14 +90,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt=new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType=DataTransport.TransportTypes.InvalidData;				
+				dt.TransportType=DataTransport.TransportTypes.Invalid;				
 			}
 			else
 			{
 				dt.ID=0x7597284500030038;
 				dt.Name="StartTag";
 				dt.Description="";
-				dt.TransportType=DataTransport.TransportTypes.Normal;				
+				dt.TransportType=DataTransport.TransportTypes.Field;				
 				dt.Error=this.Error;
 				dt.Value=GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription="";
@@ -168,7 +168,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation fi=new ProtocolInterface.FieldInformation();
 			fi.FieldType=ProtocolInterface.FieldTypes.Enumerated;
-			fi.Variability=ProtocolInterface.FieldVariability.Independent;
+			fi.Variability=ProtocolInterface.FieldVariability.Variable;
 			fi.Length=Math.Max((UInt16)Length,(UInt16)8);
 			fi.MinValue=(Int64)0;
 			fi.MaxValue=(UInt64)(Math.Pow(2,8)-1);
@@ -180,7 +180,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.KnownValues[4]=new ProtocolInterface.FieldInformation.KnownValueType("Disparity Error Pseudo Packet",1,61,fi.Length);
 			fi.KnownValues[5]=new ProtocolInterface.FieldInformation.KnownValueType("Invalid 10b symbol Pseudo Packet",2,62,fi.Length);
 
-			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.Enumerated,ProtocolInterface.DisplayTypes.Binary};
+			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Enumerated,ProtocolInterface.DisplayTypes.Binary};
 			return fi;
 		}
 
@@ -200,7 +200,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Int64 value=(Int64)((UInt64)cond.Value)*(Int64)cond.Sign;
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.ExactMatch:
+				case ProtocolInterface.SearchType.Equal:
 					// A known ValueID in the condition takes priority over the numeric value.
 					if (cond.ValueID!=UInt16.MaxValue)
 					{
@@ -211,19 +211,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						if ((Int64)FieldData==value)
 							return true;
 					break;
-				case ProtocolInterface.SearchType.LessThenEqual:
+				case ProtocolInterface.SearchType.LessEqual:
 					if ((Int64)FieldData<=value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.LessThen:
+				case ProtocolInterface.SearchType.Less:
 					if ((Int64)FieldData<value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.GreaterThenEqual:
+				case ProtocolInterface.SearchType.GreaterEqual:
 					if ((Int64)FieldData>=value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.GreaterThen:
+				case ProtocolInterface.SearchType.Greater:
 					if ((Int64)FieldData>value)
 						return true;
 					break;

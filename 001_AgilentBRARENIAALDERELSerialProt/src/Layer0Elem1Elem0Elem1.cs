@@ -65,14 +65,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt=new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType=DataTransport.TransportTypes.InvalidData;				
+				dt.TransportType=DataTransport.TransportTypes.Invalid;				
 			}
 			else
 			{
 				dt.ID=0x7597284500030043;
 				dt.Name="LaneNumber";
 				dt.Description="";
-				dt.TransportType=DataTransport.TransportTypes.Normal;				
+				dt.TransportType=DataTransport.TransportTypes.Field;				
 				dt.Error=this.Error;
 				dt.Value=GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription="";
@@ -119,7 +119,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation fi=new ProtocolInterface.FieldInformation();
-			fi.FieldType=ProtocolInterface.FieldTypes.PartiallyEnumerated;
+			fi.FieldType=ProtocolInterface.FieldTypes.Enumerated;
 			fi.Variability=ProtocolInterface.FieldVariability.Dependent;
 			fi.Length=Math.Max((UInt16)Length,(UInt16)16);
 			fi.MinValue=(Int64)0;
@@ -127,7 +127,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.KnownValues=new ProtocolInterface.FieldInformation.KnownValueType[1];
 			fi.KnownValues[0]=new ProtocolInterface.FieldInformation.KnownValueType("PAD",503,68,fi.Length);
 
-			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.Enumerated,ProtocolInterface.DisplayTypes.Binary};
+			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Enumerated,ProtocolInterface.DisplayTypes.Binary};
 			return fi;
 		}
 
@@ -144,7 +144,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return false;
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.ExactMatch:
+				case ProtocolInterface.SearchType.Equal:
 					if (cond.ValueID!=UInt16.MaxValue)
 					{
 						if (cond.ValueID==ValueID)
@@ -154,19 +154,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						if (FieldData==(UInt64)cond.Value)
 							return true;
 					break;
-				case ProtocolInterface.SearchType.LessThenEqual:
+				case ProtocolInterface.SearchType.LessEqual:
 					if (FieldData<=(UInt64)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.LessThen:
+				case ProtocolInterface.SearchType.Less:
 					if (FieldData<(UInt64)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.GreaterThenEqual:
+				case ProtocolInterface.SearchType.GreaterEqual:
 					if (FieldData>=(UInt64)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.GreaterThen:
+				case ProtocolInterface.SearchType.Greater:
 					if (FieldData>(UInt64)cond.Value)
 						return true;
 					break;

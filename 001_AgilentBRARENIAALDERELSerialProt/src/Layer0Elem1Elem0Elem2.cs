@@ -80,7 +80,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid == false)
 			{
 				
-				NewDataTransport.TransportType = DataTransport.TransportTypes.INVALID;
+				NewDataTransport.TransportType = DataTransport.TransportTypes.Invalid;
 				return NewDataTransport;
 
 			}
@@ -89,7 +89,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewDataTransport.ID = this.ID;
 			NewDataTransport.Name = "N_FTS";
 			NewDataTransport.Description = "";
-			NewDataTransport.TransportType = DataTransport.TransportTypes.OK;
+			NewDataTransport.TransportType = DataTransport.TransportTypes.Field;
 
 			
 			NewDataTransport.Error = Error;
@@ -154,8 +154,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			FieldInformation NewField = new FieldInformation();
 
-			NewField.FieldType = FieldTypes.UInt;
-			NewField.Variability = FieldVariability.Configurable;
+			NewField.FieldType = FieldTypes.Unsigned;
+			NewField.Variability = FieldVariability.Variable;
 
 			int Counter = 0;
 
@@ -199,7 +199,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (cond.Type)
 			{
-				case SearchType.EqualTo:
+				case SearchType.Equal:
 					// A ValueID of 65535 means "no symbol chosen", so the raw value is compared
 					// instead.
 					if (cond.ValueID != 65535) //check on symbols
@@ -222,7 +222,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					break;
 
 
-				case SearchType.LessThanOrEqualTo:
+				case SearchType.LessEqual:
 					if (FieldData <= (ulong)cond.Value)
 					{
 
@@ -231,7 +231,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.LessThan:
+				case SearchType.Less:
 					if (FieldData < (ulong)cond.Value)
 					{
 
@@ -240,7 +240,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.GreaterThanOrEqualTo:
+				case SearchType.GreaterEqual:
 					if (FieldData >= (ulong)cond.Value)
 					{
 
@@ -249,7 +249,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.GreaterThan:
+				case SearchType.Greater:
 					if (FieldData > (ulong)cond.Value)
 					{
 

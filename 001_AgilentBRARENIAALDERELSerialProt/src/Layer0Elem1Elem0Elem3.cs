@@ -107,7 +107,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid == false)
 			{
 				
-				NewDataTransport.TransportType = DataTransport.TransportTypes.INVALID;
+				NewDataTransport.TransportType = DataTransport.TransportTypes.Invalid;
 				return NewDataTransport;
 
 			}
@@ -116,7 +116,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewDataTransport.ID = this.ID;
 			NewDataTransport.Name = "Data Rate";
 			NewDataTransport.Description = "";
-			NewDataTransport.TransportType = DataTransport.TransportTypes.OK;
+			NewDataTransport.TransportType = DataTransport.TransportTypes.Field;
 
 			
 			NewDataTransport.Error = Error;
@@ -216,8 +216,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			FieldInformation NewField = new FieldInformation();
 
-			NewField.FieldType = FieldTypes.UInt;
-			NewField.Variability = FieldVariability.Configurable;
+			NewField.FieldType = FieldTypes.Unsigned;
+			NewField.Variability = FieldVariability.Variable;
 
 			int Counter = 0;
 
@@ -270,7 +270,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (cond.Type)
 			{
-				case SearchType.EqualTo:
+				case SearchType.Equal:
 					// A ValueID of 65535 in the condition means compare the raw number rather than
 					// the symbol.
 					if (cond.ValueID != 65535) //check on symbols
@@ -291,7 +291,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					break;
 
 
-				case SearchType.LessThanOrEqualTo:
+				case SearchType.LessEqual:
 					if (FieldData <= (ulong)cond.Value)
 					{
 
@@ -300,7 +300,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.LessThan:
+				case SearchType.Less:
 					if (FieldData < (ulong)cond.Value)
 					{
 
@@ -309,7 +309,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.GreaterThanOrEqualTo:
+				case SearchType.GreaterEqual:
 					if (FieldData >= (ulong)cond.Value)
 					{
 
@@ -318,7 +318,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.GreaterThan:
+				case SearchType.Greater:
 					if (FieldData > (ulong)cond.Value)
 					{
 

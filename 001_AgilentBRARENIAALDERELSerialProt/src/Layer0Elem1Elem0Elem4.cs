@@ -205,7 +205,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid == false)
 			{
 				
-				NewDataTransport.TransportType = DataTransport.TransportTypes.INVALID;
+				NewDataTransport.TransportType = DataTransport.TransportTypes.Invalid;
 				return NewDataTransport;
 
 			}
@@ -214,7 +214,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewDataTransport.ID = this.ID;
 			NewDataTransport.Name = "Training Control";
 			NewDataTransport.Description = "";
-			NewDataTransport.TransportType = DataTransport.TransportTypes.OK;
+			NewDataTransport.TransportType = DataTransport.TransportTypes.Field;
 
 			
 			NewDataTransport.Error = Error;
@@ -373,8 +373,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			FieldInformation NewField = new FieldInformation();
 
-			NewField.FieldType = FieldTypes.UInt;
-			NewField.Variability = FieldVariability.Configurable;
+			NewField.FieldType = FieldTypes.Unsigned;
+			NewField.Variability = FieldVariability.Variable;
 
 			int Counter = 0;
 
@@ -435,7 +435,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (cond.Type)
 			{
-				case SearchType.EqualTo:
+				case SearchType.Equal:
 					if (cond.ValueID != 65535) //check on symbols
 					{
 						if (cond.ValueID == this.ValueID)
@@ -454,7 +454,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					break;
 
 
-				case SearchType.LessThanOrEqualTo:
+				case SearchType.LessEqual:
 					if (FieldData <= (ulong)cond.Value)
 					{
 
@@ -463,7 +463,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.LessThan:
+				case SearchType.Less:
 					if (FieldData < (ulong)cond.Value)
 					{
 
@@ -472,7 +472,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.GreaterThanOrEqualTo:
+				case SearchType.GreaterEqual:
 					if (FieldData >= (ulong)cond.Value)
 					{
 
@@ -481,7 +481,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 					break;
 
-				case SearchType.GreaterThan:
+				case SearchType.Greater:
 					if (FieldData > (ulong)cond.Value)
 					{
 

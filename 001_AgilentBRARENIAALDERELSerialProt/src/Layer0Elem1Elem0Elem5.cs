@@ -192,7 +192,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid == false)
 			{
 				
-				NewDataTransport.TransportType = DataTransport.TransportTypes.INVALID;
+				NewDataTransport.TransportType = DataTransport.TransportTypes.Invalid;
 				return NewDataTransport;
 
 			}
@@ -201,7 +201,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewDataTransport.ID = this.ID;
 			NewDataTransport.Name = "Type";
 			NewDataTransport.Description = "";
-			NewDataTransport.TransportType = DataTransport.TransportTypes.OK;
+			NewDataTransport.TransportType = DataTransport.TransportTypes.Field;
 
 			
 			NewDataTransport.Error = Error;
@@ -324,7 +324,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			FieldInformation NewField = new FieldInformation();
 
 			NewField.FieldType = FieldTypes.Array;
-			NewField.Variability = FieldVariability.Configurable;
+			NewField.Variability = FieldVariability.Variable;
 
 			int Counter = 0;
 
@@ -381,7 +381,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (cond.Type)
 			{
-				case SearchType.EqualTo:
+				case SearchType.Equal:
 					if (cond.ValueID != 65535) //check on symbols
 					{
 						if (cond.ValueID == this.ValueID)

@@ -10,7 +10,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             protected Int32 FieldData = 0;
             public Layer0Elem2Elem4(Variables theVariables) : base(theVariables)
             {
-                DisplayFormat = ProtocolInterface.DisplayTypes.HexaDecimal;
+                DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
             }
 
             protected override void ExecuteActions(byte[] Data, ref Int32 DataPtr, Int32 DataLeft)
@@ -148,12 +148,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
                 return new ProtocolInterface.FieldInformation
                 {
-                    FieldType = ProtocolInterface.FieldTypes.Raw,
-                    Variability = ProtocolInterface.FieldVariability.FixedSize,
+                    FieldType = ProtocolInterface.FieldTypes.Unsigned,
+                    Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = Math.Max((ushort)Length, (ushort)16),
                     MinValue = (Int64)(-Math.Pow(2, 16 - 0 - 1)),
                     MaxValue = (System.UInt64)(Math.Pow(2, 16 - 0 - 1) - 1),
-                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.HexaDecimal, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
+                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
                 };
             }
 
@@ -180,7 +180,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 switch (cond.Type)
                 {
-                    case ProtocolInterface.SearchType.LongEquals:
+                    case ProtocolInterface.SearchType.Equal:
                         // ValueID equal to ushort.MaxValue means no named value was chosen, so the
                         // search falls back to comparing the raw number.
                         if (cond.ValueID != ushort.MaxValue)
@@ -198,25 +198,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrLess:
+                    case ProtocolInterface.SearchType.LessEqual:
                                         if (FieldData <= lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongLess:
+                    case ProtocolInterface.SearchType.Less:
                                         if (FieldData < lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrGreater:
+                    case ProtocolInterface.SearchType.GreaterEqual:
                                         if (FieldData >= lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongGreater:
+                    case ProtocolInterface.SearchType.Greater:
                                         if (FieldData > lCondValue)
                         {
                             return true;

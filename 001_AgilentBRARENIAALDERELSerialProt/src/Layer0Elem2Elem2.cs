@@ -16,7 +16,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem2Elem0(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+         DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
          
       }
 
@@ -86,14 +86,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "Reserved";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -135,8 +135,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       // Unsigned, because the bits are read unsigned: 0 to 2^24 - 1.
-      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)24);
       ++index;
@@ -144,8 +144,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 24.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -167,7 +167,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -179,19 +179,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;

@@ -79,14 +79,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "HdrFC";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -127,8 +127,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)8);
       ++index;
@@ -136,8 +136,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 8.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -159,7 +159,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -171,19 +171,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -253,7 +253,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       public Layer0Elem2Elem3Elem2(Variables theVariables ) : base(theVariables)
       {
-         DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
+         DisplayFormat = ProtocolInterface.DisplayTypes.Binary;
          
       }
 
@@ -322,14 +322,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "Reserved";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -370,8 +370,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)2);
       ++index;
@@ -379,8 +379,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 2.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -402,7 +402,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -414,19 +414,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;
@@ -560,14 +560,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport info = new DataTransport();
       if (!DataValid)
       {
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_UNKNOWN;
+         info.TransportType = DataTransport.TransportTypes.Invalid;
       }
       else
       {
          info.ID = ID;
          info.Name = "DataFC";
          info.Description = "";
-         info.TransportType = DataTransport.TransportTypes.DATA_TRANSPORT_HEADER;
+         info.TransportType = DataTransport.TransportTypes.Field;
          info.Error = Error;
          info.Value = StringFromField(FieldData, Length, Mask, DisplayFormat);
          info.ValueDescription = "";
@@ -608,8 +608,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       public override ProtocolInterface.FieldInformation GetFieldType()
       {
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-      info.FieldType = ProtocolInterface.FieldTypes.UNSIGNED_INT_FIELD;
-      info.Variability = ProtocolInterface.FieldVariability.RESTRICTED_FIELD;
+      info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       info.Length = (ushort)Math.Max(Length, (ushort)12);
       ++index;
@@ -617,8 +617,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MaxValue = (ulong)Math.Pow(2.0, 12.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_BIN;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.DISPLAY_FORMAT_HEX;
+      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
       fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
       return info;
       }
@@ -640,7 +640,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
-         case ProtocolInterface.SearchType.SEARCH_EQUAL:
+         case ProtocolInterface.SearchType.Equal:
             if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
             {
             if (cond.ValueID == ValueID)
@@ -652,19 +652,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                return true;
             }
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS_EQUAL:
+         case ProtocolInterface.SearchType.LessEqual:
             if ((long) FieldData <= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_LESS:
+         case ProtocolInterface.SearchType.Less:
             if ((long) FieldData < searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER_EQUAL:
+         case ProtocolInterface.SearchType.GreaterEqual:
             if ((long) FieldData >= searchValue)
             return true;
             break;
-         case ProtocolInterface.SearchType.SEARCH_GREATER:
+         case ProtocolInterface.SearchType.Greater:
             if ((long) FieldData > searchValue)
                return true;
             break;

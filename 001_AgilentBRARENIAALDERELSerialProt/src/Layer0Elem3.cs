@@ -10,7 +10,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             protected uint FieldData = 0;
             public Layer0Elem3Elem0(Variables theVariables) : base(theVariables)
             {
-                DisplayFormat = ProtocolInterface.DisplayTypes.HexaDecimal;
+                DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
             }
 
             protected override void ExecuteActions(byte[] Data, ref Int32 DataPtr, Int32 DataLeft)
@@ -116,12 +116,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
                 return new ProtocolInterface.FieldInformation
                 {
-                    FieldType = ProtocolInterface.FieldTypes.Counter,
-                    Variability = ProtocolInterface.FieldVariability.FixedSize,
+                    FieldType = ProtocolInterface.FieldTypes.Unsigned,
+                    Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = Math.Max((ushort)Length, (ushort)16),
                     MinValue = (Int32)(0),
                     MaxValue = (System.UInt64)(Math.Pow(2, 16 - 0) - 1),
-                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.HexaDecimal, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
+                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
                 };
             }
 
@@ -147,7 +147,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 long val = (long)(System.UInt64)cond.Value * cond.Sign;
                 switch (cond.Type)
                 {
-                    case ProtocolInterface.SearchType.LongEquals:
+                    case ProtocolInterface.SearchType.Equal:
                         if (cond.ValueID != ushort.MaxValue)
                         {
                             if (cond.ValueID == ValueID)
@@ -163,25 +163,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrLess:
+                    case ProtocolInterface.SearchType.LessEqual:
                                         if (FieldData <= val)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongLess:
+                    case ProtocolInterface.SearchType.Less:
                                         if (FieldData < val)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrGreater:
+                    case ProtocolInterface.SearchType.GreaterEqual:
                                         if (FieldData >= val)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongGreater:
+                    case ProtocolInterface.SearchType.Greater:
                                         if (FieldData > val)
                         {
                             return true;
@@ -366,12 +366,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
                 return new ProtocolInterface.FieldInformation
                 {
-                    FieldType = ProtocolInterface.FieldTypes.Mask,
-                    Variability = ProtocolInterface.FieldVariability.FixedSize,
+                    FieldType = ProtocolInterface.FieldTypes.Unsigned,
+                    Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = Math.Max((ushort)Length, (ushort)1),
                     MinValue = (Int32)(0),
                     MaxValue = (System.UInt64)(Math.Pow(2, 1 - 0) - 1),
-                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.HexaDecimal, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
+                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
                 };
             }
 
@@ -398,7 +398,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 switch (cond.Type)
                 {
-                    case ProtocolInterface.SearchType.LongEquals:
+                    case ProtocolInterface.SearchType.Equal:
                         if (cond.ValueID != ushort.MaxValue)
                         {
                             if (cond.ValueID == ValueID)
@@ -414,25 +414,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrLess:
+                    case ProtocolInterface.SearchType.LessEqual:
                                         if (FieldData <= lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongLess:
+                    case ProtocolInterface.SearchType.Less:
                                         if (FieldData < lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrGreater:
+                    case ProtocolInterface.SearchType.GreaterEqual:
                                         if (FieldData >= lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongGreater:
+                    case ProtocolInterface.SearchType.Greater:
                                         if (FieldData > lCondValue)
                         {
                             return true;
@@ -740,13 +740,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 return new ProtocolInterface.FieldInformation
                 {
-                    FieldType = ProtocolInterface.FieldTypes.Mask,
-                    Variability = ProtocolInterface.FieldVariability.FixedValue,
+                    FieldType = ProtocolInterface.FieldTypes.Unsigned,
+                    Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = lLength,
                     MinValue = (Int32)(0),
                     MaxValue = (System.UInt64)(Math.Pow(2, 2 - 0) - 1),
                     KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[] { new ProtocolInterface.FieldInformation.KnownValueType("3DW header, no data", 0,125, lLength), new ProtocolInterface.FieldInformation.KnownValueType("4DW header, no data", 1,126, lLength), new ProtocolInterface.FieldInformation.KnownValueType("3DW header, with data", 2,127, lLength), new ProtocolInterface.FieldInformation.KnownValueType("4DW header, with data", 3,128, lLength) },
-                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.HexaDecimal , ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
+                    SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex , ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
                 };
             }
 
@@ -771,7 +771,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 switch (cond.Type)
                 {
-                    case ProtocolInterface.SearchType.LongEquals:
+                    case ProtocolInterface.SearchType.Equal:
                         if (cond.ValueID != ushort.MaxValue)
                         {
                             if (cond.ValueID == ValueID)
@@ -787,25 +787,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrLess:
+                    case ProtocolInterface.SearchType.LessEqual:
                                         if (FieldData <= lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongLess:
+                    case ProtocolInterface.SearchType.Less:
                                         if (FieldData < lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongEqualOrGreater:
+                    case ProtocolInterface.SearchType.GreaterEqual:
                                         if (FieldData >= lCondValue)
                         {
                             return true;
                         }
                         break;
-                    case ProtocolInterface.SearchType.LongGreater:
+                    case ProtocolInterface.SearchType.Greater:
                                         if (FieldData > lCondValue)
                         {
                             return true;

@@ -14,7 +14,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem10(Variables theVariables) : base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.ABSOLUTE;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 
 		protected override void ExecuteActions(byte[] Data,ref int DataPtr,int DataLeft)
@@ -74,14 +74,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// Fields not decoded from the packet are reported as not present, with no value.
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.NOTPRESENT);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "Reserved";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.DATA);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -115,8 +115,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			FieldInformation tmp = new FieldInformation();
 			int knownvaluei=0;
-			tmp.FieldType=ProtocolInterface.FieldTypes.UNSIGNED;
-			tmp.Variability=ProtocolInterface.FieldVariability.EXPECTED;
+			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
+			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			// The reported width is at least the fixed 4 bits even if Length is smaller.
 			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(4));
 #pragma warning disable 219
@@ -125,7 +125,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.MinValue=0;
 			// The largest value in 4 bits is 2^4 - 1 = 15.
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 4) - 1);
-			tmp.SupportedDisplayTypes=new DisplayTypes[] {default(ProtocolInterface.DisplayTypes),ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.ABSOLUTE};
+			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
 
@@ -147,7 +147,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Value = (long)(UInt64)(cond.Value) * cond.Sign;
 			switch (cond.Type)
 			{
-				case SearchType.eq:
+				case SearchType.Equal:
 					// Once a named value is chosen, eq compares ValueID and ignores the number.
 					// Only ANY falls back to comparing the raw field value.
 					if (cond.ValueID != (UInt16)(ValidValues.ANY))
@@ -156,16 +156,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					}
 					else if (Convert.ToInt64(FieldData) == Value) return(true);
 					break;
-				case SearchType.le:
+				case SearchType.LessEqual:
 					if (Convert.ToInt64(FieldData) <= Value) return(true);
 					break;
-				case SearchType.lt:
+				case SearchType.Less:
 					if (Convert.ToInt64(FieldData) < Value) return(true);
 					break;
-				case SearchType.ge:
+				case SearchType.GreaterEqual:
 					if (Convert.ToInt64(FieldData) >= Value) return(true);
 					break;
-				case SearchType.gt:
+				case SearchType.Greater:
 					if (Convert.ToInt64(FieldData) > Value) return(true);
 					break;
 				// Other search types, such as not-equal, never match this field.
@@ -266,7 +266,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem11(Variables theVariables) : base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.ABSOLUTE;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 
 		protected override void ExecuteActions(byte[] Data,ref int DataPtr,int DataLeft)
@@ -325,14 +325,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.NOTPRESENT);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "TLP Digest";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.DATA);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -407,8 +407,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			FieldInformation tmp = new FieldInformation();
 			int knownvaluei=0;
-			tmp.FieldType=ProtocolInterface.FieldTypes.UNSIGNED;
-			tmp.Variability=ProtocolInterface.FieldVariability.EXPECTED;
+			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
+			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(1));
 #pragma warning disable 219
 			knownvaluei++;
@@ -422,7 +422,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// agree with ExecuteValue and GetValue.
 			tmp.KnownValues[0]=new FieldInformation.KnownValueType("Absent",0,(UInt16)((ValidValues)(ValidValues.absent)),tmp.Length);
 			tmp.KnownValues[1]=new FieldInformation.KnownValueType("Present",1,(UInt16)((ValidValues)(ValidValues.present)),tmp.Length);
-			tmp.SupportedDisplayTypes=new DisplayTypes[] {default(ProtocolInterface.DisplayTypes),ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.ABSOLUTE};
+			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
 
@@ -443,23 +443,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Value = (long)(UInt64)(cond.Value) * cond.Sign;
 			switch (cond.Type)
 			{
-				case SearchType.eq:
+				case SearchType.Equal:
 					if (cond.ValueID != (UInt16)(ValidValues.ANY))
 					{
 						if (cond.ValueID == ValueID) return(true);
 					}
 					else if (Convert.ToInt64(FieldData) == Value) return(true);
 					break;
-				case SearchType.le:
+				case SearchType.LessEqual:
 					if (Convert.ToInt64(FieldData) <= Value) return(true);
 					break;
-				case SearchType.lt:
+				case SearchType.Less:
 					if (Convert.ToInt64(FieldData) < Value) return(true);
 					break;
-				case SearchType.ge:
+				case SearchType.GreaterEqual:
 					if (Convert.ToInt64(FieldData) >= Value) return(true);
 					break;
-				case SearchType.gt:
+				case SearchType.Greater:
 					if (Convert.ToInt64(FieldData) > Value) return(true);
 					break;
 				default:
@@ -537,7 +537,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem12(Variables theVariables) : base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.ABSOLUTE;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 
 		protected override void ExecuteActions(byte[] Data,ref int DataPtr,int DataLeft)
@@ -593,14 +593,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.NOTPRESENT);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "TLP poisoned";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.DATA);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -672,8 +672,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			FieldInformation tmp = new FieldInformation();
 			int knownvaluei=0;
-			tmp.FieldType=ProtocolInterface.FieldTypes.UNSIGNED;
-			tmp.Variability=ProtocolInterface.FieldVariability.EXPECTED;
+			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
+			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(1));
 #pragma warning disable 219
 			knownvaluei++;
@@ -685,7 +685,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// ExecuteValue.
 			tmp.KnownValues[0]=new FieldInformation.KnownValueType("false",0,(UInt16)((ValidValues)(ValidValues.False)),tmp.Length);
 			tmp.KnownValues[1]=new FieldInformation.KnownValueType("true",1,(UInt16)((ValidValues)(ValidValues.True)),tmp.Length);
-			tmp.SupportedDisplayTypes=new DisplayTypes[] {default(ProtocolInterface.DisplayTypes),ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.ABSOLUTE};
+			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
 
@@ -706,23 +706,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Value = (long)(UInt64)(cond.Value) * cond.Sign;
 			switch (cond.Type)
 			{
-				case SearchType.eq:
+				case SearchType.Equal:
 					if (cond.ValueID != (UInt16)(ValidValues.ANY))
 					{
 						if (cond.ValueID == ValueID) return(true);
 					}
 					else if (Convert.ToInt64(FieldData) == Value) return(true);
 					break;
-				case SearchType.le:
+				case SearchType.LessEqual:
 					if (Convert.ToInt64(FieldData) <= Value) return(true);
 					break;
-				case SearchType.lt:
+				case SearchType.Less:
 					if (Convert.ToInt64(FieldData) < Value) return(true);
 					break;
-				case SearchType.ge:
+				case SearchType.GreaterEqual:
 					if (Convert.ToInt64(FieldData) >= Value) return(true);
 					break;
-				case SearchType.gt:
+				case SearchType.Greater:
 					if (Convert.ToInt64(FieldData) > Value) return(true);
 					break;
 				default:
@@ -784,7 +784,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem13(Variables theVariables) : base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.ABSOLUTE;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 
 		protected override void ExecuteActions(byte[] Data,ref int DataPtr,int DataLeft)
@@ -837,14 +837,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.NOTPRESENT);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "Attr";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.DATA);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -878,8 +878,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			FieldInformation tmp = new FieldInformation();
 			int knownvaluei=0;
-			tmp.FieldType=ProtocolInterface.FieldTypes.UNSIGNED;
-			tmp.Variability=ProtocolInterface.FieldVariability.EXPECTED;
+			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
+			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(2));
 #pragma warning disable 219
 			knownvaluei++;
@@ -887,7 +887,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.MinValue=0;
 			// The largest value in 2 bits is 2^2 - 1 = 3.
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 2) - 1);
-			tmp.SupportedDisplayTypes=new DisplayTypes[] {default(ProtocolInterface.DisplayTypes),ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.ABSOLUTE};
+			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
 
@@ -908,23 +908,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Value = (long)(UInt64)(cond.Value) * cond.Sign;
 			switch (cond.Type)
 			{
-				case SearchType.eq:
+				case SearchType.Equal:
 					if (cond.ValueID != (UInt16)(ValidValues.ANY))
 					{
 						if (cond.ValueID == ValueID) return(true);
 					}
 					else if (Convert.ToInt64(FieldData) == Value) return(true);
 					break;
-				case SearchType.le:
+				case SearchType.LessEqual:
 					if (Convert.ToInt64(FieldData) <= Value) return(true);
 					break;
-				case SearchType.lt:
+				case SearchType.Less:
 					if (Convert.ToInt64(FieldData) < Value) return(true);
 					break;
-				case SearchType.ge:
+				case SearchType.GreaterEqual:
 					if (Convert.ToInt64(FieldData) >= Value) return(true);
 					break;
-				case SearchType.gt:
+				case SearchType.Greater:
 					if (Convert.ToInt64(FieldData) > Value) return(true);
 					break;
 				default:
@@ -986,7 +986,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem14(Variables theVariables) : base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.ABSOLUTE;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 
 		protected override void ExecuteActions(byte[] Data,ref int DataPtr,int DataLeft)
@@ -1040,14 +1040,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.NOTPRESENT);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "Reserved";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.DATA);
+				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -1081,8 +1081,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			FieldInformation tmp = new FieldInformation();
 			int knownvaluei=0;
-			tmp.FieldType=ProtocolInterface.FieldTypes.UNSIGNED;
-			tmp.Variability=ProtocolInterface.FieldVariability.EXPECTED;
+			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
+			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(2));
 #pragma warning disable 219
 			knownvaluei++;
@@ -1090,7 +1090,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.MinValue=0;
 			// The largest value in 2 bits is 2^2 - 1 = 3.
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 2) - 1);
-			tmp.SupportedDisplayTypes=new DisplayTypes[] {default(ProtocolInterface.DisplayTypes),ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.ABSOLUTE};
+			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
 
@@ -1111,23 +1111,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Value = (long)(UInt64)(cond.Value) * cond.Sign;
 			switch (cond.Type)
 			{
-				case SearchType.eq:
+				case SearchType.Equal:
 					if (cond.ValueID != (UInt16)(ValidValues.ANY))
 					{
 						if (cond.ValueID == ValueID) return(true);
 					}
 					else if (Convert.ToInt64(FieldData) == Value) return(true);
 					break;
-				case SearchType.le:
+				case SearchType.LessEqual:
 					if (Convert.ToInt64(FieldData) <= Value) return(true);
 					break;
-				case SearchType.lt:
+				case SearchType.Less:
 					if (Convert.ToInt64(FieldData) < Value) return(true);
 					break;
-				case SearchType.ge:
+				case SearchType.GreaterEqual:
 					if (Convert.ToInt64(FieldData) >= Value) return(true);
 					break;
-				case SearchType.gt:
+				case SearchType.Greater:
 					if (Convert.ToInt64(FieldData) > Value) return(true);
 					break;
 				default:

@@ -15,7 +15,7 @@ public class Layer0Elem3Elem15 : Field
     // The constructor
     public Layer0Elem3Elem15(Variables theVariables) : base(theVariables)
     {
-		this.DisplayFormat = DisplayTypes.Bin;
+		this.DisplayFormat = DisplayTypes.Binary;
 	} // End of Layer0Elem3Elem15 (constructor)
 
 
@@ -88,7 +88,7 @@ public class Layer0Elem3Elem15 : Field
 	
 	if (!this.DataValid)
 	{
-	    Transport.TransportType = DataTransport.TransportTypes.tt_NOTVALID;
+	    Transport.TransportType = DataTransport.TransportTypes.Invalid;
 	    return Transport;
 	}
 	else
@@ -98,7 +98,7 @@ public class Layer0Elem3Elem15 : Field
 	    Transport.ID = 8473285500738928806UL;
 	    Transport.Name = "Reserved";
 	    Transport.Description = "";
-	    Transport.TransportType = DataTransport.TransportTypes.tt_Field;
+	    Transport.TransportType = DataTransport.TransportTypes.Field;
 	    Transport.Error = this.Error;
 	    Transport.Value = GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
 	    Transport.ValueDescription = "";
@@ -147,7 +147,7 @@ public class Layer0Elem3Elem15 : Field
     {
 	FieldInformation myInfo = new FieldInformation();
 	
-	myInfo.FieldType = FieldTypes.Numeric;
+	myInfo.FieldType = FieldTypes.Unsigned;
 	myInfo.Variability = FieldVariability.Constant;
 	
 	// Field length
@@ -156,7 +156,7 @@ public class Layer0Elem3Elem15 : Field
 	// Editing range is -512 to 511, the signed span of 10 bits.
 	myInfo.MinValue = (long)(-Math.Pow(2.0, 9.0));
 	myInfo.MaxValue = (ulong)Math.Pow(2.0, 9.0) - 1;
-	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Dec, DisplayTypes.Hex, DisplayTypes.Bin};
+	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Decimal, DisplayTypes.Hex, DisplayTypes.Binary};
 	
 	
 
@@ -198,7 +198,7 @@ public class Layer0Elem3Elem15 : Field
 	    }
 	break;
 	    
-	case SearchType.LessOrEqual:
+	case SearchType.LessEqual:
 	    if (FieldData <= lvalue) return true;
 	break;
 
@@ -206,7 +206,7 @@ public class Layer0Elem3Elem15 : Field
 	    if (FieldData < lvalue) return true;
 	break;
 
-	case SearchType.GreaterOrEqual:
+	case SearchType.GreaterEqual:
 	    if (FieldData >= lvalue) return true;
 	break;
 	    

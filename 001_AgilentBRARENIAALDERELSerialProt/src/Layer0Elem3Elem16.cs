@@ -15,7 +15,7 @@ public class Layer0Elem3Elem16 : Field
     // The constructor
     public Layer0Elem3Elem16(Variables theVariables) : base(theVariables)
     {
-		this.DisplayFormat = DisplayTypes.Dec;
+		this.DisplayFormat = DisplayTypes.Decimal;
 	} // End of Layer0Elem3Elem16 (constructor)
 
 
@@ -102,7 +102,7 @@ public class Layer0Elem3Elem16 : Field
 	
 	if (!this.DataValid)
 	{
-	    Transport.TransportType = DataTransport.TransportTypes.tt_NOTVALID;
+	    Transport.TransportType = DataTransport.TransportTypes.Invalid;
 	    return Transport;
 	}
 	else
@@ -111,7 +111,7 @@ public class Layer0Elem3Elem16 : Field
 	    Transport.ID = 8473285500738928807UL;
 	    Transport.Name = "Length";
 	    Transport.Description = "";
-	    Transport.TransportType = DataTransport.TransportTypes.tt_Field;
+	    Transport.TransportType = DataTransport.TransportTypes.Field;
 	    Transport.Error = this.Error;
 	    Transport.Value = GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
 	    Transport.ValueDescription = "";
@@ -159,7 +159,7 @@ public class Layer0Elem3Elem16 : Field
     {
 	FieldInformation myInfo = new FieldInformation();
 	
-	myInfo.FieldType = FieldTypes.Numeric;
+	myInfo.FieldType = FieldTypes.Unsigned;
 	myInfo.Variability = FieldVariability.Constant;
 	
 	// Field length
@@ -168,7 +168,7 @@ public class Layer0Elem3Elem16 : Field
 	// Editing range is the unsigned 10 bits, 0 to 1023, so the 1024 substituted for 0 lies outside it.
 	myInfo.MinValue = (long)0;
 	myInfo.MaxValue = (ulong)Math.Pow(2.0, 10.0) - 1;
-	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Dec, DisplayTypes.Hex, DisplayTypes.Bin};
+	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Decimal, DisplayTypes.Hex, DisplayTypes.Binary};
 	
 	
 
@@ -208,7 +208,7 @@ public class Layer0Elem3Elem16 : Field
 	    }
 	break;
 	    
-	case SearchType.LessOrEqual:
+	case SearchType.LessEqual:
 	    if (FieldData <= lvalue) return true;
 	break;
 
@@ -216,7 +216,7 @@ public class Layer0Elem3Elem16 : Field
 	    if (FieldData < lvalue) return true;
 	break;
 
-	case SearchType.GreaterOrEqual:
+	case SearchType.GreaterEqual:
 	    if (FieldData >= lvalue) return true;
 	break;
 	    

@@ -13,7 +13,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
     // The constructor
     public Layer0Elem3Elem17Elem0Elem0(Variables theVariables) : base(theVariables)
     {
-		this.DisplayFormat = DisplayTypes.Dec;
+		this.DisplayFormat = DisplayTypes.Decimal;
 	} // End of Layer0Elem3Elem17Elem0Elem0 (constructor)
 
 
@@ -80,7 +80,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
 	
 	if (!this.DataValid)
 	{
-	    Transport.TransportType = DataTransport.TransportTypes.tt_NOTVALID;
+	    Transport.TransportType = DataTransport.TransportTypes.Invalid;
 	    return Transport;
 	}
 	else
@@ -89,7 +89,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
 	    Transport.ID = 8473285500738928810UL;
 	    Transport.Name = "Bus Number (Requester)";
 	    Transport.Description = "";
-	    Transport.TransportType = DataTransport.TransportTypes.tt_Field;
+	    Transport.TransportType = DataTransport.TransportTypes.Field;
 	    Transport.Error = this.Error;
 	    Transport.Value = GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
 	    Transport.ValueDescription = "";
@@ -137,7 +137,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
     {
 	FieldInformation myInfo = new FieldInformation();
 	
-	myInfo.FieldType = FieldTypes.HexString;
+	myInfo.FieldType = FieldTypes.Unsigned;
 	myInfo.Variability = FieldVariability.Constant;
 	
 	// Field length
@@ -146,7 +146,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
 	myInfo.MinValue = 0;
 	// Range 0 to 255.
 	myInfo.MaxValue = (ulong)Math.Pow(2.0, 8.0) - 1;
-	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Dec, DisplayTypes.Hex, DisplayTypes.Bin};
+	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Decimal, DisplayTypes.Hex, DisplayTypes.Binary};
 	
 	
 
@@ -186,7 +186,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
 	    }
 	break;
 	    
-	case SearchType.LessOrEqual:
+	case SearchType.LessEqual:
 	    if (FieldData <= lvalue) return true;
 	break;
 
@@ -194,7 +194,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
 	    if (FieldData < lvalue) return true;
 	break;
 
-	case SearchType.GreaterOrEqual:
+	case SearchType.GreaterEqual:
 	    if (FieldData >= lvalue) return true;
 	break;
 	    

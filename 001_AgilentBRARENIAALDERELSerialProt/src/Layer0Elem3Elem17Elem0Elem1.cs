@@ -14,7 +14,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
     // The constructor
     public Layer0Elem3Elem17Elem0Elem1(Variables theVariables) : base(theVariables)
     {
-		this.DisplayFormat = DisplayTypes.Dec;
+		this.DisplayFormat = DisplayTypes.Decimal;
 	} // End of Layer0Elem3Elem17Elem0Elem1 (constructor)
 
 
@@ -79,7 +79,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	
 	if (!this.DataValid)
 	{
-	    Transport.TransportType = DataTransport.TransportTypes.tt_NOTVALID;
+	    Transport.TransportType = DataTransport.TransportTypes.Invalid;
 	    return Transport;
 	}
 	else
@@ -88,7 +88,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	    Transport.ID = 8473285500738928811UL;
 	    Transport.Name = "Device Number (Requester)";
 	    Transport.Description = "";
-	    Transport.TransportType = DataTransport.TransportTypes.tt_Field;
+	    Transport.TransportType = DataTransport.TransportTypes.Field;
 	    Transport.Error = this.Error;
 	    Transport.Value = GlobalFunctions.StringFromField(this.FieldData, this.Length, this.Mask, this.DisplayFormat);
 	    Transport.ValueDescription = "";
@@ -136,7 +136,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
     {
 	FieldInformation myInfo = new FieldInformation();
 	
-	myInfo.FieldType = FieldTypes.HexString;
+	myInfo.FieldType = FieldTypes.Unsigned;
 	myInfo.Variability = FieldVariability.Constant;
 	
 	// Field length
@@ -145,7 +145,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	myInfo.MinValue = 0;
 	// Range 0 to 31.
 	myInfo.MaxValue = (ulong)Math.Pow(2.0, 5.0) - 1;
-	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Dec, DisplayTypes.Hex, DisplayTypes.Bin};
+	myInfo.SupportedDisplayTypes = new DisplayTypes[3] {DisplayTypes.Decimal, DisplayTypes.Hex, DisplayTypes.Binary};
 	
 	
 
@@ -185,7 +185,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	    }
 	break;
 	    
-	case SearchType.LessOrEqual:
+	case SearchType.LessEqual:
 	    if (FieldData <= lvalue) return true;
 	break;
 
@@ -193,7 +193,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	    if (FieldData < lvalue) return true;
 	break;
 
-	case SearchType.GreaterOrEqual:
+	case SearchType.GreaterEqual:
 	    if (FieldData >= lvalue) return true;
 	break;
 	    

@@ -24,7 +24,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			Typ = 8473285500738928820;
 			DataValid = false;
-			displayType = ProtocolInterface.DisplayTypes.Hexadecimal;
+			displayType = ProtocolInterface.DisplayTypes.Hex;
 			Error = "";
 
 			// Bus, device, function in this order: the bus sets CompID, the others OR into it.
@@ -157,7 +157,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return dt;
 			}
 
-			dt.TransportType = DataTransport.TransportTypes.Compound;
+			dt.TransportType = DataTransport.TransportTypes.Group;
 			dt.Value = GlobalFunctions.StringFromField(FieldData, 16, null, displayType);
 			dt.ValueDescription = null;
 			dt.Error = "";
@@ -190,10 +190,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					case ProtocolInterface.SearchType.Less:
 						if (FieldData < (ulong)cond.Value) return true;
 						break;
-					case ProtocolInterface.SearchType.GreatEqual:
+					case ProtocolInterface.SearchType.GreaterEqual:
 						if (FieldData >= (ulong)cond.Value) return true;
 						break;
-					case ProtocolInterface.SearchType.Great:
+					case ProtocolInterface.SearchType.Greater:
 						if (FieldData > (ulong)cond.Value) return true;
 						break;
 				}
@@ -214,7 +214,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			Field.FieldType = ProtocolInterface.FieldTypes.Compound;
 			Field.Variability = ProtocolInterface.FieldVariability.Variable;
-			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hexadecimal, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal };
+			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal };
 			Field.MinValue = 0;
 			Field.MaxValue = ((ulong)4294967295u);
 			return Field;

@@ -69,7 +69,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				theNode.ID = 8473285500738928824;
 				theNode.Name =  "Reserved";
 				theNode.Description = "";
-				theNode.TransportType = DataTransport.TransportTypes.Data;
+				theNode.TransportType = DataTransport.TransportTypes.Field;
 				theNode.Error = this.Error;
 				theNode.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				theNode.ValueDescription = "";
@@ -100,13 +100,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-			info.FieldType = ProtocolInterface.FieldTypes.Integer;
+			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			// Reports a width of at least four bits, even if Length was left smaller.
 			info.Length = Math.Max((ushort)Length, (ushort)4);
 			info.MinValue = (ulong)(0);
 			info.MaxValue =  (ulong)(Math.Pow(2, 4) - 1);
-			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Unsigned,
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Decimal,
 				ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary };
 			return info;
 		}

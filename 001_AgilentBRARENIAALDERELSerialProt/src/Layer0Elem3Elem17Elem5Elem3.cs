@@ -62,7 +62,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				theNode.ID = 8473285500738928826;
 				theNode.Name =  "Register Number";
 				theNode.Description = "";
-				theNode.TransportType = DataTransport.TransportTypes.Data;
+				theNode.TransportType = DataTransport.TransportTypes.Field;
 				theNode.Error = this.Error;
 				theNode.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				theNode.ValueDescription = "";
@@ -93,13 +93,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-			info.FieldType = ProtocolInterface.FieldTypes.Integer;
+			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			// Reports a width of at least six bits, even if Length is smaller.
 			info.Length = Math.Max((ushort)Length, (ushort)6);
 			info.MinValue = (ulong)(0);
 			info.MaxValue =  (ulong)(Math.Pow(2, 6) - 1);
-			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Unsigned,
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Decimal,
 				ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary };
 			return info;
 		}

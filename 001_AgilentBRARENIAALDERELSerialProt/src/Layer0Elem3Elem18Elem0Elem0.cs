@@ -14,7 +14,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public Layer0Elem3Elem18Elem0Elem0(Variables theVariables)
 			: base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.Unsigned;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -67,7 +67,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				theNode.ID = 8473285500738928830;
 				theNode.Name =  "Bus Number (Requester)";
 				theNode.Description = "";
-				theNode.TransportType = DataTransport.TransportTypes.Data;
+				theNode.TransportType = DataTransport.TransportTypes.Field;
 				theNode.Error = this.Error;
 				theNode.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				theNode.ValueDescription = "";
@@ -98,13 +98,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-			info.FieldType = ProtocolInterface.FieldTypes.Integer;
+			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			// Reports a width of at least eight bits, even if Length is smaller.
 			info.Length = Math.Max((ushort)Length, (ushort)8);
 			info.MinValue = (ulong)(0);
 			info.MaxValue =  (ulong)(Math.Pow(2, 8) - 1);
-			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Unsigned,
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Decimal,
 				ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary };
 			return info;
 		}

@@ -17,7 +17,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
     public Layer0Elem3Elem18Elem2(Variables theVariables) : base(theVariables)
     {
-      DisplayFormat = ProtocolInterface.DisplayTypes.Default;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Automatic;
     }
 
     protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -132,7 +132,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport field = new DataTransport();
       if (DataValid == false)
       {
-        field.TransportType = DataTransport.TransportTypes.NA;
+        field.TransportType = DataTransport.TransportTypes.Invalid;
         return field;
       }
 
@@ -140,7 +140,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       field.ID = 8473285500738928834;
       field.Name = "Message Code";
       field.Description = "";
-      field.TransportType = DataTransport.TransportTypes.value;
+      field.TransportType = DataTransport.TransportTypes.Field;
       field.Error = Error;
       field.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
       field.ValueDescription = "";
@@ -261,8 +261,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
       ProtocolInterface.FieldInformation returnValue = new ProtocolInterface.FieldInformation ();
-      returnValue.FieldType = ProtocolInterface.FieldTypes.Numeric;
-      returnValue.Variability = ProtocolInterface.FieldVariability.Static;
+      returnValue.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      returnValue.Variability = ProtocolInterface.FieldVariability.Constant;
 
       int curExit = 0;
       // The reported length is never below 8, even if Length is currently smaller.
@@ -329,7 +329,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         returnValue.KnownValues[25] = new ProtocolInterface.FieldInformation.KnownValueType("Attention_Button_Pressed",72,222,(long)returnValue.Length);
       returnValue.SupportedDisplayTypes = 
         new ProtocolInterface.DisplayTypes[]{
-        ProtocolInterface.DisplayTypes.Default,
+        ProtocolInterface.DisplayTypes.Automatic,
         ProtocolInterface.DisplayTypes.Decimal,
         ProtocolInterface.DisplayTypes.Hex};
 
@@ -355,7 +355,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       Int64 val = (Int64)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
       {
-        case ProtocolInterface.SearchType.equal: 
+        case ProtocolInterface.SearchType.Equal: 
           // A search by known value compares ValueIDs, so the names resolve through ExecuteValue
           // rather than through raw numbers.
           if (cond.ValueID != 65535)
@@ -366,19 +366,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
           else if ((Int64)FieldData == val)
             return true;
           break;
-        case ProtocolInterface.SearchType.greater_equal: 
+        case ProtocolInterface.SearchType.GreaterEqual: 
           if ((Int64)FieldData >= val)
             return true;
           break;
-        case ProtocolInterface.SearchType.greater: 
+        case ProtocolInterface.SearchType.Greater: 
           if ((Int64)FieldData > val)
             return true;
           break;
-        case ProtocolInterface.SearchType.less_equal: 
+        case ProtocolInterface.SearchType.LessEqual: 
           if ((Int64)FieldData <= val)
             return true;
           break;
-        case ProtocolInterface.SearchType.less: 
+        case ProtocolInterface.SearchType.Less: 
           if ((Int64)FieldData < val)
             return true;
           break;

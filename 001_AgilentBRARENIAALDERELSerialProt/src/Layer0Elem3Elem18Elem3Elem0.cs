@@ -17,7 +17,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
     public Layer0Elem3Elem18Elem3Elem0(Variables theVariables) : base(theVariables)
     {
-      DisplayFormat = ProtocolInterface.DisplayTypes.Default;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Automatic;
     }
 
     protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -68,14 +68,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport field = new DataTransport();
       if (DataValid == false)
       {
-        field.TransportType = DataTransport.TransportTypes.NA;
+        field.TransportType = DataTransport.TransportTypes.Invalid;
         return field;
       }
 
       field.ID = 8473285500738928862;
       field.Name = "Reserved";
       field.Description = "";
-      field.TransportType = DataTransport.TransportTypes.value;
+      field.TransportType = DataTransport.TransportTypes.Field;
       field.Error = Error;
       field.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
       field.ValueDescription = "";
@@ -114,8 +114,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
       ProtocolInterface.FieldInformation returnValue = new ProtocolInterface.FieldInformation ();
-      returnValue.FieldType = ProtocolInterface.FieldTypes.Bits;
-      returnValue.Variability = ProtocolInterface.FieldVariability.Static;
+      returnValue.FieldType = ProtocolInterface.FieldTypes.Array;
+      returnValue.Variability = ProtocolInterface.FieldVariability.Constant;
 
       int curExit = 0;
       returnValue.Length = (ushort)System.Math.Max(Length, 64);
@@ -127,7 +127,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       returnValue.MaxValue = 8;
       returnValue.SupportedDisplayTypes = 
         new ProtocolInterface.DisplayTypes[]{
-        ProtocolInterface.DisplayTypes.Default,
+        ProtocolInterface.DisplayTypes.Automatic,
         ProtocolInterface.DisplayTypes.Binary,
         ProtocolInterface.DisplayTypes.Hex};
 
@@ -151,7 +151,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       switch (cond.Type)
       {
-        case ProtocolInterface.SearchType.equal: 
+        case ProtocolInterface.SearchType.Equal: 
           if (cond.ValueID != 65535)
           {
             if (cond.ValueID == ValueID)
@@ -160,17 +160,17 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
           else if (GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat) == (string)cond.Value)
             return true;
           break;
-        case ProtocolInterface.SearchType.starts_with: 
+        case ProtocolInterface.SearchType.BeginsWith: 
           // The search text is used as a regular expression, not escaped. Characters such as '.'
           // or '(' act as pattern syntax, and an invalid pattern makes IsMatch throw.
           if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), "^" + (string)cond.Value))
             return true;
           break;
-        case ProtocolInterface.SearchType.ends_with: 
+        case ProtocolInterface.SearchType.EndsWith: 
           if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), (string)cond.Value + "$"))
             return true;
           break;
-        case ProtocolInterface.SearchType.contains: 
+        case ProtocolInterface.SearchType.Contains: 
           if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), (string)cond.Value))
             return true;
           break;

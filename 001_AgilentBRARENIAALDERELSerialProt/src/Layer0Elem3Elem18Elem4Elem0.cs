@@ -16,7 +16,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
     public Layer0Elem3Elem18Elem4Elem0(Variables theVariables) : base(theVariables)
     {
-      DisplayFormat = ProtocolInterface.DisplayTypes.Default;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Automatic;
     }
 
     protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -74,14 +74,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport field = new DataTransport();
       if (DataValid == false)
       {
-        field.TransportType = DataTransport.TransportTypes.NA;
+        field.TransportType = DataTransport.TransportTypes.Invalid;
         return field;
       }
 
       field.ID = 8473285500738928864;
       field.Name = "Address";
       field.Description = "";
-      field.TransportType = DataTransport.TransportTypes.value;
+      field.TransportType = DataTransport.TransportTypes.Field;
       field.Error = Error;
       field.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
       field.ValueDescription = "";
@@ -120,8 +120,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
       ProtocolInterface.FieldInformation returnValue = new ProtocolInterface.FieldInformation ();
-      returnValue.FieldType = ProtocolInterface.FieldTypes.Address;
-      returnValue.Variability = ProtocolInterface.FieldVariability.Static;
+      returnValue.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+      returnValue.Variability = ProtocolInterface.FieldVariability.Constant;
 
       int curExit = 0;
       returnValue.Length = (ushort)System.Math.Max(Length, 64);
@@ -132,7 +132,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       returnValue.MaxValue = ulong.MaxValue;
       returnValue.SupportedDisplayTypes = 
         new ProtocolInterface.DisplayTypes[]{
-        ProtocolInterface.DisplayTypes.Default,
+        ProtocolInterface.DisplayTypes.Automatic,
         ProtocolInterface.DisplayTypes.Decimal,
         ProtocolInterface.DisplayTypes.Hex};
 
@@ -156,7 +156,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       // These are plain unsigned comparisons with no Sign factor, unlike the message code field.
       switch (cond.Type)
       {
-        case ProtocolInterface.SearchType.equal: 
+        case ProtocolInterface.SearchType.Equal: 
           if (cond.ValueID != 65535)
           {
             if (cond.ValueID == ValueID)
@@ -165,19 +165,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
           else if (FieldData == (ulong)cond.Value)
             return true;
           break;
-        case ProtocolInterface.SearchType.greater_equal: 
+        case ProtocolInterface.SearchType.GreaterEqual: 
           if (FieldData >= (ulong)cond.Value)
             return true;
           break;
-        case ProtocolInterface.SearchType.greater: 
+        case ProtocolInterface.SearchType.Greater: 
           if (FieldData > (ulong)cond.Value)
             return true;
           break;
-        case ProtocolInterface.SearchType.less_equal: 
+        case ProtocolInterface.SearchType.LessEqual: 
           if (FieldData <= (ulong)cond.Value)
             return true;
           break;
-        case ProtocolInterface.SearchType.less: 
+        case ProtocolInterface.SearchType.Less: 
           if (FieldData < (ulong)cond.Value)
             return true;
           break;

@@ -19,7 +19,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 	public Layer0Elem3Elem18Elem6Elem0(Variables theVariables)
 	    : base(theVariables)
     {
- 		DisplayFormat = ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL; 
+ 		DisplayFormat = ProtocolInterface.DisplayTypes.Decimal; 
 	}  // constructor
 	#endregion 
 	
@@ -89,13 +89,13 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 	public override DataTransport GetVisual()
 	{
 		DataTransport Result = new DataTransport();
-		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.INVALID;
+		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
 			Result.ID = 0X75972845000300E8;
 			Result.Name = "Reserved";
 			Result.Description = "";
-			Result.TransportType = DataTransport.TransportTypes.FIELD;
+			Result.TransportType = DataTransport.TransportTypes.Field;
 			Result.Error = Error;
 			Result.Value = GlobalFunctions.StringFromField(FieldData,Length, Mask, DisplayFormat);
 			Result.ValueDescription = "";
@@ -140,8 +140,8 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 	public override ProtocolInterface.FieldInformation GetFieldType()
 	{
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
-		Result.FieldType = ProtocolInterface.FieldTypes.CONSTANT;
-		Result.Variability = ProtocolInterface.FieldVariability.WRITEABLE;
+		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+		Result.Variability = ProtocolInterface.FieldVariability.Variable;
 		int Count = 0;
 		Result.Length = Math.Max(Length,16); 
 		Count++;
@@ -149,7 +149,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 		// unsigned.
 		Result.MinValue = (long) -Math.Pow(2, 16-1);
 		Result.MaxValue = (ulong) Math.Pow(2, 16-1)-1; 
-		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL,ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.HEX};
+		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.Decimal,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex};
 		return Result;
 	} // GetFieldType()
 
@@ -168,7 +168,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 		long xValue = (long)((ulong)(cond.Value)) * cond.Sign;
 		switch(cond.Type)
 		{
-			case ProtocolInterface.SearchType.SAME: {
+			case ProtocolInterface.SearchType.Equal: {
 				// A search on a known value compares value IDs and not raw bits. 0xFFFF means a
 				// raw numeric comparison.
 				if(cond.ValueID != 0XFFFF) // known value
@@ -178,19 +178,19 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 				else if(FieldData == xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GTE: {
+			case ProtocolInterface.SearchType.GreaterEqual: {
 				if(FieldData >= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GT: {
+			case ProtocolInterface.SearchType.Greater: {
 				if(FieldData > xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LTE: {
+			case ProtocolInterface.SearchType.LessEqual: {
 				if(FieldData <= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LT: {
+			case ProtocolInterface.SearchType.Less: {
 				if(FieldData < xValue) return true ;
 				break;
 			}

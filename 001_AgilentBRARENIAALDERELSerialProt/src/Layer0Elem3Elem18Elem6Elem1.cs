@@ -19,7 +19,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 	public Layer0Elem3Elem18Elem6Elem1(Variables theVariables)
 	    : base(theVariables)
 	{
-		DisplayFormat = ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL; 
+		DisplayFormat = ProtocolInterface.DisplayTypes.Decimal; 
 	} // constructor
 	#endregion 
 	#region Internal methods
@@ -80,13 +80,13 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 	public override DataTransport GetVisual()
 	{
 		DataTransport Result = new DataTransport();
-		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.INVALID;
+		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
 			Result.ID = 0X75972845000300E9;
 			Result.Name = "Vendor ID";
 			Result.Description = "";
-			Result.TransportType = DataTransport.TransportTypes.FIELD;
+			Result.TransportType = DataTransport.TransportTypes.Field;
 			Result.Error = Error;
 			Result.Value = GlobalFunctions.StringFromField(FieldData,Length, Mask, DisplayFormat);
 			Result.ValueDescription = "";
@@ -141,8 +141,8 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 	public override ProtocolInterface.FieldInformation GetFieldType()
 	{
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
-		Result.FieldType = ProtocolInterface.FieldTypes.CONSTANT;
-		Result.Variability = ProtocolInterface.FieldVariability.WRITEABLE;
+		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+		Result.Variability = ProtocolInterface.FieldVariability.Variable;
 		int Count = 0;
 		Result.Length = Math.Max(Length,16); 
 		Count++;
@@ -154,7 +154,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 		// The raw value 0x15B4 pairs with ID 0xEC. This is the same pair that ExecuteValue and
 		// Value1.Check use.
 		Result.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Agilent Technologies", (object)(0X15B4), 0XEC, (long)Result.Length); 
-		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL,ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.HEX};
+		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.Decimal,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex};
 		return Result;
 	}  // GetFieldType()
 
@@ -171,7 +171,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 		long xValue = (long)((ulong)(cond.Value)) * cond.Sign;
 		switch(cond.Type)
 		{
-			case ProtocolInterface.SearchType.SAME: {
+			case ProtocolInterface.SearchType.Equal: {
 				if(cond.ValueID != 0XFFFF) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
@@ -179,19 +179,19 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 				else if(FieldData == xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GTE: {
+			case ProtocolInterface.SearchType.GreaterEqual: {
 				if(FieldData >= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GT: {
+			case ProtocolInterface.SearchType.Greater: {
 				if(FieldData > xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LTE: {
+			case ProtocolInterface.SearchType.LessEqual: {
 				if(FieldData <= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LT: {
+			case ProtocolInterface.SearchType.Less: {
 				if(FieldData < xValue) return true ;
 				break;
 			}

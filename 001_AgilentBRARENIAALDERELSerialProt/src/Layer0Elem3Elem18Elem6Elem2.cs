@@ -19,7 +19,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 	public Layer0Elem3Elem18Elem6Elem2(Variables theVariables)
 	    : base(theVariables)
     {
- 		DisplayFormat = ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL; 
+ 		DisplayFormat = ProtocolInterface.DisplayTypes.Decimal; 
 	}  // constructor
 	#endregion 
 	
@@ -80,13 +80,13 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 	public override DataTransport GetVisual()
 	{
 		DataTransport Result = new DataTransport();
-		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.INVALID;
+		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
 			Result.ID = 0X75972845000300EB;
 			Result.Name = "Vendor defined";
 			Result.Description = "";
-			Result.TransportType = DataTransport.TransportTypes.FIELD;
+			Result.TransportType = DataTransport.TransportTypes.Field;
 			Result.Error = Error;
 			Result.Value = GlobalFunctions.StringFromField(FieldData,Length, Mask, DisplayFormat);
 			Result.ValueDescription = "";
@@ -131,15 +131,15 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 	public override ProtocolInterface.FieldInformation GetFieldType()
 	{
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
-		Result.FieldType = ProtocolInterface.FieldTypes.DEFAULT;
-		Result.Variability = ProtocolInterface.FieldVariability.WRITEABLE;
+		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+		Result.Variability = ProtocolInterface.FieldVariability.Variable;
 		int Count = 0;
 		Result.Length = Math.Max(Length,32); 
 		Count++;
 		// Bounds are the signed 32-bit range, -2147483648 to 2147483647.
 		Result.MinValue = (long) -Math.Pow(2, 32-1);
 		Result.MaxValue = (ulong) Math.Pow(2, 32-1)-1; 
-		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL,ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.HEX};
+		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.Decimal,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex};
 		return Result;
 	}  // GetFieldType()
 
@@ -158,7 +158,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 		long xValue = (long)((ulong)(cond.Value)) * cond.Sign;
 		switch(cond.Type)
 		{
-			case ProtocolInterface.SearchType.SAME: {
+			case ProtocolInterface.SearchType.Equal: {
 				if(cond.ValueID != 0XFFFF) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
@@ -166,19 +166,19 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 				else if(FieldData == xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GTE: {
+			case ProtocolInterface.SearchType.GreaterEqual: {
 				if(FieldData >= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GT: {
+			case ProtocolInterface.SearchType.Greater: {
 				if(FieldData > xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LTE: {
+			case ProtocolInterface.SearchType.LessEqual: {
 				if(FieldData <= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LT: {
+			case ProtocolInterface.SearchType.Less: {
 				if(FieldData < xValue) return true ;
 				break;
 			}

@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         private string Error;
         private UInt32 FieldData = 0;
         bool DataValid = false;
-        ProtocolInterface.DisplayTypes displayType = ProtocolInterface.DisplayTypes.DISPTYPE_BIN;
+        ProtocolInterface.DisplayTypes displayType = ProtocolInterface.DisplayTypes.Binary;
 
         public Layer0Elem3Elem19Elem0(Variables theVariables)
             : base(theVariables)
@@ -21,7 +21,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Typ = 0x75972845000300EDUL;
 
             DataValid = false;
-            displayType = ProtocolInterface.DisplayTypes.DISPTYPE_BIN;
+            displayType = ProtocolInterface.DisplayTypes.Binary;
 
             Error = "";
             Elems = new Element[3];
@@ -178,10 +178,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (DataValid == false)
             {
-                Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_EMPTY;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
                 return Result;
             }
-            Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_COMPLEX;
+            Result.TransportType = DataTransport.TransportTypes.Group;
             // The value is shown as 16 bits wide.
             Result.Value = GlobalFunctions.StringFromField(FieldData, 16, null, displayType);
             Result.ValueDescription = null;
@@ -209,19 +209,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             if ((cond.Value is ulong) == false) return false;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.ST_EQUALS:
+                case ProtocolInterface.SearchType.Equal:
                     if (FieldData == (UInt64)cond.Value) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_LOWEREQUAL:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData <= (UInt64)cond.Value) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_LOWERTHAN:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData < (UInt64)cond.Value) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATEREQUAL:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData >= (UInt64)cond.Value) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATERTHAN:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData > (UInt64)cond.Value) return true;
                     break;
             }
@@ -239,9 +239,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override ProtocolInterface.FieldInformation GetFieldType()
         {
             ProtocolInterface.FieldInformation field = new ProtocolInterface.FieldInformation();
-            field.FieldType = ProtocolInterface.FieldTypes.FDT_COMPLEX;
-            field.Variability = ProtocolInterface.FieldVariability.FV_VARIABLE;
-            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.DISPTYPE_BIN, ProtocolInterface.DisplayTypes.DISPTYPE_DEC, ProtocolInterface.DisplayTypes.DISPTYPE_HEX };
+            field.FieldType = ProtocolInterface.FieldTypes.Compound;
+            field.Variability = ProtocolInterface.FieldVariability.Variable;
+            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex };
             field.MinValue = 0;
             // MaxValue covers the full 32-bit range of FieldData.
             field.MaxValue = 0xFFFFFFFF;

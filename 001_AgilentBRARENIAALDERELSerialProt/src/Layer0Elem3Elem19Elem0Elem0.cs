@@ -18,7 +18,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 	public Layer0Elem3Elem19Elem0Elem0(Variables theVariables)
 	    : base(theVariables)
     {
- 		DisplayFormat = ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL; 
+ 		DisplayFormat = ProtocolInterface.DisplayTypes.Decimal; 
 	}  // constructor
 	#endregion 
 	
@@ -82,13 +82,13 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 	public override DataTransport GetVisual()
 	{
 		DataTransport Result = new DataTransport();
-		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.INVALID;
+		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
 			Result.ID = 0X75972845000300EE;
 			Result.Name = "Bus Number (Completer)";
 			Result.Description = "";
-			Result.TransportType = DataTransport.TransportTypes.FIELD;
+			Result.TransportType = DataTransport.TransportTypes.Field;
 			Result.Error = Error;
 			Result.Value = GlobalFunctions.StringFromField(FieldData,Length, Mask, DisplayFormat);
 			Result.ValueDescription = "";
@@ -133,15 +133,15 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 	public override ProtocolInterface.FieldInformation GetFieldType()
 	{
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
-		Result.FieldType = ProtocolInterface.FieldTypes.INTEGER;
-		Result.Variability = ProtocolInterface.FieldVariability.WRITEABLE;
+		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+		Result.Variability = ProtocolInterface.FieldVariability.Variable;
 		int Count = 0;
 		Result.Length = Math.Max(Length,8); 
 		Count++;
 		Result.MinValue = (long) 0;
 		// Unsigned range 0 to 255.
 		Result.MaxValue = (ulong) Math.Pow(2, 8)-1; 
-		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.UNSIGNED_DECIMAL,ProtocolInterface.DisplayTypes.BINARY,ProtocolInterface.DisplayTypes.HEX};
+		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.Decimal,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex};
 		return Result;
 	}  // GetFieldType()
 
@@ -158,7 +158,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 		long xValue = (long)((ulong)(cond.Value)) * cond.Sign;
 		switch(cond.Type)
 		{
-			case ProtocolInterface.SearchType.SAME: {
+			case ProtocolInterface.SearchType.Equal: {
 				if(cond.ValueID != 0XFFFF) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
@@ -166,19 +166,19 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 				else if((long)((ulong)FieldData) == xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GTE: {
+			case ProtocolInterface.SearchType.GreaterEqual: {
 				if((long)((ulong)FieldData) >= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.GT: {
+			case ProtocolInterface.SearchType.Greater: {
 				if((long)((ulong)FieldData) > xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LTE: {
+			case ProtocolInterface.SearchType.LessEqual: {
 				if((long)((ulong)FieldData) <= xValue) return true ;
 				break;
 			}
-			case ProtocolInterface.SearchType.LT: {
+			case ProtocolInterface.SearchType.Less: {
 				if((long)((ulong)FieldData) < xValue) return true ;
 				break;
 			}

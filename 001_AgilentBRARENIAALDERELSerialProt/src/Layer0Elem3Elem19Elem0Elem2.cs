@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         public Layer0Elem3Elem19Elem0Elem2(Variables theVariables) : base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.DISPTYPE_BIN;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Binary;
         }
 
 
@@ -80,14 +80,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (DataValid == false)
             {
-                Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_EMPTY;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
                 return Result;
             }
 
             Result.ID = 0x75972845000300F0;
             Result.Name = "Function Number (Completer)";
             Result.Description = "";
-            Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_SIMPLE;
+            Result.TransportType = DataTransport.TransportTypes.Field;
             Result.Error = Error;
             Result.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             Result.ValueDescription = "";
@@ -125,13 +125,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             ProtocolInterface.FieldInformation field = new ProtocolInterface.FieldInformation();
 
-            field.FieldType = ProtocolInterface.FieldTypes.FDT_SIMPLE;
-            field.Variability = ProtocolInterface.FieldVariability.FV_CONSTANT;
+            field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            field.Variability = ProtocolInterface.FieldVariability.Constant;
             field.Length = Math.Max((UInt16)Length, (UInt16)3);
             field.MinValue = 0;
             // Highest 3-bit value is 2^3 - 1 = 7.
             field.MaxValue = (UInt64)(Math.Pow(2, 3) - 1);
-            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.DISPTYPE_BIN, ProtocolInterface.DisplayTypes.DISPTYPE_DEC, ProtocolInterface.DisplayTypes.DISPTYPE_HEX };
+            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex };
 
             return field;
 
@@ -153,7 +153,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Int64 LocalValue = (Int64)(UInt64)cond.Value * cond.Sign;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.ST_EQUALS:
+                case ProtocolInterface.SearchType.Equal:
                         // 0xFFFF in ValueID means no named value was picked, so the raw number is
                         // compared instead.
                         if (cond.ValueID != 0xFFFF)
@@ -163,16 +163,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         else                        
                             if (FieldData == LocalValue) return true;                
                     break;
-                case ProtocolInterface.SearchType.ST_LOWEREQUAL:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData <= LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_LOWERTHAN:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData < LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATEREQUAL:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData >= LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATERTHAN:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData > LocalValue) return true;
                     break;
             }

@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem19Elem1(Variables theVariables)
             : base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.DISPTYPE_HEX;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
         }
 
 
@@ -88,14 +88,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (DataValid == false)
             {
-                Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_EMPTY;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
                 return Result;
             }
 
             Result.ID = 0x75972845000300F1;
             Result.Name = "Completion Status";
             Result.Description = "";
-            Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_SIMPLE;
+            Result.TransportType = DataTransport.TransportTypes.Field;
             Result.Error = Error;
             Result.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             Result.ValueDescription = "";
@@ -175,8 +175,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             ProtocolInterface.FieldInformation field = new ProtocolInterface.FieldInformation();
 
-            field.FieldType = ProtocolInterface.FieldTypes.FDT_SIMPLE;
-            field.Variability = ProtocolInterface.FieldVariability.FV_CONSTANT;
+            field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            field.Variability = ProtocolInterface.FieldVariability.Constant;
             field.Length = Math.Max((UInt16)Length, (UInt16)3);
             field.MinValue = 0;
             field.MaxValue = (UInt64)(Math.Pow(2, 3) - 1);
@@ -187,7 +187,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             field.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("UR (Unsupported Request)", 1, (UInt16)245, field.Length);
             field.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("CRS (Configuration Request Retry Status)", 2, (UInt16)246, field.Length);
             field.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("CA (Completer Abort)", 4, (UInt16)247, field.Length);
-            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.DISPTYPE_BIN, ProtocolInterface.DisplayTypes.DISPTYPE_DEC, ProtocolInterface.DisplayTypes.DISPTYPE_HEX };
+            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex };
 
             return field;
 
@@ -208,7 +208,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.ST_EQUALS:
+                case ProtocolInterface.SearchType.Equal:
                         // A search by named value compares the value IDs, not the raw bits.
                         if (cond.ValueID != 0xFFFF)
                         {
@@ -217,16 +217,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         else                        
                             if (FieldData == LocalValue) return true;                
                     break;
-                case ProtocolInterface.SearchType.ST_LOWEREQUAL:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData <= LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_LOWERTHAN:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData < LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATEREQUAL:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData >= LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATERTHAN:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData > LocalValue) return true;
                     break;
             }

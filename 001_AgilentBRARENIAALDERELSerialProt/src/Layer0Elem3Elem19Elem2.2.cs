@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem19Elem2(Variables theVariables)
             : base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.DISPTYPE_HEX;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
         }
 
 
@@ -73,13 +73,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (DataValid == false)
             {
-                Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_EMPTY;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
                 return Result;
             }
             Result.ID = 0x75972845000300F6;
             Result.Name = "BCM";
             Result.Description = "";
-            Result.TransportType = DataTransport.TransportTypes.TRANSTYPE_SIMPLE;
+            Result.TransportType = DataTransport.TransportTypes.Field;
             Result.Error = Error;
             Result.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
             Result.ValueDescription = "";
@@ -117,13 +117,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             ProtocolInterface.FieldInformation field = new ProtocolInterface.FieldInformation();
 
-            field.FieldType = ProtocolInterface.FieldTypes.FDT_SIMPLE;
-            field.Variability = ProtocolInterface.FieldVariability.FV_CONSTANT;
+            field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            field.Variability = ProtocolInterface.FieldVariability.Constant;
             field.Length = Math.Max((UInt16)Length, (UInt16)1);
             field.MinValue = 0;
             // Highest value of a 1-bit field is 2^1 - 1 = 1.
             field.MaxValue = (UInt64)(Math.Pow(2, 1) - 1);
-            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.DISPTYPE_BIN, ProtocolInterface.DisplayTypes.DISPTYPE_DEC, ProtocolInterface.DisplayTypes.DISPTYPE_HEX };
+            field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex };
 
             return field;
 
@@ -145,7 +145,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.ST_EQUALS:
+                case ProtocolInterface.SearchType.Equal:
                         // 0xFFFF means no named value was picked; this field's own ValueID is
                         // always 0xFFFF, so such a search never matches by ID.
                         if (cond.ValueID != 0xFFFF)
@@ -155,16 +155,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         else                        
                             if (FieldData == LocalValue) return true;                
                     break;
-                case ProtocolInterface.SearchType.ST_LOWEREQUAL:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData <= LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_LOWERTHAN:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData < LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATEREQUAL:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData >= LocalValue) return true;
                     break;
-                case ProtocolInterface.SearchType.ST_GREATERTHAN:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData > LocalValue) return true;
                     break;
             }

@@ -9,7 +9,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     /////////////////////////////////////////
     public Layer0Elem3Elem19Elem3(Variables theVariables) : base(theVariables)
     {
-      this.DisplayFormat = ProtocolInterface.DisplayTypes.AUTO;
+      this.DisplayFormat = ProtocolInterface.DisplayTypes.Automatic;
     }
     /////////////////////////////////////////
     override protected void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -74,7 +74,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport retVal=new DataTransport();
       if (!DataValid)
       {
-        retVal.TransportType=DataTransport.TransportTypes.EmptyElement;
+        retVal.TransportType=DataTransport.TransportTypes.Invalid;
         return retVal;
       }
       retVal.ID=8473285500738928887;
@@ -114,8 +114,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
       ProtocolInterface.FieldInformation retVal=new ProtocolInterface.FieldInformation();
-      retVal.FieldType=ProtocolInterface.FieldTypes.FT_INT;
-      retVal.Variability=ProtocolInterface.FieldVariability.Deduced;
+      retVal.FieldType=ProtocolInterface.FieldTypes.Signed;
+      retVal.Variability=ProtocolInterface.FieldVariability.Dependent;
 
       int index=0;
       // Reports at least 12 bits even when Length is smaller.
@@ -128,9 +128,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         (ulong)(Math.Pow(2,12))-1;
       retVal.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[]
       {
-        ProtocolInterface.DisplayTypes.AUTO,
-        ProtocolInterface.DisplayTypes.HEX,
-        ProtocolInterface.DisplayTypes.DEC
+        ProtocolInterface.DisplayTypes.Automatic,
+        ProtocolInterface.DisplayTypes.Hex,
+        ProtocolInterface.DisplayTypes.Decimal
       };
       return retVal;
     } // GetFieldType
@@ -154,7 +154,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       switch (cond.Type)
       {
-        case ProtocolInterface.SearchType.EQUAL:
+        case ProtocolInterface.SearchType.Equal:
           // 65535 means a plain numeric comparison; any other ValueID compares the named value
           // instead.
           if (cond.ValueID==65535)
@@ -168,16 +168,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
               return true;
           }
           break;
-        case ProtocolInterface.SearchType.LESS:
+        case ProtocolInterface.SearchType.Less:
           if (FieldData<val) return true;
           break;
-        case ProtocolInterface.SearchType.GREATER:
+        case ProtocolInterface.SearchType.Greater:
           if (FieldData>val) return true;
           break;
-        case ProtocolInterface.SearchType.NOT_LESSER:
+        case ProtocolInterface.SearchType.GreaterEqual:
           if (FieldData>=val) return true;
           break;
-        case ProtocolInterface.SearchType.NOT_GREATER:
+        case ProtocolInterface.SearchType.LessEqual:
           if (FieldData<=val) return true;
           break;
       }

@@ -17,7 +17,7 @@ public class Layer0Elem3Elem19Elem4 : Group
     // init trivial components
     Typ=8473285500738928888; //"Requester ID"
     DataValid=false;
-    displayType=ProtocolInterface.DisplayTypes.AUTO;
+    displayType=ProtocolInterface.DisplayTypes.Automatic;
     Error="";
     // The order bus, device, function must stay fixed, since each child builds ReqID on what the
     // previous one left.
@@ -152,7 +152,7 @@ public class Layer0Elem3Elem19Elem4 : Group
     retVal.Description="";
     if (!DataValid)
     {
-      retVal.TransportType=DataTransport.TransportTypes.EmptyElement;
+      retVal.TransportType=DataTransport.TransportTypes.Invalid;
       return retVal;
     }
 
@@ -183,25 +183,25 @@ public class Layer0Elem3Elem19Elem4 : Group
       return false;
     switch (cond.Type)
     {
-      case ProtocolInterface.SearchType.EQUAL:
+      case ProtocolInterface.SearchType.Equal:
         // Compares without the Sign used by the children, so the value is always treated as
         // non-negative.
         if (this.FieldData==(ulong)cond.Value)
           return true;
         break;
-      case ProtocolInterface.SearchType.LESS:
+      case ProtocolInterface.SearchType.Less:
         if (this.FieldData<(ulong)cond.Value)
           return true;
         break;
-      case ProtocolInterface.SearchType.GREATER:
+      case ProtocolInterface.SearchType.Greater:
         if (this.FieldData>(ulong)cond.Value)
           return true;
         break;
-      case ProtocolInterface.SearchType.NOT_LESSER:
+      case ProtocolInterface.SearchType.GreaterEqual:
         if (this.FieldData>=(ulong)cond.Value)
           return true;
         break;
-      case ProtocolInterface.SearchType.NOT_GREATER:
+      case ProtocolInterface.SearchType.LessEqual:
         if (this.FieldData<=(ulong)cond.Value)
           return true;
         break;
@@ -225,13 +225,13 @@ public class Layer0Elem3Elem19Elem4 : Group
   public override ProtocolInterface.FieldInformation GetFieldType()
   {
     ProtocolInterface.FieldInformation retVal=new ProtocolInterface.FieldInformation();
-    retVal.FieldType=ProtocolInterface.FieldTypes.FT_MGROUP;
-    retVal.Variability=ProtocolInterface.FieldVariability.Static;
+    retVal.FieldType=ProtocolInterface.FieldTypes.Compound;
+    retVal.Variability=ProtocolInterface.FieldVariability.Constant;
     retVal.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[]
     {
-      ProtocolInterface.DisplayTypes.AUTO,
-      ProtocolInterface.DisplayTypes.HEX,
-      ProtocolInterface.DisplayTypes.DEC
+      ProtocolInterface.DisplayTypes.Automatic,
+      ProtocolInterface.DisplayTypes.Hex,
+      ProtocolInterface.DisplayTypes.Decimal
     };
     retVal.MinValue=0;
     // The 32-bit maximum matches the 4-byte storage, although only 16 bits are ever filled.

@@ -9,7 +9,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     /////////////////////////////////////////
     public Layer0Elem3Elem19Elem4Elem0(Variables theVariables) : base(theVariables)
     {
-      this.DisplayFormat = ProtocolInterface.DisplayTypes.AUTO;
+      this.DisplayFormat = ProtocolInterface.DisplayTypes.Automatic;
     }
     /////////////////////////////////////////
     override protected void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -66,7 +66,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       DataTransport retVal=new DataTransport();
       if (!DataValid)
       {
-        retVal.TransportType=DataTransport.TransportTypes.EmptyElement;
+        retVal.TransportType=DataTransport.TransportTypes.Invalid;
         return retVal;
       }
       retVal.ID=8473285500738928889;
@@ -106,8 +106,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
       ProtocolInterface.FieldInformation retVal=new ProtocolInterface.FieldInformation();
-      retVal.FieldType=ProtocolInterface.FieldTypes.FT_UINT;
-      retVal.Variability=ProtocolInterface.FieldVariability.Deduced;
+      retVal.FieldType=ProtocolInterface.FieldTypes.Unsigned;
+      retVal.Variability=ProtocolInterface.FieldVariability.Dependent;
 
       int index=0;
       retVal.Length = Math.Max((ushort)Length,(ushort)8); index++;
@@ -117,9 +117,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         (ulong)(Math.Pow(2,8))-1;
       retVal.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[]
       {
-        ProtocolInterface.DisplayTypes.AUTO,
-        ProtocolInterface.DisplayTypes.HEX,
-        ProtocolInterface.DisplayTypes.DEC
+        ProtocolInterface.DisplayTypes.Automatic,
+        ProtocolInterface.DisplayTypes.Hex,
+        ProtocolInterface.DisplayTypes.Decimal
       };
       return retVal;
     } // GetFieldType
@@ -143,7 +143,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       switch (cond.Type)
       {
-        case ProtocolInterface.SearchType.EQUAL:
+        case ProtocolInterface.SearchType.Equal:
           // 65535 selects numeric comparison; otherwise the named value IDs are compared.
           if (cond.ValueID==65535)
           {
@@ -156,16 +156,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
               return true;
           }
           break;
-        case ProtocolInterface.SearchType.LESS:
+        case ProtocolInterface.SearchType.Less:
           if (((long)FieldData)<val) return true;
           break;
-        case ProtocolInterface.SearchType.GREATER:
+        case ProtocolInterface.SearchType.Greater:
           if (((long)FieldData)>val) return true;
           break;
-        case ProtocolInterface.SearchType.NOT_LESSER:
+        case ProtocolInterface.SearchType.GreaterEqual:
           if (((long)FieldData)>=val) return true;
           break;
-        case ProtocolInterface.SearchType.NOT_GREATER:
+        case ProtocolInterface.SearchType.LessEqual:
           if (((long)FieldData)<=val) return true;
           break;
       }

@@ -15,7 +15,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
       // This field is shown in decimal by default, unlike the tag and address fields beside it,
       // which use hex.
-      DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_DEC;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -70,7 +70,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport tData = new DataTransport();
 			if (!DataValid){
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_NODATA;
+				tData.TransportType = DataTransport.TransportTypes.Invalid;
       } else {
 				// This Element
 				tData.ID = 8473285500738928893;
@@ -78,7 +78,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				tData.Description = "";
 
 				// Transmission Values
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_FIELD;
+				tData.TransportType = DataTransport.TransportTypes.Field;
 				tData.Error = Error;
 				tData.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				tData.ValueDescription = "";
@@ -120,16 +120,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
 			int i = 0;
-			data.FieldType = ProtocolInterface.FieldTypes.FIELD_TYPE_BIT;
-			data.Variability = ProtocolInterface.FieldVariability.FIELD_IS_FIXED;
+			data.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+			data.Variability = ProtocolInterface.FieldVariability.Constant;
 			data.Length = (ushort)Math.Max(Length, 1); i++;
 			data.MinValue = 0;
 			// The maximum is 2^1 - 1 = 1, the only nonzero value a one-bit field can hold.
 			data.MaxValue = (ulong)Math.Pow(2,1)-1;
 			data.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { 
-			ProtocolInterface.DisplayTypes.DISPLAY_HEX,
-			ProtocolInterface.DisplayTypes.DISPLAY_BINARY,
-			ProtocolInterface.DisplayTypes.DISPLAY_DEC
+			ProtocolInterface.DisplayTypes.Hex,
+			ProtocolInterface.DisplayTypes.Binary,
+			ProtocolInterface.DisplayTypes.Decimal
       };
       return data;
 		}
@@ -154,7 +154,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (cond.Type)
 			{
-				case ProtocolInterface.SearchType.SEARCH_EQ: 
+				case ProtocolInterface.SearchType.Equal: 
 					// A condition that names a value ID is matched on ValueID alone, not on the
 					// number.
 					if (cond.ValueID != UNKNOWN_VALUE_ID)
@@ -162,16 +162,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						if (cond.ValueID == ValueID) return true;
 					} else if ((long)FieldData == Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_LE: 
+				case ProtocolInterface.SearchType.LessEqual: 
           if ((long)FieldData <= Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_LT: 
+				case ProtocolInterface.SearchType.Less: 
           if ((long)FieldData < Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_GE: 
+				case ProtocolInterface.SearchType.GreaterEqual: 
           if ((long)FieldData >= Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_GT: 
+				case ProtocolInterface.SearchType.Greater: 
           if ((long)FieldData > Value) return true;
 					break;
 			}

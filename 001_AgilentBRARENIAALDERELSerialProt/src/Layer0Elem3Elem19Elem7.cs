@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem19Elem7(Variables theVariables) : base(theVariables)
 		{
-      DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_HEX;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -68,7 +68,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport tData = new DataTransport();
 			if (!DataValid){
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_NODATA;
+				tData.TransportType = DataTransport.TransportTypes.Invalid;
       } else {
 				// This Element
 				tData.ID = 8473285500738928894;
@@ -76,7 +76,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				tData.Description = "";
 
 				// Transmission Values
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_FIELD;
+				tData.TransportType = DataTransport.TransportTypes.Field;
 				tData.Error = Error;
 				tData.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				tData.ValueDescription = "";
@@ -118,16 +118,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
 			int i = 0;
-			data.FieldType = ProtocolInterface.FieldTypes.FIELD_TYPE_BIT;
-			data.Variability = ProtocolInterface.FieldVariability.FIELD_IS_FIXED;
+			data.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+			data.Variability = ProtocolInterface.FieldVariability.Constant;
 			data.Length = (ushort)Math.Max(Length, 7); i++;
 			data.MinValue = 0;
 			// The maximum is 2^7 - 1 = 127, kept in step with the 7-bit length.
 			data.MaxValue = (ulong)Math.Pow(2,7)-1;
 			data.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { 
-			ProtocolInterface.DisplayTypes.DISPLAY_HEX,
-			ProtocolInterface.DisplayTypes.DISPLAY_BINARY,
-			ProtocolInterface.DisplayTypes.DISPLAY_DEC
+			ProtocolInterface.DisplayTypes.Hex,
+			ProtocolInterface.DisplayTypes.Binary,
+			ProtocolInterface.DisplayTypes.Decimal
       };
       return data;
 		}
@@ -152,7 +152,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch (cond.Type)
 			{
-				case ProtocolInterface.SearchType.SEARCH_EQ: 
+				case ProtocolInterface.SearchType.Equal: 
 					// When a value ID is given the match uses ValueID only, and the numeric value
 					// is ignored.
 					if (cond.ValueID != UNKNOWN_VALUE_ID)
@@ -160,16 +160,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						if (cond.ValueID == ValueID) return true;
 					} else if ((long)FieldData == Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_LE: 
+				case ProtocolInterface.SearchType.LessEqual: 
           if ((long)FieldData <= Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_LT: 
+				case ProtocolInterface.SearchType.Less: 
           if ((long)FieldData < Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_GE: 
+				case ProtocolInterface.SearchType.GreaterEqual: 
           if ((long)FieldData >= Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_GT: 
+				case ProtocolInterface.SearchType.Greater: 
           if ((long)FieldData > Value) return true;
 					break;
 			}

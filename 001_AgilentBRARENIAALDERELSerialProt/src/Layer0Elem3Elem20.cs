@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem20(Variables theVariables) : base(theVariables)
 		{
-      DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_HEX;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -72,7 +72,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport tData = new DataTransport();
 			if (!DataValid){
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_NODATA;
+				tData.TransportType = DataTransport.TransportTypes.Invalid;
       } else {
 				// This Element
 				tData.ID = 8473285500738928895;
@@ -80,7 +80,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				tData.Description = "";
 
 				// Transmission Values
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_FIELD;
+				tData.TransportType = DataTransport.TransportTypes.Field;
 				tData.Error = Error;
 				tData.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				tData.ValueDescription = "";
@@ -122,16 +122,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
 			int i = 0;
-			data.FieldType = ProtocolInterface.FieldTypes.FIELD_TYPE_BYTESTREAM;
-			data.Variability = ProtocolInterface.FieldVariability.FIELD_IS_FIXED;
+			data.FieldType = ProtocolInterface.FieldTypes.Array;
+			data.Variability = ProtocolInterface.FieldVariability.Constant;
 			data.Length = (ushort)Math.Max(Length, 96); i++;
 			data.MinValue = 0;
 			// The maximum is 12 because 96 bits make 12 whole bytes.
 			data.MaxValue = 12;
 			data.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { 
-			ProtocolInterface.DisplayTypes.DISPLAY_HEX,
-			ProtocolInterface.DisplayTypes.DISPLAY_TEXT,
-			ProtocolInterface.DisplayTypes.DISPLAY_DEC
+			ProtocolInterface.DisplayTypes.Hex,
+			ProtocolInterface.DisplayTypes.String,
+			ProtocolInterface.DisplayTypes.Decimal
       };
       return data;
 		}
@@ -151,23 +151,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// find complete match
 			switch (cond.Type)
 			{
-				case ProtocolInterface.SearchType.SEARCH_EQ: 
+				case ProtocolInterface.SearchType.Equal: 
 					if (cond.ValueID != UNKNOWN_VALUE_ID)
 					{
 						if (cond.ValueID == ValueID) return true;
 					} else if (GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat) == (string)cond.Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_REGEX_BEGIN:
+				case ProtocolInterface.SearchType.BeginsWith:
 					// The pattern is anchored at the start only; the rest of the value may hold
 					// anything after it.
 					if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), "^" + (string)cond.Value))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_REGEX_END:
+				case ProtocolInterface.SearchType.EndsWith:
 					if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), (string)cond.Value + "$"))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_REGEX:
+				case ProtocolInterface.SearchType.Contains:
 					if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), (string)cond.Value))
 						return true;
 					break;

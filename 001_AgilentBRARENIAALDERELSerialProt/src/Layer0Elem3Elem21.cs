@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		public Layer0Elem3Elem21(Variables theVariables) : base(theVariables)
 		{
-      DisplayFormat = ProtocolInterface.DisplayTypes.DISPLAY_HEX;
+      DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -74,7 +74,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport tData = new DataTransport();
 			if (!DataValid){
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_NODATA;
+				tData.TransportType = DataTransport.TransportTypes.Invalid;
       } else {
 				// This Element
 				tData.ID = 8473285500738928896;
@@ -82,7 +82,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				tData.Description = "";
 
 				// Transmission Values
-				tData.TransportType = DataTransport.TransportTypes.TRANSPORT_FIELD;
+				tData.TransportType = DataTransport.TransportTypes.Field;
 				tData.Error = Error;
 				tData.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
 				tData.ValueDescription = "";
@@ -124,8 +124,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
 			int i = 0;
-			data.FieldType = ProtocolInterface.FieldTypes.FIELD_TYPE_BYTESTREAM;
-			data.Variability = ProtocolInterface.FieldVariability.FIELD_IS_VARIABLE;
+			data.FieldType = ProtocolInterface.FieldTypes.Array;
+			data.Variability = ProtocolInterface.FieldVariability.Variable;
 			// The reported length is never below payloadLength, even if Length was smaller after
 			// decoding.
 			data.Length = (ushort)Math.Max(Length, TheVariables.payloadLength); i++;
@@ -134,9 +134,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// bits.
 			data.MaxValue = (ulong)(TheVariables.payloadLength/8);
 			data.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { 
-			ProtocolInterface.DisplayTypes.DISPLAY_HEX,
-			ProtocolInterface.DisplayTypes.DISPLAY_TEXT,
-			ProtocolInterface.DisplayTypes.DISPLAY_DEC
+			ProtocolInterface.DisplayTypes.Hex,
+			ProtocolInterface.DisplayTypes.String,
+			ProtocolInterface.DisplayTypes.Decimal
       };
       return data;
 		}
@@ -156,23 +156,23 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// find complete match
 			switch (cond.Type)
 			{
-				case ProtocolInterface.SearchType.SEARCH_EQ: 
+				case ProtocolInterface.SearchType.Equal: 
 					if (cond.ValueID != UNKNOWN_VALUE_ID)
 					{
 						if (cond.ValueID == ValueID) return true;
 					} else if (GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat) == (string)cond.Value) return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_REGEX_BEGIN:
+				case ProtocolInterface.SearchType.BeginsWith:
 					// The user's text is placed into the regular expression as is, so characters
 					// such as '.' or '*' act as pattern syntax.
 					if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), "^" + (string)cond.Value))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_REGEX_END:
+				case ProtocolInterface.SearchType.EndsWith:
 					if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), (string)cond.Value + "$"))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.SEARCH_REGEX:
+				case ProtocolInterface.SearchType.Contains:
 					if (System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat), (string)cond.Value))
 						return true;
 					break;

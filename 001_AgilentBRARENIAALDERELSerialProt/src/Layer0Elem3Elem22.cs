@@ -72,13 +72,13 @@ public class Layer0Elem3Elem22 : Field
 			DataTransport data = new DataTransport();
 			if(!DataValid)
 			{
-				data.TransportType = DataTransport.TransportTypes.TransportError;
+				data.TransportType = DataTransport.TransportTypes.Invalid;
 				return data;
 			}
 			data.ID = 8473285500738928897 ;
 			data.Name = "ECRC";
 			data.Description = "";
-			data.TransportType = DataTransport.TransportTypes.TransportData;
+			data.TransportType = DataTransport.TransportTypes.Field;
 			data.Error = Error;
 			data.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 			data.ValueDescription = "";
@@ -112,7 +112,7 @@ public class Layer0Elem3Elem22 : Field
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-			info.FieldType = ProtocolInterface.FieldTypes.Data;
+			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			int it=0;
 			// Length is never reported below the fixed 32-bit width, even before a decode has set
@@ -122,7 +122,7 @@ public class Layer0Elem3Elem22 : Field
 			// 4294967295.
 			info.MinValue = (long)0;
 			info.MaxValue = (ulong)Math.Pow(2,32)-1;
-			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hexadecimal,ProtocolInterface.DisplayTypes.Binary};
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Binary};
 			return info;
 		}
 		/// <summary>Function that fills a dictionary with the access paths for this element</summary>
@@ -142,7 +142,7 @@ public class Layer0Elem3Elem22 : Field
 			long val = (long)((ulong)cond.Value)*cond.Sign;
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.equal:
+				case ProtocolInterface.SearchType.Equal:
 					// A ValueID other than 65535 means the search targets a named value, so only
 					// the ID is compared and the raw number is ignored.
 					if(cond.ValueID!=65535)
@@ -154,19 +154,19 @@ public class Layer0Elem3Elem22 : Field
 						if(FieldData == val)
 							return true;
 					break;
-				case ProtocolInterface.SearchType.greater:
+				case ProtocolInterface.SearchType.Greater:
 					if(FieldData>val)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.less:
+				case ProtocolInterface.SearchType.Less:
 					if(FieldData<val)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.greaterOrEqual:
+				case ProtocolInterface.SearchType.GreaterEqual:
 					if(FieldData>=val)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.lessOrEqual:
+				case ProtocolInterface.SearchType.LessEqual:
 					if(FieldData<=val)
 						return true;
 					break;
@@ -377,13 +377,13 @@ public class Layer0Elem3Elem22 : Field
 			DataTransport data = new DataTransport();
 			if(!DataValid)
 			{
-				data.TransportType = DataTransport.TransportTypes.TransportError;
+				data.TransportType = DataTransport.TransportTypes.Invalid;
 				return data;
 			}
 			data.ID = 8473285500738928898 ;
 			data.Name = "LCRC";
 			data.Description = "";
-			data.TransportType = DataTransport.TransportTypes.TransportData;
+			data.TransportType = DataTransport.TransportTypes.Field;
 			data.Error = Error;
 			data.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 			data.ValueDescription = "";
@@ -417,14 +417,14 @@ public class Layer0Elem3Elem22 : Field
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-			info.FieldType = ProtocolInterface.FieldTypes.Checksum;
+			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			int it=0;
 			info.Length = (ushort)Math.Max(Length,32);it++;
 			// FieldData is unsigned here, so the range is 0 to 4294967295, unlike the signed ECRC.
 			info.MinValue = (long)0;
 			info.MaxValue = (ulong)Math.Pow(2,32)-1;
-			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hexadecimal,ProtocolInterface.DisplayTypes.Binary};
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Binary};
 			return info;
 		}
 		/// <summary>Function that fills a dictionary with the access paths for this element</summary>
@@ -443,7 +443,7 @@ public class Layer0Elem3Elem22 : Field
 			// EndTag searches, cond.Sign is not applied.
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.equal:
+				case ProtocolInterface.SearchType.Equal:
 					if(cond.ValueID!=65535)
 					{
 						if(cond.ValueID==ValueID)
@@ -453,19 +453,19 @@ public class Layer0Elem3Elem22 : Field
 						if(FieldData == (ulong)cond.Value)
 							return true;
 					break;
-				case ProtocolInterface.SearchType.greater:
+				case ProtocolInterface.SearchType.Greater:
 					if(FieldData>(ulong)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.less:
+				case ProtocolInterface.SearchType.Less:
 					if(FieldData<(ulong)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.greaterOrEqual:
+				case ProtocolInterface.SearchType.GreaterEqual:
 					if(FieldData>=(ulong)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.lessOrEqual:
+				case ProtocolInterface.SearchType.LessEqual:
 					if(FieldData<=(ulong)cond.Value)
 						return true;
 					break;
@@ -619,13 +619,13 @@ public class Layer0Elem3Elem22 : Field
 			DataTransport data = new DataTransport();
 			if(!DataValid)
 			{
-				data.TransportType = DataTransport.TransportTypes.TransportError;
+				data.TransportType = DataTransport.TransportTypes.Invalid;
 				return data;
 			}
 			data.ID = 8473285500738928899 ;
 			data.Name = "EndTag";
 			data.Description = "";
-			data.TransportType = DataTransport.TransportTypes.TransportData;
+			data.TransportType = DataTransport.TransportTypes.Field;
 			data.Error = Error;
 			data.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 			data.ValueDescription = "";
@@ -692,7 +692,7 @@ public class Layer0Elem3Elem22 : Field
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
-			info.FieldType = ProtocolInterface.FieldTypes.Unknown;
+			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			int it=0;
 			info.Length = (ushort)Math.Max(Length,8);it++;
@@ -703,7 +703,7 @@ public class Layer0Elem3Elem22 : Field
 				// consistent with ExecuteValue and the switch statements above.
 				info.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("END",253,262,info.Length);
 				info.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("EDB",254,263,info.Length);
-			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hexadecimal,ProtocolInterface.DisplayTypes.Binary};
+			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Binary};
 			return info;
 		}
 		/// <summary>Function that fills a dictionary with the access paths for this element</summary>
@@ -723,7 +723,7 @@ public class Layer0Elem3Elem22 : Field
 			long val = (long)((ulong)cond.Value)*cond.Sign;
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.equal:
+				case ProtocolInterface.SearchType.Equal:
 					if(cond.ValueID!=65535)
 					{
 						if(cond.ValueID==ValueID)
@@ -733,19 +733,19 @@ public class Layer0Elem3Elem22 : Field
 						if(FieldData == val)
 							return true;
 					break;
-				case ProtocolInterface.SearchType.greater:
+				case ProtocolInterface.SearchType.Greater:
 					if(FieldData>val)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.less:
+				case ProtocolInterface.SearchType.Less:
 					if(FieldData<val)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.greaterOrEqual:
+				case ProtocolInterface.SearchType.GreaterEqual:
 					if(FieldData>=val)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.lessOrEqual:
+				case ProtocolInterface.SearchType.LessEqual:
 					if(FieldData<=val)
 						return true;
 					break;
@@ -885,7 +885,7 @@ public class Layer0Elem3Elem22 : Field
 			DataTransport data = new DataTransport();
 			// This field is never shown as its own tree node. The error transport type marks it as
 			// having no display entry.
-			data.TransportType = DataTransport.TransportTypes.TransportError;
+			data.TransportType = DataTransport.TransportTypes.Invalid;
 			return data;
 		}
 		/// <summary> Get the fields value as a string</summary>
@@ -923,21 +923,21 @@ public class Layer0Elem3Elem22 : Field
 				return false;
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.equal:
+				case ProtocolInterface.SearchType.Equal:
 					if(FieldData == (string)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.startswith:
+				case ProtocolInterface.SearchType.BeginsWith:
 					// The search text is inserted into the pattern as-is, so regex metacharacters
 					// in it keep their meaning. A leading "0x" in the field is tolerated.
 					if(Regex.IsMatch(FieldData,"^(0x)?"+(string)cond.Value  ))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.endswith:
+				case ProtocolInterface.SearchType.EndsWith:
 					if(Regex.IsMatch(FieldData,(string)cond.Value+"$"  ))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.regularExpresssion:
+				case ProtocolInterface.SearchType.Contains:
 					if(Regex.IsMatch(FieldData,(string)cond.Value))
 						return true;
 					break;

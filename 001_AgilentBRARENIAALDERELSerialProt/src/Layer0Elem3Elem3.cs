@@ -13,7 +13,7 @@ public class Layer0Elem3Elem3 : Field
 
     public Layer0Elem3Elem3(Variables theVariables) : base(theVariables)
     {
-		DisplayFormat = ProtocolInterface.DisplayTypes.Unsigned;
+		DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
     }
 
     protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -117,7 +117,7 @@ public class Layer0Elem3Elem3 : Field
         dt.ID = ID;
         dt.Name = "Type";
         dt.Description = "";
-        dt.TransportType = DataTransport.TransportTypes.Child;
+        dt.TransportType = DataTransport.TransportTypes.Field;
         dt.Error = Error;
         dt.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
         dt.ValueDescription = "";
@@ -214,7 +214,7 @@ public class Layer0Elem3Elem3 : Field
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
         ProtocolInterface.FieldInformation fieldInf = new ProtocolInterface.FieldInformation();
-        fieldInf.FieldType = ProtocolInterface.FieldTypes.UnsignedInteger;
+        fieldInf.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		fieldInf.Variability = ProtocolInterface.FieldVariability.Constant;
         int pos = 0;
         fieldInf.Length = Math.Max(Length, (ushort)0x02);
@@ -231,7 +231,7 @@ public class Layer0Elem3Elem3 : Field
 		fieldInf.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Message for Advanced Switching", 0x03, (UInt16)132, fieldInf.Length);
 		fieldInf.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Message for Advanced Switching with Payload", 0x03, (UInt16)133, fieldInf.Length);
 		
-	   fieldInf.SupportedDisplayTypes = new  ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Unsigned};
+	   fieldInf.SupportedDisplayTypes = new  ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal};
 	    
         return fieldInf;
     }
@@ -265,7 +265,7 @@ public class Layer0Elem3Elem3 : Field
                         return true;
                 break;
             }
-            case ProtocolInterface.SearchType.GreatEqual:
+            case ProtocolInterface.SearchType.GreaterEqual:
             {
                 // The comparison has the field on the right: GreatEqual is true when the search
                 // value is at least FieldData, e.g. FieldData 2 with search value 3 matches.
@@ -273,7 +273,7 @@ public class Layer0Elem3Elem3 : Field
                     return true;
                 break;
             }
-            case ProtocolInterface.SearchType.GreatThan:
+            case ProtocolInterface.SearchType.Greater:
             {
                 if((long)FieldData < TempT)
                     return true;
@@ -285,7 +285,7 @@ public class Layer0Elem3Elem3 : Field
                     return true;
                 break;
             }
-            case ProtocolInterface.SearchType.LessThan:
+            case ProtocolInterface.SearchType.Less:
             {
                 if((long)FieldData > TempT)
                     return true;

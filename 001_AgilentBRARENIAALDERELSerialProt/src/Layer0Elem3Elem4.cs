@@ -272,7 +272,7 @@ public class Layer0Elem3Elem4 : Field
 
     public Layer0Elem3Elem4(Variables theVariables) : base(theVariables)
     {
-		DisplayFormat = ProtocolInterface.DisplayTypes.Unsigned;
+		DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
     }
 
     protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -394,7 +394,7 @@ public class Layer0Elem3Elem4 : Field
         dt.ID = ID;
         dt.Name = "Type";
         dt.Description = "";
-        dt.TransportType = DataTransport.TransportTypes.Child;
+        dt.TransportType = DataTransport.TransportTypes.Field;
         dt.Error = Error;
         dt.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
         dt.ValueDescription = "";
@@ -543,7 +543,7 @@ public class Layer0Elem3Elem4 : Field
     public override ProtocolInterface.FieldInformation GetFieldType()
     {
         ProtocolInterface.FieldInformation fieldInf = new ProtocolInterface.FieldInformation();
-        fieldInf.FieldType = ProtocolInterface.FieldTypes.UnsignedInteger;
+        fieldInf.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		fieldInf.Variability = ProtocolInterface.FieldVariability.Constant;
         int pos = 0;
         // Length can be longer than the nominal five bits after SetValue, but it is never reported
@@ -571,7 +571,7 @@ public class Layer0Elem3Elem4 : Field
 		fieldInf.KnownValues[11] = new ProtocolInterface.FieldInformation.KnownValueType("Completion for Locked Memory Read", 0x0b, (UInt16)146, fieldInf.Length);
 		fieldInf.KnownValues[12] = new ProtocolInterface.FieldInformation.KnownValueType("Completion for Locked Memory Read with Data", 0x0b, (UInt16)147, fieldInf.Length);
 		
-	   fieldInf.SupportedDisplayTypes = new  ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Unsigned};
+	   fieldInf.SupportedDisplayTypes = new  ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal};
 	    
         return fieldInf;
     }
@@ -607,7 +607,7 @@ public class Layer0Elem3Elem4 : Field
                         return true;
                 break;
             }
-            case ProtocolInterface.SearchType.GreatEqual:
+            case ProtocolInterface.SearchType.GreaterEqual:
             {
                 // The field is on the right of the comparison, the same as in the two-bit field:
                 // GreatEqual is true when the search value is at least FieldData.
@@ -615,7 +615,7 @@ public class Layer0Elem3Elem4 : Field
                     return true;
                 break;
             }
-            case ProtocolInterface.SearchType.GreatThan:
+            case ProtocolInterface.SearchType.Greater:
             {
                 if((long)FieldData < TempT)
                     return true;
@@ -627,7 +627,7 @@ public class Layer0Elem3Elem4 : Field
                     return true;
                 break;
             }
-            case ProtocolInterface.SearchType.LessThan:
+            case ProtocolInterface.SearchType.Less:
             {
                 if((long)FieldData > TempT)
                     return true;

@@ -17,7 +17,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem5(Variables theVariables) :
             base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.UType;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
         }
 
         /// <summary>
@@ -124,14 +124,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // value or ID is filled in.
             if (! DataValid)
             {
-                Result.TransportType = DataTransport.TransportTypes.FIELD_SKIPPED;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
             }
             else
             {
                 Result.ID = ID;
                 Result.Name = "Routing Mechanism";
                 Result.Description = "";
-                Result.TransportType = DataTransport.TransportTypes.FIELD;
+                Result.TransportType = DataTransport.TransportTypes.Field;
                 Result.Error = Error;
                 // The raw value is always shown. The matching description, if any, goes separately
                 // in ValueDescription.
@@ -234,8 +234,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override ProtocolInterface.FieldInformation GetFieldType()
         {
             ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-            FieldInfo.FieldType = ProtocolInterface.FieldTypes.NUM;
-            FieldInfo.Variability = ProtocolInterface.FieldVariability.CONST;
+            FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
             int StructureNum = 0;
             // Math.Max keeps the reported length at least 3 even before Length has been set by
@@ -253,7 +253,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Broadcast from Root Complex",(object)3,(ushort)152,FieldInfo.Length);
             FieldInfo.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("Local",(object)4,(ushort)153,FieldInfo.Length);
             FieldInfo.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("Gathered and routed to Root Complex",(object)5,(ushort)154,FieldInfo.Length);
-            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.BIN,ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.UType};
+            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
 
  
             return FieldInfo;
@@ -288,7 +288,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Int64 ValueToCompare = (Int64)((ulong)cond.Value) * cond.Sign;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.EQUAL:
+                case ProtocolInterface.SearchType.Equal:
                     // When the condition names a known-value ID, EQUAL compares IDs and ignores
                     // the raw value. A mismatch then fails without falling back to the raw
                     // comparison.
@@ -305,25 +305,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GE:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData <= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GT:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData < ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LE:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData >= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LT:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData > ValueToCompare)
                     {
                         return true;
@@ -423,7 +423,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem6(Variables theVariables) :
             base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.UType;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
         }
 
         protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -487,14 +487,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (! DataValid)
             {
-                Result.TransportType = DataTransport.TransportTypes.FIELD_SKIPPED;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
             }
             else
             {
                 Result.ID = ID;
                 Result.Name = "Signaling Packet Messages";
                 Result.Description = "";
-                Result.TransportType = DataTransport.TransportTypes.FIELD;
+                Result.TransportType = DataTransport.TransportTypes.Field;
                 Result.Error = Error;
                 Result.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
                 Result.ValueDescription = "";
@@ -542,15 +542,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override ProtocolInterface.FieldInformation GetFieldType()
         {
             ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-            FieldInfo.FieldType = ProtocolInterface.FieldTypes.NUM;
-            FieldInfo.Variability = ProtocolInterface.FieldVariability.CONST;
+            FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
             int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,3);
             StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
-            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.BIN,ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.UType};
+            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
 
  
             return FieldInfo;
@@ -575,7 +575,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Int64 ValueToCompare = (Int64)((ulong)cond.Value) * cond.Sign;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.EQUAL:
+                case ProtocolInterface.SearchType.Equal:
                     if (cond.ValueID != 65535)
                     {
                         if (cond.ValueID == ValueID)
@@ -589,25 +589,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GE:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData <= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GT:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData < ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LE:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData >= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LT:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData > ValueToCompare)
                     {
                         return true;
@@ -687,7 +687,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem7(Variables theVariables) :
             base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.UType;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
         }
 
         protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -747,14 +747,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (! DataValid)
             {
-                Result.TransportType = DataTransport.TransportTypes.FIELD_SKIPPED;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
             }
             else
             {
                 Result.ID = ID;
                 Result.Name = "Data Packet Messages";
                 Result.Description = "";
-                Result.TransportType = DataTransport.TransportTypes.FIELD;
+                Result.TransportType = DataTransport.TransportTypes.Field;
                 Result.Error = Error;
                 Result.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
                 Result.ValueDescription = "";
@@ -801,15 +801,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override ProtocolInterface.FieldInformation GetFieldType()
         {
             ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-            FieldInfo.FieldType = ProtocolInterface.FieldTypes.NUM;
-            FieldInfo.Variability = ProtocolInterface.FieldVariability.CONST;
+            FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
             int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,3);
             StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
-            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.BIN,ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.UType};
+            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
 
  
             return FieldInfo;
@@ -834,7 +834,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Int64 ValueToCompare = (Int64)((ulong)cond.Value) * cond.Sign;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.EQUAL:
+                case ProtocolInterface.SearchType.Equal:
                     if (cond.ValueID != 65535)
                     {
                         if (cond.ValueID == ValueID)
@@ -848,25 +848,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GE:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData <= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GT:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData < ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LE:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData >= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LT:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData > ValueToCompare)
                     {
                         return true;
@@ -941,7 +941,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem8(Variables theVariables) :
             base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.UType;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
         }
 
         protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -1006,14 +1006,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (! DataValid)
             {
-                Result.TransportType = DataTransport.TransportTypes.FIELD_SKIPPED;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
             }
             else
             {
                 Result.ID = ID;
                 Result.Name = "Reserved";
                 Result.Description = "";
-                Result.TransportType = DataTransport.TransportTypes.FIELD;
+                Result.TransportType = DataTransport.TransportTypes.Field;
                 Result.Error = Error;
                 Result.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
                 Result.ValueDescription = "";
@@ -1060,15 +1060,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override ProtocolInterface.FieldInformation GetFieldType()
         {
             ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-            FieldInfo.FieldType = ProtocolInterface.FieldTypes.NUM;
-            FieldInfo.Variability = ProtocolInterface.FieldVariability.CONST;
+            FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
             int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,1);
             StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,1)-1;
-            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.BIN,ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.UType};
+            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
 
  
             return FieldInfo;
@@ -1093,7 +1093,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Int64 ValueToCompare = (Int64)((ulong)cond.Value) * cond.Sign;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.EQUAL:
+                case ProtocolInterface.SearchType.Equal:
                     if (cond.ValueID != 65535)
                     {
                         if (cond.ValueID == ValueID)
@@ -1107,25 +1107,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GE:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData <= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GT:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData < ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LE:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData >= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LT:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData > ValueToCompare)
                     {
                         return true;
@@ -1204,7 +1204,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public Layer0Elem3Elem9(Variables theVariables) :
             base(theVariables)
         {
-            DisplayFormat = ProtocolInterface.DisplayTypes.UType;
+            DisplayFormat = ProtocolInterface.DisplayTypes.Decimal;
         }
 
         protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
@@ -1261,14 +1261,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             if (! DataValid)
             {
-                Result.TransportType = DataTransport.TransportTypes.FIELD_SKIPPED;
+                Result.TransportType = DataTransport.TransportTypes.Invalid;
             }
             else
             {
                 Result.ID = ID;
                 Result.Name = "Traffic Class";
                 Result.Description = "";
-                Result.TransportType = DataTransport.TransportTypes.FIELD;
+                Result.TransportType = DataTransport.TransportTypes.Field;
                 Result.Error = Error;
                 Result.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
                 Result.ValueDescription = "";
@@ -1315,15 +1315,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override ProtocolInterface.FieldInformation GetFieldType()
         {
             ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-            FieldInfo.FieldType = ProtocolInterface.FieldTypes.NUM;
-            FieldInfo.Variability = ProtocolInterface.FieldVariability.CONST;
+            FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+            FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
             int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,3);
             StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
-            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.BIN,ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.UType};
+            FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
 
  
             return FieldInfo;
@@ -1348,7 +1348,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             Int64 ValueToCompare = (Int64)((ulong)cond.Value) * cond.Sign;
             switch (cond.Type)
             {
-                case ProtocolInterface.SearchType.EQUAL:
+                case ProtocolInterface.SearchType.Equal:
                     if (cond.ValueID != 65535)
                     {
                         if (cond.ValueID == ValueID)
@@ -1362,25 +1362,25 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GE:
+                case ProtocolInterface.SearchType.GreaterEqual:
                     if (FieldData <= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.GT:
+                case ProtocolInterface.SearchType.Greater:
                     if (FieldData < ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LE:
+                case ProtocolInterface.SearchType.LessEqual:
                     if (FieldData >= ValueToCompare)
                     {
                         return true;
                     }
                     break;
-                case ProtocolInterface.SearchType.LT:
+                case ProtocolInterface.SearchType.Less:
                     if (FieldData > ValueToCompare)
                     {
                         return true;

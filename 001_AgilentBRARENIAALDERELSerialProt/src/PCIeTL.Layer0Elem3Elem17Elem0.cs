@@ -27,7 +27,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			Typ = 8473285500738928809;
 			DataValid = false;
-			displayType = ProtocolInterface.DisplayTypes.Hexadecimal;
+			displayType = ProtocolInterface.DisplayTypes.Hex;
 			Error = "";
 			
 			Elems = new Element[3];
@@ -219,7 +219,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
-				dt.TransportType = DataTransport.TransportTypes.Compound;
+				dt.TransportType = DataTransport.TransportTypes.Group;
 			
 				// The value is formatted as 16 bits. The check in GetFieldType allows up to
 				// 4294967295, but ToString of the uint ReqID is cut to that width when shown.
@@ -263,10 +263,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					case ProtocolInterface.SearchType.Less:
 						if ( FieldData < (ulong)cond.Value ) return true;
 						break;
-					case ProtocolInterface.SearchType.GreatEqual:
+					case ProtocolInterface.SearchType.GreaterEqual:
 						if ( FieldData >= (ulong)cond.Value ) return true;
 						break;
-					case ProtocolInterface.SearchType.Great:
+					case ProtocolInterface.SearchType.Greater:
 						if ( FieldData > (ulong)cond.Value ) return true;
 						break;
 
@@ -296,7 +296,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			Field.FieldType = ProtocolInterface.FieldTypes.Compound;
 			Field.Variability = ProtocolInterface.FieldVariability.Variable;
-			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hexadecimal, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
+			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
 
 			Field.MinValue = 0;
 			Field.MaxValue = ((ulong)4294967295u);

@@ -12,7 +12,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					:
 					base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.Hexadecimal;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
 		}
 		#endregion
 
@@ -121,7 +121,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			dt.ID = 8473285500738928813;
 			dt.Name = "Tag";;
 			dt.Description = "";
-			dt.TransportType = DataTransport.TransportTypes.Normal;
+			dt.TransportType = DataTransport.TransportTypes.Field;
 			dt.Error = Error;
 			dt.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
 			dt.ValueDescription = "";
@@ -159,8 +159,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation Field = new ProtocolInterface.FieldInformation();
 			Field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
-			Field.Variability = ProtocolInterface.FieldVariability.Fixed;
-			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hexadecimal, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
+			Field.Variability = ProtocolInterface.FieldVariability.Constant;
+			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
 
 			// Reports at least 8 bits even if Length was never set by a decode.
 			Field.Length = System.Math.Max((ushort)Length, (ushort)8);
@@ -206,10 +206,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						case ProtocolInterface.SearchType.Less:
 							if (FieldData < dummy) return true;
 							break;
-						case ProtocolInterface.SearchType.GreatEqual:
+						case ProtocolInterface.SearchType.GreaterEqual:
 							if (FieldData >= dummy) return true;
 							break;
-						case ProtocolInterface.SearchType.Great:
+						case ProtocolInterface.SearchType.Greater:
 							if (FieldData > dummy) return true;
 							break;
 					}

@@ -13,7 +13,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					:
 					base(theVariables)
 		{
-			DisplayFormat = ProtocolInterface.DisplayTypes.Hexadecimal;
+			DisplayFormat = ProtocolInterface.DisplayTypes.Hex;
 		}
 		#endregion
 
@@ -130,7 +130,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			dt.ID = 8473285500738928817;
 			dt.Name = "Address";;
 			dt.Description = "";
-			dt.TransportType = DataTransport.TransportTypes.Normal;
+			dt.TransportType = DataTransport.TransportTypes.Field;
 			dt.Error = Error;
 			// Passes the ulong directly, without a cast to long, so values at or above 2^63 go to
 			// the unsigned overload.
@@ -169,9 +169,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override ProtocolInterface.FieldInformation GetFieldType()
 		{
 			ProtocolInterface.FieldInformation Field = new ProtocolInterface.FieldInformation();
-			Field.FieldType = ProtocolInterface.FieldTypes.BigUnsigned;
-			Field.Variability = ProtocolInterface.FieldVariability.Fixed;
-			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hexadecimal, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
+			Field.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+			Field.Variability = ProtocolInterface.FieldVariability.Constant;
+			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
 
 			Field.Length = System.Math.Max((ushort)Length, (ushort)64);
 			Field.MinValue = 0;
@@ -212,10 +212,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						case ProtocolInterface.SearchType.Less:
 							if (FieldData < (ulong)cond.Value) return true;
 							break;
-						case ProtocolInterface.SearchType.GreatEqual:
+						case ProtocolInterface.SearchType.GreaterEqual:
 							if (FieldData >= (ulong)cond.Value) return true;
 							break;
-						case ProtocolInterface.SearchType.Great:
+						case ProtocolInterface.SearchType.Greater:
 							if (FieldData > (ulong)cond.Value) return true;
 							break;
 					}

@@ -17,7 +17,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public Layer0Elem3Elem18Elem4Elem1(Variables theVariables)
 			: base(theVariables)
 		{
-			DisplayFormat = DisplayTypes.dtHex;
+			DisplayFormat = DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -71,14 +71,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			if(!DataValid)
 			{
-				vis.TransportType = DataTransport.TransportTypes.ElementInvalid;
+				vis.TransportType = DataTransport.TransportTypes.Invalid;
 				return vis;
 			}
 
 			vis.ID = 8473285500738928865;
 			vis.Name = "Address";
 			vis.Description = "";
-			vis.TransportType = DataTransport.TransportTypes.ElementLeaf;
+			vis.TransportType = DataTransport.TransportTypes.Field;
 			vis.Error = Error;
 			vis.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
 			vis.ValueDescription = "";
@@ -110,8 +110,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation fi = new FieldInformation();
-			fi.FieldType = FieldTypes.ftNumber;
-			fi.Variability = FieldVariability.fvRange;
+			fi.FieldType = FieldTypes.Unsigned;
+			fi.Variability = FieldVariability.Variable;
 			int nSymIndex;
 			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)32);
@@ -121,7 +121,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// 2^32-1 is an exact double, so the cast gives 0xFFFFFFFF.
 			fi.MaxValue = (ulong)System.Math.Pow(2, 32)-1;
 
-			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.dtHex,DisplayTypes.dtBin,DisplayTypes.dtDec};
+			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex,DisplayTypes.Binary,DisplayTypes.Decimal};
 			return fi;
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -149,7 +149,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.LessOrEqual:
+				case SearchType.LessEqual:
                     if(FieldData <= (ulong)cond.Value)
 						return true;
                     break;
@@ -159,7 +159,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.GreaterOrEqual:
+				case SearchType.GreaterEqual:
                     if(FieldData >= (ulong)cond.Value)
 						return true;
                     break;
@@ -262,7 +262,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public Layer0Elem3Elem18Elem5Elem0Elem0(Variables theVariables)
 			: base(theVariables)
 		{
-			DisplayFormat = DisplayTypes.dtHex;
+			DisplayFormat = DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -313,14 +313,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			if(!DataValid)
 			{
-				vis.TransportType = DataTransport.TransportTypes.ElementInvalid;
+				vis.TransportType = DataTransport.TransportTypes.Invalid;
 				return vis;
 			}
 
 			vis.ID = 8473285500738928868;
 			vis.Name = "Bus Number (Completer)";
 			vis.Description = "";
-			vis.TransportType = DataTransport.TransportTypes.ElementLeaf;
+			vis.TransportType = DataTransport.TransportTypes.Field;
 			vis.Error = Error;
 			vis.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
 			vis.ValueDescription = "";
@@ -352,8 +352,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation fi = new FieldInformation();
-			fi.FieldType = FieldTypes.ftValue;
-			fi.Variability = FieldVariability.fvRange;
+			fi.FieldType = FieldTypes.Unsigned;
+			fi.Variability = FieldVariability.Variable;
 			int nSymIndex;
 			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)8);
@@ -362,7 +362,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 8)-1;
 
-			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.dtHex,DisplayTypes.dtBin,DisplayTypes.dtDec};
+			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex,DisplayTypes.Binary,DisplayTypes.Decimal};
 			return fi;
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -390,7 +390,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.LessOrEqual:
+				case SearchType.LessEqual:
                     if((long)FieldData <= ((long)((ulong)cond.Value) * cond.Sign))
 						return true;
                     break;
@@ -400,7 +400,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.GreaterOrEqual:
+				case SearchType.GreaterEqual:
                     if((long)FieldData >= ((long)((ulong)cond.Value) * cond.Sign))
 						return true;
                     break;
@@ -472,7 +472,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public Layer0Elem3Elem18Elem5Elem0Elem1(Variables theVariables)
 			: base(theVariables)
 		{
-			DisplayFormat = DisplayTypes.dtHex;
+			DisplayFormat = DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -523,14 +523,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			if(!DataValid)
 			{
-				vis.TransportType = DataTransport.TransportTypes.ElementInvalid;
+				vis.TransportType = DataTransport.TransportTypes.Invalid;
 				return vis;
 			}
 
 			vis.ID = 8473285500738928869;
 			vis.Name = "Device Number (Completer)";
 			vis.Description = "";
-			vis.TransportType = DataTransport.TransportTypes.ElementLeaf;
+			vis.TransportType = DataTransport.TransportTypes.Field;
 			vis.Error = Error;
 			vis.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
 			vis.ValueDescription = "";
@@ -562,8 +562,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation fi = new FieldInformation();
-			fi.FieldType = FieldTypes.ftValue;
-			fi.Variability = FieldVariability.fvRange;
+			fi.FieldType = FieldTypes.Unsigned;
+			fi.Variability = FieldVariability.Variable;
 			int nSymIndex;
 			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)5);
@@ -572,7 +572,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 5)-1;
 
-			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.dtHex,DisplayTypes.dtBin,DisplayTypes.dtDec};
+			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex,DisplayTypes.Binary,DisplayTypes.Decimal};
 			return fi;
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -598,7 +598,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.LessOrEqual:
+				case SearchType.LessEqual:
                     if((long)FieldData <= ((long)((ulong)cond.Value) * cond.Sign))
 						return true;
                     break;
@@ -608,7 +608,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.GreaterOrEqual:
+				case SearchType.GreaterEqual:
                     if((long)FieldData >= ((long)((ulong)cond.Value) * cond.Sign))
 						return true;
                     break;
@@ -680,7 +680,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public Layer0Elem3Elem18Elem5Elem0Elem2(Variables theVariables)
 			: base(theVariables)
 		{
-			DisplayFormat = DisplayTypes.dtHex;
+			DisplayFormat = DisplayTypes.Hex;
 		}
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
 		{
@@ -731,14 +731,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			if(!DataValid)
 			{
-				vis.TransportType = DataTransport.TransportTypes.ElementInvalid;
+				vis.TransportType = DataTransport.TransportTypes.Invalid;
 				return vis;
 			}
 
 			vis.ID = 8473285500738928870;
 			vis.Name = "Function Number (Completer)";
 			vis.Description = "";
-			vis.TransportType = DataTransport.TransportTypes.ElementLeaf;
+			vis.TransportType = DataTransport.TransportTypes.Field;
 			vis.Error = Error;
 			vis.Value = GlobalFunctions.StringFromField((long)FieldData, Length, Mask, DisplayFormat);
 			vis.ValueDescription = "";
@@ -770,8 +770,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation fi = new FieldInformation();
-			fi.FieldType = FieldTypes.ftValue;
-			fi.Variability = FieldVariability.fvRange;
+			fi.FieldType = FieldTypes.Unsigned;
+			fi.Variability = FieldVariability.Variable;
 			int nSymIndex;
 			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)3);
@@ -780,7 +780,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 3)-1;
 
-			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.dtHex,DisplayTypes.dtBin,DisplayTypes.dtDec};
+			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex,DisplayTypes.Binary,DisplayTypes.Decimal};
 			return fi;
 		}
 		public override void FillElementList(ObjectHashTable ElementList)
@@ -806,7 +806,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.LessOrEqual:
+				case SearchType.LessEqual:
                     if((long)FieldData <= ((long)((ulong)cond.Value) * cond.Sign))
 						return true;
                     break;
@@ -816,7 +816,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						return true;
                     break;
 
-				case SearchType.GreaterOrEqual:
+				case SearchType.GreaterEqual:
                     if((long)FieldData >= ((long)((ulong)cond.Value) * cond.Sign))
 						return true;
                     break;
@@ -897,7 +897,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			Typ = 8473285500738928867;
 			DataValid = false;
-			displayType = DisplayTypes.dtHex;
+			displayType = DisplayTypes.Hex;
 			Error = "";
 			Elems = new Element[3];
 			Elems[0] = new Layer0Elem3Elem18Elem5Elem0Elem0(theVariables);
@@ -1040,11 +1040,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			if(!DataValid)
 			{
-				vis.TransportType = DataTransport.TransportTypes.ElementInvalid;
+				vis.TransportType = DataTransport.TransportTypes.Invalid;
 				return vis;
 			}
 
-			vis.TransportType = DataTransport.TransportTypes.ElementContainer;
+			vis.TransportType = DataTransport.TransportTypes.Group;
 			// The ID is displayed as 16 bits: 8 for the bus, 5 for the device and 3 for the
 			// function.
 			vis.Value = GlobalFunctions.StringFromField(FieldData, 16, null, displayType);
@@ -1078,7 +1078,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             return true;
                         break;
 
-                    case SearchType.LessOrEqual:
+                    case SearchType.LessEqual:
                         if(FieldData <= (ulong)cond.Value)
                             return true;
                         break;
@@ -1088,7 +1088,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             return true;
                         break;
 
-                    case SearchType.GreaterOrEqual:
+                    case SearchType.GreaterEqual:
                         if(FieldData >= (ulong)cond.Value)
                             return true;
                         break;
@@ -1114,9 +1114,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			FieldInformation fi = new FieldInformation();
 
-			fi.FieldType = FieldTypes.ftElement;
-			fi.Variability = FieldVariability.fvConstant;
-			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.dtHex,DisplayTypes.dtBin,DisplayTypes.dtDec};
+			fi.FieldType = FieldTypes.Compound;
+			fi.Variability = FieldVariability.Constant;
+			fi.SupportedDisplayTypes = new DisplayTypes[] {DisplayTypes.Hex,DisplayTypes.Binary,DisplayTypes.Decimal};
 
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 32)-1;

@@ -112,13 +112,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // decide the cached Value and ValueID.
             if (MemRd_Conds == null)
             {
-                // The condition tests the "Type" field with EqualTo and Negate = true. If no known
+                // The condition tests the "Type" field with Equal and Negate = true. If no known
                 // value is labelled "Memory Read", the condition keeps these settings but gets no
                 // Value or ValueID.
                 MemRd_Conds = new ProtocolInterface.SearchConditions[1];
                 MemRd_Conds[0] = new ProtocolInterface.SearchConditions();
                 MemRd_Conds[0].FieldName = "Type";
-                MemRd_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                MemRd_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 MemRd_Conds[0].Negate = true;
 
                 // Known values are looked up on the field at index 0. If the field is not found,
@@ -178,7 +178,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 MemRdLk_Conds = new ProtocolInterface.SearchConditions[1];
                 MemRdLk_Conds[0] = new ProtocolInterface.SearchConditions();
                 MemRdLk_Conds[0].FieldName = "Type";
-                MemRdLk_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                MemRdLk_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 MemRdLk_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -227,7 +227,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 MemWr_Conds = new ProtocolInterface.SearchConditions[1];
                 MemWr_Conds[0] = new ProtocolInterface.SearchConditions();
                 MemWr_Conds[0].FieldName = "Type";
-                MemWr_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                MemWr_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 MemWr_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -276,7 +276,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CfgRd0_Conds = new ProtocolInterface.SearchConditions[1];
                 CfgRd0_Conds[0] = new ProtocolInterface.SearchConditions();
                 CfgRd0_Conds[0].FieldName = "Type";
-                CfgRd0_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CfgRd0_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CfgRd0_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -325,7 +325,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CfgRd1_Conds = new ProtocolInterface.SearchConditions[1];
                 CfgRd1_Conds[0] = new ProtocolInterface.SearchConditions();
                 CfgRd1_Conds[0].FieldName = "Type";
-                CfgRd1_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CfgRd1_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CfgRd1_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -374,7 +374,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CfgWr0_Conds = new ProtocolInterface.SearchConditions[1];
                 CfgWr0_Conds[0] = new ProtocolInterface.SearchConditions();
                 CfgWr0_Conds[0].FieldName = "Type";
-                CfgWr0_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CfgWr0_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CfgWr0_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -423,7 +423,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CfgWr1_Conds = new ProtocolInterface.SearchConditions[1];
                 CfgWr1_Conds[0] = new ProtocolInterface.SearchConditions();
                 CfgWr1_Conds[0].FieldName = "Type";
-                CfgWr1_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CfgWr1_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CfgWr1_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -472,7 +472,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 IORd_Conds = new ProtocolInterface.SearchConditions[1];
                 IORd_Conds[0] = new ProtocolInterface.SearchConditions();
                 IORd_Conds[0].FieldName = "Type";
-                IORd_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                IORd_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 IORd_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -521,7 +521,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 IOWr_Conds = new ProtocolInterface.SearchConditions[1];
                 IOWr_Conds[0] = new ProtocolInterface.SearchConditions();
                 IOWr_Conds[0].FieldName = "Type";
-                IOWr_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                IOWr_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 IOWr_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -570,7 +570,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Msg_Conds = new ProtocolInterface.SearchConditions[1];
                 Msg_Conds[0] = new ProtocolInterface.SearchConditions();
                 Msg_Conds[0].FieldName = "Type";
-                Msg_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Msg_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Msg_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -619,7 +619,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 MsgD_Conds = new ProtocolInterface.SearchConditions[1];
                 MsgD_Conds[0] = new ProtocolInterface.SearchConditions();
                 MsgD_Conds[0].FieldName = "Type";
-                MsgD_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                MsgD_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 MsgD_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -781,7 +781,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Cpl_Conds = new ProtocolInterface.SearchConditions[1];
                 Cpl_Conds[0] = new ProtocolInterface.SearchConditions();
                 Cpl_Conds[0].FieldName = "Type";
-                Cpl_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Cpl_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Cpl_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -935,7 +935,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CplD_Conds = new ProtocolInterface.SearchConditions[1];
                 CplD_Conds[0] = new ProtocolInterface.SearchConditions();
                 CplD_Conds[0].FieldName = "Type";
-                CplD_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CplD_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CplD_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1089,7 +1089,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CplLk_Conds = new ProtocolInterface.SearchConditions[1];
                 CplLk_Conds[0] = new ProtocolInterface.SearchConditions();
                 CplLk_Conds[0].FieldName = "Type";
-                CplLk_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CplLk_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CplLk_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1243,7 +1243,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 CplLkD_Conds = new ProtocolInterface.SearchConditions[1];
                 CplLkD_Conds[0] = new ProtocolInterface.SearchConditions();
                 CplLkD_Conds[0].FieldName = "Type";
-                CplLkD_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                CplLkD_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 CplLkD_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1328,7 +1328,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 // Unlike the leaves, this filter tests "StartTag" for the "STP" known value, not
                 // the "Type" field.
                 TLP_Conds[0].FieldName = "StartTag";
-                TLP_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                TLP_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 TLP_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("StartTag", 0);
@@ -1378,7 +1378,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Ack_Conds = new ProtocolInterface.SearchConditions[1];
                 Ack_Conds[0] = new ProtocolInterface.SearchConditions();
                 Ack_Conds[0].FieldName = "Type";
-                Ack_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Ack_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Ack_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1427,7 +1427,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Nak_Conds = new ProtocolInterface.SearchConditions[1];
                 Nak_Conds[0] = new ProtocolInterface.SearchConditions();
                 Nak_Conds[0].FieldName = "Type";
-                Nak_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Nak_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Nak_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1479,7 +1479,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Power_Management_Conds = new ProtocolInterface.SearchConditions[4];
                 Power_Management_Conds[0] = new ProtocolInterface.SearchConditions();
                 Power_Management_Conds[0].FieldName = "Type";
-                Power_Management_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Power_Management_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Power_Management_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1507,7 +1507,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 Power_Management_Conds[1] = new ProtocolInterface.SearchConditions();
                 Power_Management_Conds[1].FieldName = "Type";
-                Power_Management_Conds[1].Type = ProtocolInterface.SearchType.EqualTo;
+                Power_Management_Conds[1].Type = ProtocolInterface.SearchType.Equal;
                 Power_Management_Conds[1].Negate = true;
 
                 // The field is fetched again for each condition. Any condition whose label is not
@@ -1537,7 +1537,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 Power_Management_Conds[2] = new ProtocolInterface.SearchConditions();
                 Power_Management_Conds[2].FieldName = "Type";
-                Power_Management_Conds[2].Type = ProtocolInterface.SearchType.EqualTo;
+                Power_Management_Conds[2].Type = ProtocolInterface.SearchType.Equal;
                 Power_Management_Conds[2].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -1565,7 +1565,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 Power_Management_Conds[3] = new ProtocolInterface.SearchConditions();
                 Power_Management_Conds[3].FieldName = "Type";
-                Power_Management_Conds[3].Type = ProtocolInterface.SearchType.EqualTo;
+                Power_Management_Conds[3].Type = ProtocolInterface.SearchType.Equal;
                 Power_Management_Conds[3].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -1614,7 +1614,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Vendor_defined_Conds = new ProtocolInterface.SearchConditions[1];
                 Vendor_defined_Conds[0] = new ProtocolInterface.SearchConditions();
                 Vendor_defined_Conds[0].FieldName = "Type";
-                Vendor_defined_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Vendor_defined_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Vendor_defined_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1664,7 +1664,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 InitFC1_P_Conds = new ProtocolInterface.SearchConditions[1];
                 InitFC1_P_Conds[0] = new ProtocolInterface.SearchConditions();
                 InitFC1_P_Conds[0].FieldName = "Type";
-                InitFC1_P_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                InitFC1_P_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 InitFC1_P_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1714,7 +1714,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 InitFC1_NP_Conds = new ProtocolInterface.SearchConditions[1];
                 InitFC1_NP_Conds[0] = new ProtocolInterface.SearchConditions();
                 InitFC1_NP_Conds[0].FieldName = "Type";
-                InitFC1_NP_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                InitFC1_NP_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 InitFC1_NP_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1764,7 +1764,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 InitFC1_Cpl_Conds = new ProtocolInterface.SearchConditions[1];
                 InitFC1_Cpl_Conds[0] = new ProtocolInterface.SearchConditions();
                 InitFC1_Cpl_Conds[0].FieldName = "Type";
-                InitFC1_Cpl_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                InitFC1_Cpl_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 InitFC1_Cpl_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1813,7 +1813,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 InitFC2_P_Conds = new ProtocolInterface.SearchConditions[1];
                 InitFC2_P_Conds[0] = new ProtocolInterface.SearchConditions();
                 InitFC2_P_Conds[0].FieldName = "Type";
-                InitFC2_P_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                InitFC2_P_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 InitFC2_P_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1863,7 +1863,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 InitFC2_NP_Conds = new ProtocolInterface.SearchConditions[1];
                 InitFC2_NP_Conds[0] = new ProtocolInterface.SearchConditions();
                 InitFC2_NP_Conds[0].FieldName = "Type";
-                InitFC2_NP_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                InitFC2_NP_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 InitFC2_NP_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1913,7 +1913,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 InitFC2_Cpl_Conds = new ProtocolInterface.SearchConditions[1];
                 InitFC2_Cpl_Conds[0] = new ProtocolInterface.SearchConditions();
                 InitFC2_Cpl_Conds[0].FieldName = "Type";
-                InitFC2_Cpl_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                InitFC2_Cpl_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 InitFC2_Cpl_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -1962,7 +1962,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 UpdateFC_P_Conds = new ProtocolInterface.SearchConditions[1];
                 UpdateFC_P_Conds[0] = new ProtocolInterface.SearchConditions();
                 UpdateFC_P_Conds[0].FieldName = "Type";
-                UpdateFC_P_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                UpdateFC_P_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 UpdateFC_P_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2012,7 +2012,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 UpdateFC_NP_Conds = new ProtocolInterface.SearchConditions[1];
                 UpdateFC_NP_Conds[0] = new ProtocolInterface.SearchConditions();
                 UpdateFC_NP_Conds[0].FieldName = "Type";
-                UpdateFC_NP_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                UpdateFC_NP_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 UpdateFC_NP_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2062,7 +2062,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 UpdateFC_Cpl_Conds = new ProtocolInterface.SearchConditions[1];
                 UpdateFC_Cpl_Conds[0] = new ProtocolInterface.SearchConditions();
                 UpdateFC_Cpl_Conds[0].FieldName = "Type";
-                UpdateFC_Cpl_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                UpdateFC_Cpl_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 UpdateFC_Cpl_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2133,7 +2133,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 FlowControl_Conds = new ProtocolInterface.SearchConditions[9];
                 FlowControl_Conds[0] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[0].FieldName = "Type";
-                FlowControl_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2161,7 +2161,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[1] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[1].FieldName = "Type";
-                FlowControl_Conds[1].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[1].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[1].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2189,7 +2189,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[2] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[2].FieldName = "Type";
-                FlowControl_Conds[2].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[2].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[2].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2217,7 +2217,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[3] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[3].FieldName = "Type";
-                FlowControl_Conds[3].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[3].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[3].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2245,7 +2245,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[4] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[4].FieldName = "Type";
-                FlowControl_Conds[4].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[4].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[4].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2273,7 +2273,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[5] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[5].FieldName = "Type";
-                FlowControl_Conds[5].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[5].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[5].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2301,7 +2301,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[6] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[6].FieldName = "Type";
-                FlowControl_Conds[6].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[6].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[6].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2329,7 +2329,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[7] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[7].FieldName = "Type";
-                FlowControl_Conds[7].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[7].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[7].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2357,7 +2357,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 FlowControl_Conds[8] = new ProtocolInterface.SearchConditions();
                 FlowControl_Conds[8].FieldName = "Type";
-                FlowControl_Conds[8].Type = ProtocolInterface.SearchType.EqualTo;
+                FlowControl_Conds[8].Type = ProtocolInterface.SearchType.Equal;
                 FlowControl_Conds[8].Negate = true;
 
                 field = proto.GetFieldType("Type", 0);
@@ -2419,7 +2419,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 DLLP_Conds[0] = new ProtocolInterface.SearchConditions();
                 // This filter tests "StartTag" for the "SDP" known value.
                 DLLP_Conds[0].FieldName = "StartTag";
-                DLLP_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                DLLP_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 DLLP_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("StartTag", 0);
@@ -2469,7 +2469,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 TS1_Conds = new ProtocolInterface.SearchConditions[1];
                 TS1_Conds[0] = new ProtocolInterface.SearchConditions();
                 TS1_Conds[0].FieldName = "Type";
-                TS1_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                TS1_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 TS1_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2518,7 +2518,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 TS2_Conds = new ProtocolInterface.SearchConditions[1];
                 TS2_Conds[0] = new ProtocolInterface.SearchConditions();
                 TS2_Conds[0].FieldName = "Type";
-                TS2_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                TS2_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 TS2_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2567,7 +2567,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Compliance_Conds = new ProtocolInterface.SearchConditions[1];
                 Compliance_Conds[0] = new ProtocolInterface.SearchConditions();
                 Compliance_Conds[0].FieldName = "Type";
-                Compliance_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Compliance_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Compliance_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2616,7 +2616,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 FTS_Conds = new ProtocolInterface.SearchConditions[1];
                 FTS_Conds[0] = new ProtocolInterface.SearchConditions();
                 FTS_Conds[0].FieldName = "Type";
-                FTS_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                FTS_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 FTS_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2665,7 +2665,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 EIDL_Conds = new ProtocolInterface.SearchConditions[1];
                 EIDL_Conds[0] = new ProtocolInterface.SearchConditions();
                 EIDL_Conds[0].FieldName = "Type";
-                EIDL_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                EIDL_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 EIDL_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2714,7 +2714,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 SKP_Conds = new ProtocolInterface.SearchConditions[1];
                 SKP_Conds[0] = new ProtocolInterface.SearchConditions();
                 SKP_Conds[0].FieldName = "Type";
-                SKP_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                SKP_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 SKP_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("Type", 0);
@@ -2776,7 +2776,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Link_elements_Conds = new ProtocolInterface.SearchConditions[1];
                 Link_elements_Conds[0] = new ProtocolInterface.SearchConditions();
                 Link_elements_Conds[0].FieldName = "StartTag";
-                Link_elements_Conds[0].Type = ProtocolInterface.SearchType.EqualTo;
+                Link_elements_Conds[0].Type = ProtocolInterface.SearchType.Equal;
                 Link_elements_Conds[0].Negate = true;
 
                 ProtocolInterface.FieldInformation field = proto.GetFieldType("StartTag", 0);

@@ -12,7 +12,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public TrashField(Variables theVariables)
 			: base(theVariables)
 		{
-			DisplayFormat=(ProtocolInterface.DisplayTypes.HEX);
+			DisplayFormat=(ProtocolInterface.DisplayTypes.Hex);
 		}
 
 		/// <summary>
@@ -72,14 +72,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt=new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType=DataTransport.TransportTypes.InvalidData;				
+				dt.TransportType=DataTransport.TransportTypes.Invalid;				
 			}
 			else
 			{
 				dt.ID=0x759728450003FFFF;
 				dt.Name="Unconsumed data";
 				dt.Description="";
-				dt.TransportType=DataTransport.TransportTypes.Normal;				
+				dt.TransportType=DataTransport.TransportTypes.Field;				
 				dt.Error="";
 				dt.Value=GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription="";
@@ -111,7 +111,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			fi.MinValue=(Int64)0;
 			// MaxValue here is the byte count of the field, not a numeric limit.
 			fi.MaxValue=(UInt64)((Length+7)/8);
-			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.HEX,ProtocolInterface.DisplayTypes.ASCII,ProtocolInterface.DisplayTypes.Binary};
+			fi.SupportedDisplayTypes=new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.String,ProtocolInterface.DisplayTypes.Binary};
 			return fi;
 		}
 
@@ -129,22 +129,22 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			switch(cond.Type)
 			{
-				case ProtocolInterface.SearchType.ExactMatch:
+				case ProtocolInterface.SearchType.Equal:
 					// The exact match puts a "0x" prefix before the search text, so it compares
 					// against the hex rendering.
 					if(GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat)=="0x"+(string)cond.Value)
 						return true;
 					break;
-				case ProtocolInterface.SearchType.RegularExpressionBegin:
+				case ProtocolInterface.SearchType.BeginsWith:
 					// The "0x" is optional, so a pattern matches whether or not the user typed it.
 					if(System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat),@"^(0x)?" + (string)cond.Value))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.RegularExpressionEnd:
+				case ProtocolInterface.SearchType.EndsWith:
 					if(System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat),(string)cond.Value + "$"))
 						return true;
 					break;
-				case ProtocolInterface.SearchType.RegularExpressionPartial:
+				case ProtocolInterface.SearchType.Contains:
 					if(System.Text.RegularExpressions.Regex.IsMatch(GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat),(string)cond.Value))
 						return true;
 					break;

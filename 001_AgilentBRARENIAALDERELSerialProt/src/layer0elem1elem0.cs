@@ -186,13 +186,13 @@ public class Layer0Elem1Elem1Elem0:Field
     DataTransport Retval = new DataTransport();
     // When the data is not valid, only a bare text element is returned, without ID, name or value.
     if(!DataValid)
-      Retval.TransportType = DataTransport.TransportTypes.TextElem;
+      Retval.TransportType = DataTransport.TransportTypes.Invalid;
     else
     {
       Retval.ID = 8473285500738928722ul;
       Retval.Name = "Type";
       Retval.Description = "";
-      Retval.TransportType =  DataTransport.TransportTypes.Element;
+      Retval.TransportType =  DataTransport.TransportTypes.Field;
       Retval.Error = Error;
       Retval.Value = GlobalFunctions.StringFromField(FieldData, (double)Length, Mask, DisplayFormat);
       Retval.ValueDescription = "";
@@ -271,8 +271,8 @@ public class Layer0Elem1Elem1Elem0:Field
   
   public override ProtocolInterface.FieldInformation GetFieldType(){
     ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-    FieldInfo.FieldType = ProtocolInterface.FieldTypes.Numeric;
-    FieldInfo.Variability = ProtocolInterface.FieldVariability.SenderSpecified;
+    FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
+    FieldInfo.Variability = ProtocolInterface.FieldVariability.Variable;
     
     // The reported length is never below 16 bits even when Length is smaller, and MaxValue 2^16-1
     // = 65535 matches that width.
@@ -323,19 +323,19 @@ public class Layer0Elem1Elem1Elem0:Field
           if(((UInt64)FieldData) == (UInt64)cond.Value)
             return true;
         break;
-      case ProtocolInterface.SearchType.LessThanOrEqual:
+      case ProtocolInterface.SearchType.LessEqual:
         if( ((UInt64)FieldData) <= (UInt64)cond.Value )
           return true;
         break;
-      case ProtocolInterface.SearchType.LessThan:
+      case ProtocolInterface.SearchType.Less:
         if( ((UInt64)FieldData) < (UInt64)cond.Value )
           return true;
         break;
-      case ProtocolInterface.SearchType.GreaterThanOrEqual:
+      case ProtocolInterface.SearchType.GreaterEqual:
         if( ((UInt64)FieldData) >= (UInt64)cond.Value)
           return true;
         break;
-      case ProtocolInterface.SearchType.GreaterThan:
+      case ProtocolInterface.SearchType.Greater:
         if( ((UInt64)FieldData) > (UInt64)cond.Value )
           return true;
         break;
@@ -624,13 +624,13 @@ public class Layer0Elem2Elem0Elem0:Field
   {
     DataTransport Retval = new DataTransport();
     if(!DataValid)
-      Retval.TransportType = DataTransport.TransportTypes.TextElem;
+      Retval.TransportType = DataTransport.TransportTypes.Invalid;
     else
     {
       Retval.ID = 8473285500738928731ul;
       Retval.Name = "Type";
       Retval.Description = "";
-      Retval.TransportType =  DataTransport.TransportTypes.Element;
+      Retval.TransportType =  DataTransport.TransportTypes.Field;
       Retval.Error = Error;
       Retval.Value = GlobalFunctions.StringFromField(FieldData, (double)Length, Mask, DisplayFormat);
       Retval.ValueDescription = "";
@@ -709,7 +709,7 @@ public class Layer0Elem2Elem0Elem0:Field
   
   public override ProtocolInterface.FieldInformation GetFieldType(){
     ProtocolInterface.FieldInformation FieldInfo = new ProtocolInterface.FieldInformation();
-    FieldInfo.FieldType = ProtocolInterface.FieldTypes.Reserved;
+    FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
     FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
     
     // Reported as 8 bits wide with values from 0 to 2^8-1 = 255.
@@ -766,19 +766,19 @@ public class Layer0Elem2Elem0Elem0:Field
           if(((Int64)(UInt64)FieldData) == v)
             return true;
         break;
-      case ProtocolInterface.SearchType.LessThanOrEqual:
+      case ProtocolInterface.SearchType.LessEqual:
         if( ((Int64)(UInt64)FieldData) <= v )
           return true;
         break;
-      case ProtocolInterface.SearchType.LessThan:
+      case ProtocolInterface.SearchType.Less:
         if( ((Int64)(UInt64)FieldData) < v )
           return true;
         break;
-      case ProtocolInterface.SearchType.GreaterThanOrEqual:
+      case ProtocolInterface.SearchType.GreaterEqual:
         if( ((Int64)(UInt64)FieldData) >= v)
           return true;
         break;
-      case ProtocolInterface.SearchType.GreaterThan:
+      case ProtocolInterface.SearchType.Greater:
         if( ((Int64)(UInt64)FieldData) > v )
           return true;
         break;

@@ -13,7 +13,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		/// <summary>Value ID of a value that is not a known value.</summary>
 		public const ushort VALUEID_UNKNOWN_VALUE = 0xFFFF;
-		public const ushort UNKNOWN_VALUE_ID = 0xFFFF;
 
 		protected bool DataValid;
 		protected string Error = "";

@@ -35,7 +35,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			ushort Value = UNKNOWN_VALUE_ID;
+			ushort Value = VALUEID_UNKNOWN_VALUE;
 
 			return Value;
 		}
@@ -159,7 +159,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				case ProtocolInterface.SearchType.Equal: 
 					// When the condition names a value ID it is matched against ValueID and the
 					// numeric value is ignored, even if it would match.
-					if (cond.ValueID != UNKNOWN_VALUE_ID)
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 					{
 						if (cond.ValueID == ValueID) return true;
 					} else if ((long)FieldData == Value) return true;

@@ -37,7 +37,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			ushort Value = UNKNOWN_VALUE_ID;
+			ushort Value = VALUEID_UNKNOWN_VALUE;
 
 			return Value;
 		}
@@ -157,7 +157,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				case ProtocolInterface.SearchType.Equal: 
 					// A condition that names a value ID is matched on ValueID alone, not on the
 					// number.
-					if (cond.ValueID != UNKNOWN_VALUE_ID)
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 					{
 						if (cond.ValueID == ValueID) return true;
 					} else if ((long)FieldData == Value) return true;

@@ -35,7 +35,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			ushort Value = UNKNOWN_VALUE_ID;
+			ushort Value = VALUEID_UNKNOWN_VALUE;
 
 			return Value;
 		}
@@ -155,7 +155,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				case ProtocolInterface.SearchType.Equal: 
 					// When a value ID is given the match uses ValueID only, and the numeric value
 					// is ignored.
-					if (cond.ValueID != UNKNOWN_VALUE_ID)
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 					{
 						if (cond.ValueID == ValueID) return true;
 					} else if ((long)FieldData == Value) return true;

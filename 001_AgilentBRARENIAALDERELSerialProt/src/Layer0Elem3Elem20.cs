@@ -38,7 +38,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			ushort Value = UNKNOWN_VALUE_ID;
+			ushort Value = VALUEID_UNKNOWN_VALUE;
 
 			return Value;
 		}
@@ -152,7 +152,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch (cond.Type)
 			{
 				case ProtocolInterface.SearchType.Equal: 
-					if (cond.ValueID != UNKNOWN_VALUE_ID)
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 					{
 						if (cond.ValueID == ValueID) return true;
 					} else if (GlobalFunctions.StringFromField(FieldData, Length, null, DisplayFormat) == (string)cond.Value) return true;

@@ -7,8 +7,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		static public bool Check(UInt32 Value, Variables TheVariables)
 		{
 			// Zero is the un-aligned pseudo-packet marker.
-			bool Ret=(Value==0);
-			return Ret;
+			return Value==0;
 		}
 	}
 }

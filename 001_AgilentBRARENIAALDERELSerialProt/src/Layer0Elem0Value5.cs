@@ -7,8 +7,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		static public bool Check(UInt32 Value, Variables TheVariables)
 		{
 			// One is the disparity-error pseudo-packet marker.
-			bool Ret=(Value==1);
-			return Ret;
+			return Value==1;
 		}
 	}
 }

@@ -7,8 +7,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		static public bool Check(UInt32 Value, Variables TheVariables)
 		{
 			// Two is the invalid-10b-symbol pseudo-packet marker.
-			bool Ret=(Value==2);
-			return Ret;
+			return Value==2;
 		}
 	}
 }

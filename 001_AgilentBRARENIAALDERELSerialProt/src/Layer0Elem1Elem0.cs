@@ -101,8 +101,7 @@ public class Layer0Elem1Elem1Elem0Value1
 {
   public static bool Check(uint Value, Variables TheVariables)
   {
-    bool Retval = Value == 0x1f7;
-    return Retval;
+    return Value == 0x1f7;
   }
 }
 #endregion Values
@@ -129,12 +128,10 @@ public class Layer0Elem1Elem1Elem0:Field
     }
   }
   protected override bool ExecuteConditions(int DataLeft){
-    bool Retval = true;
-    return Retval;
+    return true;
   }
   protected override string ExecuteCheck(int DataLeft){
-    string Retval = "";
-    return Retval;
+    return "";
   }
   protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
   {
@@ -573,12 +570,10 @@ public class Layer0Elem2Elem0Elem0:Field
     TheVariables.VCField = false;
   }
   protected override bool ExecuteConditions(int DataLeft){
-    bool Retval = true;
-    return Retval;
+    return true;
   }
   protected override string ExecuteCheck(int DataLeft){
-    string Retval = "";
-    return Retval;
+    return "";
   }
   protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
   {

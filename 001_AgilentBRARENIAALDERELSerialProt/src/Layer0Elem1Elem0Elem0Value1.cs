@@ -6,8 +6,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		static public bool Check(UInt32 Value, Variables TheVariables)
 		{
-			bool Ret=(Value==503);
-			return Ret;
+			return Value==503;
 		}
 	}
 }

@@ -21,8 +21,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Valid=true;
-			return Valid;
+			return true;
 		}
 
 		protected override string ExecuteCheck(int DataLeft)

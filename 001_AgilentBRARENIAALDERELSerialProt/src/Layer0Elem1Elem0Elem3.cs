@@ -43,9 +43,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override bool ExecuteConditions(int DataLeft)
 		{
 
-			bool Ok = true;
-
-			return Ok;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{

@@ -112,16 +112,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override bool ExecuteConditions(int DataLeft)
 		{
 
-			bool Ok = true;
-
-			return Ok;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{
 
-			string S = "";
-
-			return S;
+			return "";
 		}
 		protected override ushort ExecuteValue(ref String Error, bool DisableCheck)
 		{

@@ -48,8 +48,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             protected override bool ExecuteConditions(Int32 DataLeft)
             {
-                bool EXECUTE = true;
-                return EXECUTE;
+                return true;
             }
 
             protected override string ExecuteCheck(Int32 DataLeft)

@@ -44,9 +44,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     // execute check field values for this Field
     protected override string ExecuteCheck(int DataLeft)
       {
-         string Error = "";
-        
-         return Error;
+         return "";
       }
 
     // execute known value list for this field
@@ -108,8 +106,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 5 bits, so the value range is 0 to 31.
-         int Length = 5;
-         return Length;
+         return 5;
       }
 
       // GUI helper functions will follow
@@ -432,8 +429,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     // execute check field values for this Field
     protected override string ExecuteCheck(int DataLeft)
       {
-      string Error = "";
-      return Error;
+      return "";
       }
 
     // execute known value list for this field
@@ -447,8 +443,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 3 bits.
-         int Length = 3;
-         return Length;
+         return 3;
       }
 
       // GUI helper functions will follow
@@ -698,8 +693,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     protected override bool ExecuteConditions(int DataLeft)
       {
         // No condition, so this field is always decoded once its group runs.
-        bool cond = true;
-        return cond;
+        return true;
       }
 
     // execute check field values for this Field
@@ -725,8 +719,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 12 bits.
-         int Length = 12;
-         return Length;
+         return 12;
       }
 
       // GUI helper functions will follow
@@ -949,15 +942,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     // execute conditions for this Field
     protected override bool ExecuteConditions(int DataLeft)
       {
-        bool cond = true;
-        return cond;
+        return true;
       }
 
     // execute check field values for this Field
     protected override string ExecuteCheck(int DataLeft)
       {
-         string Error = "";
-         return Error;
+         return "";
       }
 
     // execute known value list for this field
@@ -970,8 +961,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 12 bits.
-         int Length = 12;
-         return Length;
+         return 12;
       }
 
       // GUI helper functions will follow

@@ -29,8 +29,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     protected override bool ExecuteConditions(int DataLeft)
       {
         // No condition of its own; the group decides whether the body is present.
-        bool cond = true;
-        return cond;
+        return true;
       }
 
     // execute check field values for this Field
@@ -55,8 +54,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 24 bits.
-         int Length = 24;
-         return Length;
+         return 24;
       }
 
       // GUI helper functions will follow

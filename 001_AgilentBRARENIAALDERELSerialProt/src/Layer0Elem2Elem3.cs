@@ -27,15 +27,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     // execute conditions for this Field
     protected override bool ExecuteConditions(int DataLeft)
       {
-        bool cond = true;
-        return cond;
+        return true;
       }
 
     // execute check field values for this Field
     protected override string ExecuteCheck(int DataLeft)
       {
-         string Error = "";
-         return Error;
+         return "";
       }
 
     // execute known value list for this field
@@ -48,8 +46,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 8 bits.
-         int Length = 8;
-         return Length;
+         return 8;
       }
 
       // GUI helper functions will follow
@@ -265,8 +262,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     // execute conditions for this Field
     protected override bool ExecuteConditions(int DataLeft)
       {
-        bool cond = true;
-        return cond;
+        return true;
       }
 
     // execute check field values for this Field
@@ -291,8 +287,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 2 bits.
-         int Length = 2;
-         return Length;
+         return 2;
       }
 
       // GUI helper functions will follow
@@ -508,15 +503,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     // execute conditions for this Field
     protected override bool ExecuteConditions(int DataLeft)
       {
-        bool cond = true;
-        return cond;
+        return true;
       }
 
     // execute check field values for this Field
     protected override string ExecuteCheck(int DataLeft)
       {
-         string Error = "";
-         return Error;
+         return "";
       }
 
     // execute known value list for this field
@@ -529,8 +522,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       protected override int ExecuteLength(int DataLeft, int DataPtr)
       {
          // Fixed width of 12 bits.
-         int Length = 12;
-         return Length;
+         return 12;
       }
 
       // GUI helper functions will follow

@@ -24,14 +24,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             protected override bool ExecuteConditions(Int32 DataLeft)
             {
-                bool EXECUTE = true;
-                return EXECUTE;
+                return true;
             }
 
             protected override string ExecuteCheck(Int32 DataLeft)
             {
-                string Error = "";
-                return Error;
+                return "";
             }
 
             protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
@@ -268,8 +266,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             protected override bool ExecuteConditions(Int32 DataLeft)
             {
-                bool EXECUTE = true;
-                return EXECUTE;
+                return true;
             }
 
             protected override string ExecuteCheck(Int32 DataLeft)
@@ -510,9 +507,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 // The Value classes map the 2-bit Fmt codes 0 to 3 to the value IDs 125 to 128 in
                 // ExecuteValue. The same mapping appears in GetVisual, GetValue and KnownValues,
                 // so changes must be made in all of these places.
-                bool RetVal = Value == 0;
-                
-                return RetVal;
+                return Value == 0;
             }
         }
 
@@ -521,9 +516,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             public static bool Check(uint Value, Variables TheVariables)
             {
-                bool RetVal = Value == 1;
-                
-                return RetVal;
+                return Value == 1;
             }
         }
 
@@ -532,9 +525,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             public static bool Check(uint Value, Variables TheVariables)
             {
-                bool RetVal = Value == 2;
-                
-                return RetVal;
+                return Value == 2;
             }
         }
 
@@ -543,9 +534,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             public static bool Check(uint Value, Variables TheVariables)
             {
-                bool RetVal = Value == 3;
-                
-                return RetVal;
+                return Value == 3;
             }
         }
 
@@ -570,14 +559,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             protected override bool ExecuteConditions(Int32 DataLeft)
             {
-                bool EXECUTE = true;
-                return EXECUTE;
+                return true;
             }
 
             protected override string ExecuteCheck(Int32 DataLeft)
             {
-                string Error = "";
-                return Error;
+                return "";
             }
 
             protected override ushort ExecuteValue(ref string Error, bool DisableCheck)

@@ -23,8 +23,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool ret=true;
-			return ret;
+			return true;
 		}
 
 		protected override string ExecuteCheck(int DataLeft)
@@ -275,14 +274,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool ret=true;
-			return ret;
+			return true;
 		}
 
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string ret="";
-			return ret;
+			return "";
 		}
 
 		protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
@@ -516,16 +513,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		public static bool Check(uint Value,Variables TheVariables)
 		{
-			bool ret = (Value == 0);
-			return ret;
+			return Value == 0;
 		}
 	} // public class Layer0Elem3Elem12Value1
 	public class Layer0Elem3Elem12Value2
 	{
 		public static bool Check(uint Value,Variables TheVariables)
 		{
-			bool ret = (Value == 1);
-			return ret;
+			return Value == 1;
 		}
 	} // public class Layer0Elem3Elem12Value2
 	/// <summary>
@@ -546,8 +541,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool ret=true;
-			return ret;
+			return true;
 		}
 
 		protected override string ExecuteCheck(int DataLeft)
@@ -793,14 +787,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool ret=true;
-			return ret;
+			return true;
 		}
 
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string ret="";
-			return ret;
+			return "";
 		}
 
 		protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
@@ -995,8 +987,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool ret=true;
-			return ret;
+			return true;
 		}
 
 		protected override string ExecuteCheck(int DataLeft)

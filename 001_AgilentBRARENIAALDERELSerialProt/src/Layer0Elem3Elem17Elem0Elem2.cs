@@ -27,17 +27,13 @@ public class Layer0Elem3Elem17Elem0Elem2 : Field
 
     protected override bool ExecuteConditions(int DataLeft)
     {
-        bool success = true;
-
-        return success;
+        return true;
     } // End of ExecuteConditions
     
 
     protected override string ExecuteCheck(int DataLeft)
     {
-        string Error = "";
-        
-        return Error;
+        return "";
     } // End of ExecuteCheck
 
 

@@ -40,9 +40,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool retVal = true;
-
-			return retVal;
+			return true;
 		}
 		#endregion
 

@@ -39,9 +39,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool retVal = true;
-
-			return retVal;
+			return true;
 		}
 		#endregion
 
@@ -51,9 +49,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string retVal = "";
-
-			return retVal;
+			return "";
 		}
 		#endregion
 

@@ -19,13 +19,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft) {}
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Error = "";
-			return Error;
+			return "";
 		}
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{

@@ -24,13 +24,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Error = "";
-			return Error;
+			return "";
 		}
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{

@@ -29,14 +29,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
     protected override bool ExecuteConditions(int DataLeft)
     {
-      bool result = true;
-      return result;
+      return true;
     }
 
     protected override string ExecuteCheck(int DataLeft)
     {
-      string result = "";
-      return result;
+      return "";
     }
 
     protected override ushort ExecuteValue(ref string Error, bool DisableCheck)

@@ -271,13 +271,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Result = "";
-			return Result;
+			return "";
 		}
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
@@ -481,13 +479,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Result = "";
-			return Result;
+			return "";
 		}
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
@@ -689,13 +685,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Result = "";
-			return Result;
+			return "";
 		}
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{

@@ -30,14 +30,12 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 
 	protected override bool ExecuteConditions(int DataLeft)
 	{
-		bool Choice = true;
-		return Choice;
+		return true;
 	} // ExecuteConditions
 
 	protected override string ExecuteCheck(int DataLeft)
 	{
-		string Error = "";
-		return Error;
+		return "";
 	} // ExecuteCheck
 
 	protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)

@@ -28,20 +28,17 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override bool ExecuteConditions(int DataLeft)
         {
-            bool Result = true;
-            return Result;
+            return true;
         }
 
         protected override string ExecuteCheck(int DataLeft)
         {
-            string Result = "";
-            return Result;
+            return "";
         }
 
         protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
         {
-            UInt16 Result = 0xFFFF;
-            return Result;
+            return 0xFFFF;
         }
 
         /// <summary>

@@ -23,14 +23,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override bool ExecuteConditions(int DataLeft)
         {
-            bool Result = true;
-            return Result;
+            return true;
         }
 
         protected override string ExecuteCheck(int DataLeft)
         {
-            string Result = "";
-            return Result;
+            return "";
         }
 
         /// <summary>

@@ -21,14 +21,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     /////////////////////////////////////////
     override protected bool ExecuteConditions(int DataLeft)
     {
-      bool retVal=true;
-      return retVal;
+      return true;
     } // ExecuteConditions
     /////////////////////////////////////////
     override protected string ExecuteCheck(int DataLeft)
     {
-      string retVal="";
-      return retVal;
+      return "";
     } // ExecuteCheck
     /////////////////////////////////////////
     override protected ushort ExecuteValue(ref string Error, bool DisableCheck)

@@ -23,30 +23,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool CondResult = true;
-
-			return CondResult;
+			return true;
 		}
     protected override string ExecuteCheck(int DataLeft)
     {
-      string Error = "";
-
-
-			return Error;
+      return "";
 		}
 
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			ushort Value = VALUEID_UNKNOWN_VALUE;
-
-			return Value;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
-			int Length = 1;
-
-			return Length;
+			return 1;
 		}
 
 		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)

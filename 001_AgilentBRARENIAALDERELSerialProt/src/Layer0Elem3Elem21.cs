@@ -31,26 +31,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
     protected override string ExecuteCheck(int DataLeft)
     {
-      string Error = "";
-
-
-			return Error;
+      return "";
 		}
 
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			ushort Value = VALUEID_UNKNOWN_VALUE;
-
-			return Value;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
 			// The length in bits comes from payloadLength, so it must already be set by earlier
 			// fields when this field is executed.
-			int Length = TheVariables.payloadLength;
-
-			return Length;
+			return TheVariables.payloadLength;
 		}
 
 		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)

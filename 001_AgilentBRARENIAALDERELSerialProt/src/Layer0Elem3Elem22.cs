@@ -33,8 +33,7 @@ public class Layer0Elem3Elem22 : Field
 		/// <summary>Function that executes the field specific checks</summary>
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Error = "";
-			return Error;
+			return "";
 		}
 		/// <summary>Function that executes the field specific value check</summary>
 		protected override ushort ExecuteValue(ref string Error,bool DisableCheck)
@@ -821,14 +820,12 @@ public class Layer0Elem3Elem22 : Field
 		/// <summary>Function that executes the field specific conditions</summary>
 		protected override bool ExecuteConditions(int DataLeft)
 		{
-			bool Conditionresult = true ;
-			return Conditionresult;
+			return true;
 		}
 		/// <summary>Function that executes the field specific checks</summary>
 		protected override string ExecuteCheck(int DataLeft)
 		{
-			string Error = "";
-			return Error;
+			return "";
 		}
 		/// <summary>Function that executes the field specific value check</summary>
 		protected override ushort ExecuteValue(ref string Error,bool DisableCheck)

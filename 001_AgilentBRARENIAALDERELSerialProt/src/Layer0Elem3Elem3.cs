@@ -43,14 +43,12 @@ public class Layer0Elem3Elem3 : Field
     
     protected override bool ExecuteConditions(int DataLeft)
     {
-        bool r = true;
-        return r;
+        return true;
     }
     
     protected override string ExecuteCheck(int DataLeft)
     {
-        string Result = "";
-        return Result;
+        return "";
     }
     
     protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)

@@ -291,8 +291,7 @@ public class Layer0Elem3Elem4 : Field
     
     protected override string ExecuteCheck(int DataLeft)
     {
-        string Result = "";
-        return Result;
+        return "";
     }
     
     protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)

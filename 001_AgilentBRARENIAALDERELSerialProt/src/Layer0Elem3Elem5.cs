@@ -42,8 +42,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override string ExecuteCheck(int DataLeft)
         {
-            string Error = "";
-            return Error;
+            return "";
         }
 
         /// <summary>
@@ -444,8 +443,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override string ExecuteCheck(int DataLeft)
         {
-            string Error = "";
-            return Error;
+            return "";
         }
 
         /// <summary>
@@ -708,8 +706,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override string ExecuteCheck(int DataLeft)
         {
-            string Error = "";
-            return Error;
+            return "";
         }
 
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)
@@ -953,8 +950,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         protected override bool ExecuteConditions(int DataLeft)
         {
-            Boolean ret = true;
-            return ret;
+            return true;
         }
 
         /// <summary>
@@ -1216,14 +1212,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         protected override bool ExecuteConditions(int DataLeft)
         {
-            Boolean ret = true;
-            return ret;
+            return true;
         }
 
         protected override string ExecuteCheck(int DataLeft)
         {
-            string Error = "";
-            return Error;
+            return "";
         }
 
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)

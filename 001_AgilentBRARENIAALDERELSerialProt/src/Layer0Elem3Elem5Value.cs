@@ -10,8 +10,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public static bool Check(uint Value, Variables TheVariables)
 		{
 			// Matches only raw value 0; the other classes match 1 through 5 in turn.
-			bool r =  (Value == 0);
-			return r;
+			return Value == 0;
 		}
 	}
 
@@ -19,8 +18,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		public static bool Check(uint Value, Variables TheVariables)
 		{
-			bool r =  (Value == 1);
-			return r;
+			return Value == 1;
 		}
 	}
 
@@ -28,8 +26,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		public static bool Check(uint Value, Variables TheVariables)
 		{
-			bool r =  (Value == 2);
-			return r;
+			return Value == 2;
 		}
 	}
 
@@ -37,8 +34,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		public static bool Check(uint Value, Variables TheVariables)
 		{
-			bool r =  (Value == 3);
-			return r;
+			return Value == 3;
 		}
 	}
 
@@ -46,8 +42,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		public static bool Check(uint Value, Variables TheVariables)
 		{
-			bool r =  (Value == 4);
-			return r;
+			return Value == 4;
 		}
 	}
 
@@ -55,8 +50,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 	{
 		public static bool Check(uint Value, Variables TheVariables)
 		{
-			bool r =  (Value == 5);
-			return r;
+			return Value == 5;
 		}
 	}
 

@@ -157,7 +157,7 @@ public class Layer0Elem1Elem1Elem0:Field
     if(!DisableCheck)
       Error += "Invalid Value";
     
-    return 0xffff;
+    return VALUEID_UNKNOWN_VALUE;
   }
   protected override int ExecuteLength(int DataLeft, int DataPtr)
   {
@@ -221,7 +221,7 @@ public class Layer0Elem1Elem1Elem0:Field
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
           mp &= Mask[i]==0; 
-      if(mp && ValueID != 0xffff)
+      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
         Retval.Value = Retval.ValueDescription;
 
       // ValueDescription is cleared after it may have been copied into Value, so the description
@@ -238,7 +238,7 @@ public class Layer0Elem1Elem1Elem0:Field
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
           mp &= Mask[i]==0; 
-      if(mp && ValueID != 0xffff)
+      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
       {
         switch(ValueID)
         {      
@@ -312,7 +312,7 @@ public class Layer0Elem1Elem1Elem0:Field
     
     switch(cond.Type){
       case ProtocolInterface.SearchType.Equal:
-        if(cond.ValueID != 0xffff)
+        if(cond.ValueID != VALUEID_UNKNOWN_VALUE)
         {
           if(cond.ValueID == ValueID)
             return true;
@@ -595,7 +595,7 @@ public class Layer0Elem2Elem0Elem0:Field
     if(!DisableCheck)
       Error += "Invalid Value";
     
-    return 0xffff;
+    return VALUEID_UNKNOWN_VALUE;
   }
   protected override int ExecuteLength(int DataLeft, int DataPtr)
   {
@@ -657,7 +657,7 @@ public class Layer0Elem2Elem0Elem0:Field
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
           mp &= Mask[i]==0; 
-      if(mp && ValueID != 0xffff)
+      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
         Retval.Value = Retval.ValueDescription;
 
       Retval.ValueDescription = "";
@@ -672,7 +672,7 @@ public class Layer0Elem2Elem0Elem0:Field
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
           mp &= Mask[i]==0; 
-      if(mp && ValueID != 0xffff)
+      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
       {
         switch(ValueID)
         {      
@@ -753,7 +753,7 @@ public class Layer0Elem2Elem0Elem0:Field
       case ProtocolInterface.SearchType.Equal:
         // When the search names a known value ID, it compares IDs rather than raw bits, so two raw
         // values that map to one description can both match the same ID search.
-        if(cond.ValueID != 0xffff)
+        if(cond.ValueID != VALUEID_UNKNOWN_VALUE)
         {
           if(cond.ValueID == ValueID)
             return true;

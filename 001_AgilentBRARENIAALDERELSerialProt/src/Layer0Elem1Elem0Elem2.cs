@@ -41,7 +41,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			// 65535 is the "no symbol" ValueID, so this field never maps to a known value and is
 			// always shown as a raw number.
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -198,7 +198,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				case SearchType.Equal:
 					// A ValueID of 65535 means "no symbol chosen", so the raw value is compared
 					// instead.
-					if (cond.ValueID != 65535) //check on symbols
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE) //check on symbols
 					{
 						if (cond.ValueID == this.ValueID)
 						{

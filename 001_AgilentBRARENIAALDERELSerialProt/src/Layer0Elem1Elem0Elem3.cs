@@ -72,7 +72,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			
 			// No matching symbol; unlike other fields, no error text is added here because
 			// ExecuteCheck already reports an invalid rate.
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -156,7 +156,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				string S = "";
 
 				
-				if (this.ValueID != 65535)
+				if (this.ValueID != VALUEID_UNKNOWN_VALUE)
 				{
 
 					switch (this.ValueID)
@@ -271,7 +271,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				case SearchType.Equal:
 					// A ValueID of 65535 in the condition means compare the raw number rather than
 					// the symbol.
-					if (cond.ValueID != 65535) //check on symbols
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE) //check on symbols
 					{
 						if (cond.ValueID == this.ValueID)
 						{

@@ -165,7 +165,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				Error += "Invalid Value";
 			}
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 
 			
 			}
@@ -268,7 +268,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			// When some bits are masked, the raw value with wildcards is kept so the masked bits
 			// stay visible.
-			if (AllMasked && ValueID != 65535)
+			if (AllMasked && ValueID != VALUEID_UNKNOWN_VALUE)
 				NewDataTransport.Value = NewDataTransport.ValueDescription;
 
 			// The description is cleared because it is either now shown as the value or is not
@@ -304,7 +304,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				
 				// Returns the symbol name only for a fully specified value; otherwise it falls
 				// through to the raw string.
-				if (AllMasked && this.ValueID != 65535)
+				if (AllMasked && this.ValueID != VALUEID_UNKNOWN_VALUE)
 				{
 
 					switch (this.ValueID)
@@ -432,7 +432,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch (cond.Type)
 			{
 				case SearchType.Equal:
-					if (cond.ValueID != 65535) //check on symbols
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE) //check on symbols
 					{
 						if (cond.ValueID == this.ValueID)
 						{

@@ -151,7 +151,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				Error += "Invalid Value";
 			}
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 
 			
 			}
@@ -237,7 +237,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 
 			// Shows "TS1" or "TS2" in place of the raw bytes only when no bit is masked.
-			if (AllMasked && ValueID != 65535)
+			if (AllMasked && ValueID != VALUEID_UNKNOWN_VALUE)
 				NewDataTransport.Value = NewDataTransport.ValueDescription;
 
 			NewDataTransport.ValueDescription = "";
@@ -269,7 +269,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					}
 				}
 				
-				if (AllMasked && this.ValueID != 65535)
+				if (AllMasked && this.ValueID != VALUEID_UNKNOWN_VALUE)
 				{
 
 					switch (this.ValueID)
@@ -378,7 +378,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch (cond.Type)
 			{
 				case SearchType.Equal:
-					if (cond.ValueID != 65535) //check on symbols
+					if (cond.ValueID != VALUEID_UNKNOWN_VALUE) //check on symbols
 					{
 						if (cond.ValueID == this.ValueID)
 						{

@@ -50,7 +50,7 @@ public class Layer0Elem3Elem15 : Field
     protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
     {
 	// 0xFFFF means the field has no value translation; Search compares against the same marker.
-	return 0xFFFF;
+	return VALUEID_UNKNOWN_VALUE;
     } // End of ExecuteValue
 
 
@@ -188,7 +188,7 @@ public class Layer0Elem3Elem15 : Field
 	case SearchType.Equal:
 	    // A ValueID other than 0xFFFF asks for a translated-value match; otherwise the raw number
 	    // is compared.
-	    if (cond.ValueID != 0xFFFF)
+	    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 	    {
 		if (cond.ValueID == this.ValueID) return true;
 	    }

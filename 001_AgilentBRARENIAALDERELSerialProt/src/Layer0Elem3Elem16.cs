@@ -65,7 +65,7 @@ public class Layer0Elem3Elem16 : Field
 
     protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
     {
-	return 0xFFFF;
+	return VALUEID_UNKNOWN_VALUE;
     } // End of ExecuteValue
 
 
@@ -198,7 +198,7 @@ public class Layer0Elem3Elem16 : Field
 	switch(cond.Type)
 	{
 	case SearchType.Equal:
-	    if (cond.ValueID != 0xFFFF)
+	    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 	    {
 		if (cond.ValueID == this.ValueID) return true;
 	    }

@@ -39,7 +39,7 @@ public class Layer0Elem3Elem17Elem0Elem2 : Field
 
     protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
     {
-	return 0xFFFF;
+	return VALUEID_UNKNOWN_VALUE;
     } // End of ExecuteValue
 
 
@@ -172,7 +172,7 @@ public class Layer0Elem3Elem17Elem0Elem2 : Field
 	switch(cond.Type)
 	{
 	case SearchType.Equal:
-	    if (cond.ValueID != 0xFFFF)
+	    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
 	    {
 		if (cond.ValueID == this.ValueID) return true;
 	    }

@@ -66,7 +66,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		#endregion
 				
@@ -196,7 +196,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						case ProtocolInterface.SearchType.Equal:
 							// 65535 selects numeric comparison; otherwise only the value ID is
 							// compared.
-							if (cond.ValueID == 65535)
+							if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 							{
 								if (FieldData == dummy) return true;
 							}

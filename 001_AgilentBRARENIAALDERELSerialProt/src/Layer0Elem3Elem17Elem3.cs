@@ -59,7 +59,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		#endregion
 				
@@ -187,7 +187,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						case ProtocolInterface.SearchType.Equal:
 							// 65535 means compare FieldData; any other ValueID is matched only by
 							// ID.
-							if (cond.ValueID == 65535)
+							if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 							{
 								if (FieldData == dummy) return true;
 							}

@@ -72,7 +72,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		/// </summary>
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		#endregion
 				
@@ -200,7 +200,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					switch(cond.Type)
 					{
 						case ProtocolInterface.SearchType.Equal:
-							if (cond.ValueID == 65535)
+							if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 							{
 								if (FieldData == (ulong)cond.Value) return true;
 							}

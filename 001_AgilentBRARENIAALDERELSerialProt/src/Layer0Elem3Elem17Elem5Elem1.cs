@@ -34,7 +34,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			// 65535 means no named value applies. Search reads a ValueID of 65535 as a request to
 			// compare the raw number instead.
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -126,7 +126,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				case ProtocolInterface.SearchType.Equal:
 					// An Equal search with a named ValueID matches by name, not by number.
-					if (cond.ValueID == 65535)
+					if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 					{
 						if ((long)FieldData == newvalue) return true;
 					}

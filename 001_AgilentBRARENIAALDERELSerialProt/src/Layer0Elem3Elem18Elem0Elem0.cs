@@ -33,7 +33,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
 		{
 			// 65535 means no named value applies. Search then compares the raw number.
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -124,7 +124,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				case ProtocolInterface.SearchType.Equal:
 					// With a named ValueID, equality is decided by the value name rather than the
 					// number.
-					if (cond.ValueID == 65535)
+					if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 					{
 						if ((long)FieldData == newvalue) return true;
 					}

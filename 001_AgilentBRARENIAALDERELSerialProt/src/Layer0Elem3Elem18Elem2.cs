@@ -99,7 +99,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       {
         Error += "Invalid Value";
       }
-      return 65535;
+      return VALUEID_UNKNOWN_VALUE;
     }
 
     protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -184,7 +184,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
           useValueDescription &= (Mask[i] == 0);
         }
       }
-      if( useValueDescription  && ValueID!=65535)
+      if( useValueDescription  && ValueID!=VALUEID_UNKNOWN_VALUE)
       {
         field.Value = field.ValueDescription;
       }
@@ -209,7 +209,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
           useValueDescription &= (Mask[i] == 0);
         }
       }
-      if( useValueDescription  && ValueID!=65535)
+      if( useValueDescription  && ValueID!=VALUEID_UNKNOWN_VALUE)
       {
         // Cases here mirror GetVisual. If the code is masked or unknown, the method falls through
         // to the numeric string below.
@@ -356,7 +356,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         case ProtocolInterface.SearchType.Equal: 
           // A search by known value compares ValueIDs, so the names resolve through ExecuteValue
           // rather than through raw numbers.
-          if (cond.ValueID != 65535)
+          if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
           {
             if (cond.ValueID == ValueID)
               return true;

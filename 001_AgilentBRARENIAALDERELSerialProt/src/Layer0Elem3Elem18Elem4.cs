@@ -44,7 +44,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//---Parameter does not have any value enumerations
 
 			//Valuecalculation to number
-			return 0xFFFF;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -138,7 +138,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch(cond.Type)
 			{
 				case SearchType.Equal:
-					if(cond.ValueID == 0xffff)
+					if(cond.ValueID == VALUEID_UNKNOWN_VALUE)
 					{
 			            // A raw value is compared when ValueID is 0xffff. Otherwise the match is
 			            // by enumerated value ID.
@@ -284,7 +284,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//---Parameter does not have any value enumerations
 
 			//Valuecalculation to number
-			return 0xFFFF;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -377,7 +377,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch(cond.Type)
 			{
 				case SearchType.Equal:
-					if(cond.ValueID == 0xffff)
+					if(cond.ValueID == VALUEID_UNKNOWN_VALUE)
 					{
 			            // Multiplying by cond.Sign lets a negative search value be compared as a
 			            // signed number. The casts to long keep the unsigned field from wrapping.
@@ -492,7 +492,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//---Parameter does not have any value enumerations
 
 			//Valuecalculation to number
-			return 0xFFFF;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -585,7 +585,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch(cond.Type)
 			{
 				case SearchType.Equal:
-					if(cond.ValueID == 0xffff)
+					if(cond.ValueID == VALUEID_UNKNOWN_VALUE)
 					{
 			            if((long)FieldData == ((long)((ulong)cond.Value) * cond.Sign))
 			                return true;
@@ -698,7 +698,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			//---Parameter does not have any value enumerations
 
 			//Valuecalculation to number
-			return 0xFFFF;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
@@ -791,7 +791,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch(cond.Type)
 			{
 				case SearchType.Equal:
-					if(cond.ValueID == 0xffff)
+					if(cond.ValueID == VALUEID_UNKNOWN_VALUE)
 					{
 			            if((long)FieldData == ((long)((ulong)cond.Value) * cond.Sign))
 			                return true;

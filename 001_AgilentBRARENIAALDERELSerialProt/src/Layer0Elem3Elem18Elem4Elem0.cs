@@ -44,7 +44,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
     protected override ushort ExecuteValue(ref string Error, bool DisableCheck)
     {
-      return 65535;
+      return VALUEID_UNKNOWN_VALUE;
     }
 
     protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -157,7 +157,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       switch (cond.Type)
       {
         case ProtocolInterface.SearchType.Equal: 
-          if (cond.ValueID != 65535)
+          if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
           {
             if (cond.ValueID == ValueID)
               return true;

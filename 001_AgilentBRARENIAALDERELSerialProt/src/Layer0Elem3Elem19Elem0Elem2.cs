@@ -38,7 +38,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
         {
-            return 0xFFFF;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 case ProtocolInterface.SearchType.Equal:
                         // 0xFFFF in ValueID means no named value was picked, so the raw number is
                         // compared instead.
-                        if (cond.ValueID != 0xFFFF)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID) return true;
                         }

@@ -37,7 +37,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
         {
-            UInt16 Result = 0xFFFF;
+            UInt16 Result = VALUEID_UNKNOWN_VALUE;
             if (Layer0Elem3Elem19Elem1Value1.Check(FieldData, TheVariables) == true)
                 return 244;
             if (Layer0Elem3Elem19Elem1Value2.Check(FieldData, TheVariables) == true)
@@ -116,7 +116,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             }
             // The status name replaces the raw bits only when no mask bit is set and the value is
             // known; otherwise the raw bits are shown.
-            if (allempty && ValueID != 0xFFFF)
+            if (allempty && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 Result.Value = Result.ValueDescription;
 
@@ -143,7 +143,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 }
                 // Same rule as in GetVisual: the name is returned only with an all-zero mask and a
                 // known value.
-                if (allempty && ValueID != 0xFFFF)
+                if (allempty && ValueID != VALUEID_UNKNOWN_VALUE)
                 {
                     switch (ValueID)
                     {
@@ -208,7 +208,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
                 case ProtocolInterface.SearchType.Equal:
                         // A search by named value compares the value IDs, not the raw bits.
-                        if (cond.ValueID != 0xFFFF)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID) return true;
                         }

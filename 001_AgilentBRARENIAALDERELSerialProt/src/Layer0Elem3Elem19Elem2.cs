@@ -33,7 +33,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
         protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
         {
-            return 0xFFFF;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         protected override Int32 ExecuteLength(int DataLeft, int DataPtr)
@@ -145,7 +145,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 case ProtocolInterface.SearchType.Equal:
                         // 0xFFFF means no named value was picked; this field's own ValueID is
                         // always 0xFFFF, so such a search never matches by ID.
-                        if (cond.ValueID != 0xFFFF)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID) return true;
                         }

@@ -37,7 +37,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     {
       // 0xFFFF is returned as the value ID, the same code Search treats as "compare by number"
       // rather than by named value.
-      return 0xFFFF;
+      return VALUEID_UNKNOWN_VALUE;
     } // ExecuteValue
     /////////////////////////////////////////
     override protected int ExecuteLength(int DataLeft, int DataPtr)
@@ -155,7 +155,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         case ProtocolInterface.SearchType.Equal:
           // 65535 means a plain numeric comparison; any other ValueID compares the named value
           // instead.
-          if (cond.ValueID==65535)
+          if (cond.ValueID==VALUEID_UNKNOWN_VALUE)
           {
             if (FieldData==val)
               return true;

@@ -32,7 +32,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     /////////////////////////////////////////
     override protected ushort ExecuteValue(ref string Error, bool DisableCheck)
     {
-      return 0xFFFF;
+      return VALUEID_UNKNOWN_VALUE;
     } // ExecuteValue
     /////////////////////////////////////////
     override protected int ExecuteLength(int DataLeft, int DataPtr)
@@ -143,7 +143,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       {
         case ProtocolInterface.SearchType.Equal:
           // 65535 selects numeric comparison; otherwise the named value IDs are compared.
-          if (cond.ValueID==65535)
+          if (cond.ValueID==VALUEID_UNKNOWN_VALUE)
           {
             if (((long)FieldData)==val)
               return true;

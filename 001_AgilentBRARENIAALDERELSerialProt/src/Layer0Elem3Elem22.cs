@@ -40,7 +40,7 @@ public class Layer0Elem3Elem22 : Field
 		{
 			// 65535 means "no known value", and Search and GetVisual treat it that way. ECRC has
 			// no named values, so every decoded value gets this ID.
-			return 65535 ;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		/// <summary>Function that executes the field specific length</summary>
 		protected override int ExecuteLength(int DataLeft,int DataPtr)
@@ -144,7 +144,7 @@ public class Layer0Elem3Elem22 : Field
 				case ProtocolInterface.SearchType.Equal:
 					// A ValueID other than 65535 means the search targets a named value, so only
 					// the ID is compared and the raw number is ignored.
-					if(cond.ValueID!=65535)
+					if(cond.ValueID!=VALUEID_UNKNOWN_VALUE)
 					{
 						if(cond.ValueID==ValueID)
 							return true;
@@ -347,7 +347,7 @@ public class Layer0Elem3Elem22 : Field
 		/// <summary>Function that executes the field specific value check</summary>
 		protected override ushort ExecuteValue(ref string Error,bool DisableCheck)
 		{
-			return 65535 ;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		/// <summary>Function that executes the field specific length</summary>
 		protected override int ExecuteLength(int DataLeft,int DataPtr)
@@ -443,7 +443,7 @@ public class Layer0Elem3Elem22 : Field
 			switch(cond.Type)
 			{
 				case ProtocolInterface.SearchType.Equal:
-					if(cond.ValueID!=65535)
+					if(cond.ValueID!=VALUEID_UNKNOWN_VALUE)
 					{
 						if(cond.ValueID==ValueID)
 							return true;
@@ -588,7 +588,7 @@ public class Layer0Elem3Elem22 : Field
 				return 263;
 			if(!DisableCheck)
 				Error+="Invalid Value";
-			return 65535;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		/// <summary>Function that executes the field specific length</summary>
 		protected override int ExecuteLength(int DataLeft,int DataPtr)
@@ -643,7 +643,7 @@ public class Layer0Elem3Elem22 : Field
 			if(Mask!=null)
 				for(int d=0;d<Mask.Length;d++)
 					mask_zero &= Mask[d]==0;
-			if((mask_zero) && ValueID!=65535)
+			if((mask_zero) && ValueID!=VALUEID_UNKNOWN_VALUE)
 			{
 				data.Value = data.ValueDescription;
 			}
@@ -664,7 +664,7 @@ public class Layer0Elem3Elem22 : Field
 						mask_zero &= Mask[d]==0;
 				// Same rule as GetVisual: the END or EDB name is used only with an all-zero or
 				// absent mask, and only for a known value.
-				if((mask_zero) && ValueID!=65535)
+				if((mask_zero) && ValueID!=VALUEID_UNKNOWN_VALUE)
 				{
 					switch(ValueID)
 					{
@@ -723,7 +723,7 @@ public class Layer0Elem3Elem22 : Field
 			switch(cond.Type)
 			{
 				case ProtocolInterface.SearchType.Equal:
-					if(cond.ValueID!=65535)
+					if(cond.ValueID!=VALUEID_UNKNOWN_VALUE)
 					{
 						if(cond.ValueID==ValueID)
 							return true;
@@ -830,7 +830,7 @@ public class Layer0Elem3Elem22 : Field
 		/// <summary>Function that executes the field specific value check</summary>
 		protected override ushort ExecuteValue(ref string Error,bool DisableCheck)
 		{
-			return 65535 ;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 		/// <summary>Function that executes the field specific length</summary>
 		protected override int ExecuteLength(int DataLeft,int DataPtr)
@@ -848,7 +848,7 @@ public class Layer0Elem3Elem22 : Field
 			{
 				ExecuteActions(Data,ref DataPtr,0);
 				Error =ExecuteCheck(0);
-				ValueID = 65535;
+				ValueID = VALUEID_UNKNOWN_VALUE;
 			}
 			// It always returns false, so it never ends the layer's element loop.
 			return false;

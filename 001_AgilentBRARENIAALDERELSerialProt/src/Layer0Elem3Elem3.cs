@@ -77,7 +77,7 @@ public class Layer0Elem3Elem3 : Field
             Error += "Invalid Value";
         // 65535 marks an unmatched value; the display, GetValue and Search code all treat it as
         // "no known value".
-        return 65535;
+        return VALUEID_UNKNOWN_VALUE;
     }
     
     protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -150,7 +150,7 @@ public class Layer0Elem3Elem3 : Field
 
             // Show the name instead of the number only when no bit is masked and a known value
             // matched.
-            if(Masked && ValueID != 65535)
+            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 dt.Value = dt.ValueDescription;
             }
@@ -176,7 +176,7 @@ public class Layer0Elem3Elem3 : Field
                 }
             }
 
-            if(Masked && ValueID != 65535)
+            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 switch(ValueID)
                 {
@@ -254,7 +254,7 @@ public class Layer0Elem3Elem3 : Field
         {
             case ProtocolInterface.SearchType.Equal:
             {
-                    if(cond.ValueID != 65535)
+                    if(cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if(cond.ValueID == ValueID)
                             return true;

@@ -356,7 +356,7 @@ public class Layer0Elem3Elem4 : Field
             Error += "Invalid Value";
         // No ValueN matched, for example raw 3, or raw 2 with Fmt 1; no counter is increased in
         // that case.
-        return 65535;
+        return VALUEID_UNKNOWN_VALUE;
     }
     
     protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -453,7 +453,7 @@ public class Layer0Elem3Elem4 : Field
 
             // The name replaces the number only when no bit is masked and a known value matched;
             // otherwise the formatted number stays.
-            if(Masked && ValueID != 65535)
+            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 dt.Value = dt.ValueDescription;
             }
@@ -479,7 +479,7 @@ public class Layer0Elem3Elem4 : Field
                 }
             }
 
-            if(Masked && ValueID != 65535)
+            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 switch(ValueID)
                 {
@@ -597,7 +597,7 @@ public class Layer0Elem3Elem4 : Field
         {
             case ProtocolInterface.SearchType.Equal:
             {
-                    if(cond.ValueID != 65535)
+                    if(cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if(cond.ValueID == ValueID)
                             return true;

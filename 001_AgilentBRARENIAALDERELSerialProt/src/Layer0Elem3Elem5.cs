@@ -80,7 +80,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return 154;
             }
 
-            return 65535;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     // When the condition names a known-value ID, EQUAL compares IDs and ignores
                     // the raw value. A mismatch then fails without falling back to the raw
                     // comparison.
-                    if (cond.ValueID != 65535)
+                    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if (cond.ValueID == ValueID)
                         {
@@ -453,7 +453,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)
         {
 
-            return 65535;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -574,7 +574,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             switch (cond.Type)
             {
                 case ProtocolInterface.SearchType.Equal:
-                    if (cond.ValueID != 65535)
+                    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if (cond.ValueID == ValueID)
                         {
@@ -712,7 +712,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)
         {
 
-            return 65535;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -832,7 +832,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             switch (cond.Type)
             {
                 case ProtocolInterface.SearchType.Equal:
-                    if (cond.ValueID != 65535)
+                    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if (cond.ValueID == ValueID)
                         {
@@ -967,7 +967,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)
         {
 
-            return 65535;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         /// <summary>
@@ -1090,7 +1090,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             switch (cond.Type)
             {
                 case ProtocolInterface.SearchType.Equal:
-                    if (cond.ValueID != 65535)
+                    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if (cond.ValueID == ValueID)
                         {
@@ -1223,7 +1223,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)
         {
 
-            return 65535;
+            return VALUEID_UNKNOWN_VALUE;
         }
 
         protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -1343,7 +1343,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             switch (cond.Type)
             {
                 case ProtocolInterface.SearchType.Equal:
-                    if (cond.ValueID != 65535)
+                    if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                     {
                         if (cond.ValueID == ValueID)
                         {

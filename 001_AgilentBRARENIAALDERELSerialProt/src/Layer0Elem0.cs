@@ -264,7 +264,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				FieldData=0;
 				int i = 0;
 				for (;i<Length&&i<Data.Length;i++)
-				{ FieldData|=(UInt32)((((UInt32)Data[i])&0x01)<<(Length-i-1)); }
+				{ FieldData|=((((UInt32)Data[i])&0x01)<<(Length-i-1)); }
 				// If the input is shorter than Length, the mask is still Length long.
 				Mask=new byte[Math.Max(i,Length)];
 				SetValueGeneric(mask,i);

@@ -175,7 +175,7 @@ public class Layer0Elem1Elem1Elem0:Field
   }
   
   public override bool Load(Stream packetReader, ref short type){
-   return LoadGeneric(packetReader, ref type, (short)82, ref FieldData, 2);
+   return LoadGeneric(packetReader, ref type, 82, ref FieldData, 2);
   }
   
   public override DataTransport GetVisual()
@@ -191,7 +191,7 @@ public class Layer0Elem1Elem1Elem0:Field
       Retval.Description = "";
       Retval.TransportType =  DataTransport.TransportTypes.Field;
       Retval.Error = Error;
-      Retval.Value = GlobalFunctions.StringFromField(FieldData, (double)Length, Mask, DisplayFormat);
+      Retval.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
       Retval.ValueDescription = "";
       switch(ValueID)
       {      
@@ -281,17 +281,17 @@ public class Layer0Elem1Elem1Elem0:Field
     // in GetVisual, or search by known value will disagree with the decoded result.
     FieldInfo.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[6];
     FieldInfo.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Skip Ordered Set" , 0x11c, 
-      (UInt16)83, FieldInfo.Length);
+      83, FieldInfo.Length);
     FieldInfo.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Fast Training Sequence" , 0x13c, 
-      (UInt16)84, FieldInfo.Length);
+      84, FieldInfo.Length);
     FieldInfo.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Electrical Idle Ordered Set" , 0x17c, 
-      (UInt16)85, FieldInfo.Length);
+      85, FieldInfo.Length);
     FieldInfo.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Compliance Pattern" , 0x4a, 
-      (UInt16)86, FieldInfo.Length);
+      86, FieldInfo.Length);
     FieldInfo.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("Compliance Pattern" , 0xb5, 
-      (UInt16)87, FieldInfo.Length);
+      87, FieldInfo.Length);
     FieldInfo.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("PAD" , 0X1f7, 
-      (UInt16)88, FieldInfo.Length);
+      88, FieldInfo.Length);
     
     FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex};
 
@@ -612,7 +612,7 @@ public class Layer0Elem2Elem0Elem0:Field
   }
   
   public override bool Load(Stream packetReader, ref short type){
-   return LoadGeneric(packetReader, ref type, (short)91, ref FieldData, 1);
+   return LoadGeneric(packetReader, ref type, 91, ref FieldData, 1);
   }
   
   public override DataTransport GetVisual()
@@ -627,7 +627,7 @@ public class Layer0Elem2Elem0Elem0:Field
       Retval.Description = "";
       Retval.TransportType =  DataTransport.TransportTypes.Field;
       Retval.Error = Error;
-      Retval.Value = GlobalFunctions.StringFromField(FieldData, (double)Length, Mask, DisplayFormat);
+      Retval.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
       Retval.ValueDescription = "";
       switch(ValueID)
       {      
@@ -716,19 +716,19 @@ public class Layer0Elem2Elem0Elem0:Field
     // GetVisual and GetValue.
     FieldInfo.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[7];
     FieldInfo.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Ack" , 0x00, 
-      (UInt16)92, FieldInfo.Length);
+      92, FieldInfo.Length);
     FieldInfo.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Nak" , 0x10, 
-      (UInt16)93, FieldInfo.Length);
+      93, FieldInfo.Length);
     FieldInfo.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("PM_Enter_L1" , 0x20, 
-      (UInt16)94, FieldInfo.Length);
+      94, FieldInfo.Length);
     FieldInfo.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("PM_Enter_L23" , 0x21, 
-      (UInt16)95, FieldInfo.Length);
+      95, FieldInfo.Length);
     FieldInfo.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("PM_Active_State_Request_L1" , 0x23, 
-      (UInt16)96, FieldInfo.Length);
+      96, FieldInfo.Length);
     FieldInfo.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("PM_Request_Ack" , 0x24, 
-      (UInt16)97, FieldInfo.Length);
+      97, FieldInfo.Length);
     FieldInfo.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("Vendor Specific" , 0x30, 
-      (UInt16)98, FieldInfo.Length);
+      98, FieldInfo.Length);
     
     FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex};
 

@@ -329,7 +329,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			NewField.MinValue = 0;
 			// For this array field, MaxValue is the byte count (20), not a numeric limit.
-			NewField.MaxValue = (ulong)20;
+			NewField.MaxValue = 20;
 
 
 
@@ -462,7 +462,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			// Each whole byte then expands to 8 entries, MSB first; for 160 bits: 20 bytes give
 			// 160 entries.
-			while (LoopCounter < (int)Math.Ceiling((float)Length / 8.0))
+			while (LoopCounter < (int)Math.Ceiling(Length / 8.0))
 			{
 				int BitCounter = 7;
 				while (BitCounter >= 0)
@@ -502,7 +502,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 				// Rounds the bit count up to whole bytes: 160 bits gives 20 bytes, and 161 bits
 				// would give 21.
-				int ByteLength = (int)Math.Ceiling((decimal)((float)Length / 8.0));
+				int ByteLength = (int)Math.Ceiling((decimal)(Length / 8.0));
 				FieldData = new byte[ByteLength];
 
 				int ByteCounter = 0;

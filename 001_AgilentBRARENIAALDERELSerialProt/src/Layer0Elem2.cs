@@ -90,7 +90,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             public override bool Load(System.IO.Stream packetReader, ref short type)
             {
-                return LoadGeneric(packetReader, ref type, (short)120, ref FieldData, 4);
+                return LoadGeneric(packetReader, ref type, 120, ref FieldData, 4);
             }
 
             public override DataTransport GetVisual()

@@ -262,7 +262,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.Variability = ProtocolInterface.FieldVariability.Constant;
       int index = 0;
       // Never reports fewer than 5 bits, even when Length is not yet set.
-      info.Length = (ushort)Math.Max(Length, (ushort)5);
+      info.Length = (ushort)Math.Max(Length, 5);
       ++index;
       info.MinValue = 0;
       // 2^5 - 1 = 31, the largest 5-bit value.
@@ -270,15 +270,15 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[9];
       // Each entry pairs a name with its raw field value and the ValueID from ExecuteValue. The
       // raw values are not in ID order; for example, ID 103 is 0x18 and ID 106 is 0x10.
-      info.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-P", (object) 0x8, (ushort) 100, info.Length);
-      info.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-NP", (object) 0xA, (ushort) 101, info.Length);
-      info.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-Cpl", (object) 0xC, (ushort) 102, info.Length);
-      info.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-P", (object) 0x18, (ushort) 103, info.Length);
-      info.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-NP", (object) 0x1A, (ushort) 104, info.Length);
-      info.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-Cpl", (object) 0x1C, (ushort) 105, info.Length);
-      info.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-P", (object) 0x10, (ushort) 106, info.Length);
-      info.KnownValues[7] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-NP", (object) 0x12, (ushort) 107, info.Length);
-      info.KnownValues[8] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-Cpl", (object) 0x14, (ushort) 108, info.Length);
+      info.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-P", 0x8, 100, info.Length);
+      info.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-NP", 0xA, 101, info.Length);
+      info.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC1-Cpl", 0xC, 102, info.Length);
+      info.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-P", 0x18, 103, info.Length);
+      info.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-NP", 0x1A, 104, info.Length);
+      info.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("InitFC2-Cpl", 0x1C, 105, info.Length);
+      info.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-P", 0x10, 106, info.Length);
+      info.KnownValues[7] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-NP", 0x12, 107, info.Length);
+      info.KnownValues[8] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-Cpl", 0x14, 108, info.Length);
       ProtocolInterface.FieldInformation fieldInformation1 = info;
       // Only slots 1 and 2 are assigned; slot 0 keeps the enum's default value.
       ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
@@ -526,7 +526,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
       // Never reports fewer than 3 bits.
-      info.Length = (ushort)Math.Max(Length, (ushort)3);
+      info.Length = (ushort)Math.Max(Length, 3);
       ++index;
       info.MinValue = 0;
       // 2^3 - 1 = 7.
@@ -801,7 +801,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.FieldType = ProtocolInterface.FieldTypes.Signed;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
-      info.Length = (ushort)Math.Max(Length, (ushort)12);
+      info.Length = (ushort)Math.Max(Length, 12);
       ++index;
       // For 12 signed bits, -2^11 = -2048 is the minimum.
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
@@ -1042,7 +1042,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.FieldType = ProtocolInterface.FieldTypes.Signed;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
-      info.Length = (ushort)Math.Max(Length, (ushort)12);
+      info.Length = (ushort)Math.Max(Length, 12);
       ++index;
       // For 12 signed bits, the range is -2048 to 2047.
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);

@@ -136,7 +136,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
-      info.Length = (ushort)Math.Max(Length, (ushort)24);
+      info.Length = (ushort)Math.Max(Length, 24);
       ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 24.0) -1;

@@ -127,7 +127,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
-      info.Length = (ushort)Math.Max(Length, (ushort)8);
+      info.Length = (ushort)Math.Max(Length, 8);
       ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 8.0) -1;
@@ -368,7 +368,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
-      info.Length = (ushort)Math.Max(Length, (ushort)2);
+      info.Length = (ushort)Math.Max(Length, 2);
       ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 2.0) -1;
@@ -603,7 +603,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
       int index = 0;
-      info.Length = (ushort)Math.Max(Length, (ushort)12);
+      info.Length = (ushort)Math.Max(Length, 12);
       ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 12.0) -1;

@@ -59,7 +59,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             public override bool Load(System.IO.Stream packetReader, ref short type)
             {
-                return LoadGeneric(packetReader, ref type, (short)122, ref FieldData, 2);
+                return LoadGeneric(packetReader, ref type, 122, ref FieldData, 2);
             }
 
             public override DataTransport GetVisual()
@@ -117,7 +117,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     FieldType = ProtocolInterface.FieldTypes.Unsigned,
                     Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = Math.Max((ushort)Length, (ushort)16),
-                    MinValue = (Int32)(0),
+                    MinValue = 0,
                     MaxValue = (System.UInt64)(Math.Pow(2, 16 - 0) - 1),
                     SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
                 };
@@ -308,7 +308,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             public override bool Load(System.IO.Stream packetReader, ref short type)
             {
-                return LoadGeneric(packetReader, ref type, (short)123, ref FieldData, 1);
+                return LoadGeneric(packetReader, ref type, 123, ref FieldData, 1);
             }
 
             public override DataTransport GetVisual()
@@ -366,7 +366,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     FieldType = ProtocolInterface.FieldTypes.Unsigned,
                     Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = Math.Max((ushort)Length, (ushort)1),
-                    MinValue = (Int32)(0),
+                    MinValue = 0,
                     MaxValue = (System.UInt64)(Math.Pow(2, 1 - 0) - 1),
                     SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }
                 };
@@ -617,7 +617,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             public override bool Load(System.IO.Stream packetReader, ref short type)
             {
-                return LoadGeneric(packetReader, ref type, (short)124, ref FieldData, 1);
+                return LoadGeneric(packetReader, ref type, 124, ref FieldData, 1);
             }
 
             public override DataTransport GetVisual()
@@ -730,7 +730,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     FieldType = ProtocolInterface.FieldTypes.Unsigned,
                     Variability = ProtocolInterface.FieldVariability.Constant,
                     Length = lLength,
-                    MinValue = (Int32)(0),
+                    MinValue = 0,
                     MaxValue = (System.UInt64)(Math.Pow(2, 2 - 0) - 1),
                     KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[] { new ProtocolInterface.FieldInformation.KnownValueType("3DW header, no data", 0,125, lLength), new ProtocolInterface.FieldInformation.KnownValueType("4DW header, no data", 1,126, lLength), new ProtocolInterface.FieldInformation.KnownValueType("3DW header, with data", 2,127, lLength), new ProtocolInterface.FieldInformation.KnownValueType("4DW header, with data", 3,128, lLength) },
                     SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex , ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Binary }

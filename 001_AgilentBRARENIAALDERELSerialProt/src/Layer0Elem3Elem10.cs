@@ -73,14 +73,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// Fields not decoded from the packet are reported as not present, with no value.
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "Reserved";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
+				dt.TransportType = DataTransport.TransportTypes.Field;
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -117,7 +117,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			// The reported width is at least the fixed 4 bits even if Length is smaller.
-			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(4));
+			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(4));
 #pragma warning disable 219
 			knownvaluei++;
 #pragma warning restore 219
@@ -322,14 +322,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "TLP Digest";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
+				dt.TransportType = DataTransport.TransportTypes.Field;
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -406,7 +406,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
-			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(1));
+			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(1));
 #pragma warning disable 219
 			knownvaluei++;
 #pragma warning restore 219
@@ -417,8 +417,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.KnownValues=new FieldInformation.KnownValueType[2];
 			// Each known value ties its display name, raw value and ValueID together. These must
 			// agree with ExecuteValue and GetValue.
-			tmp.KnownValues[0]=new FieldInformation.KnownValueType("Absent",0,(UInt16)((ValidValues)(ValidValues.absent)),tmp.Length);
-			tmp.KnownValues[1]=new FieldInformation.KnownValueType("Present",1,(UInt16)((ValidValues)(ValidValues.present)),tmp.Length);
+			tmp.KnownValues[0]=new FieldInformation.KnownValueType("Absent",0,(UInt16)ValidValues.absent,tmp.Length);
+			tmp.KnownValues[1]=new FieldInformation.KnownValueType("Present",1,(UInt16)ValidValues.present,tmp.Length);
 			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
@@ -587,14 +587,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "TLP poisoned";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
+				dt.TransportType = DataTransport.TransportTypes.Field;
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -668,7 +668,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
-			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(1));
+			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(1));
 #pragma warning disable 219
 			knownvaluei++;
 #pragma warning restore 219
@@ -677,8 +677,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.KnownValues=new FieldInformation.KnownValueType[2];
 			// "false" is raw 0 and "true" is raw 1. These must agree with the Check classes and
 			// ExecuteValue.
-			tmp.KnownValues[0]=new FieldInformation.KnownValueType("false",0,(UInt16)((ValidValues)(ValidValues.False)),tmp.Length);
-			tmp.KnownValues[1]=new FieldInformation.KnownValueType("true",1,(UInt16)((ValidValues)(ValidValues.True)),tmp.Length);
+			tmp.KnownValues[0]=new FieldInformation.KnownValueType("false",0,(UInt16)ValidValues.False,tmp.Length);
+			tmp.KnownValues[1]=new FieldInformation.KnownValueType("true",1,(UInt16)ValidValues.True,tmp.Length);
 			tmp.SupportedDisplayTypes=new DisplayTypes[] {ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Decimal};
 			return tmp;
 		}
@@ -829,14 +829,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "Attr";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
+				dt.TransportType = DataTransport.TransportTypes.Field;
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -872,7 +872,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
-			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(2));
+			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(2));
 #pragma warning disable 219
 			knownvaluei++;
 #pragma warning restore 219
@@ -1031,14 +1031,14 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			DataTransport dt = new DataTransport();
 			if (!DataValid)
 			{
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Invalid);
+				dt.TransportType = DataTransport.TransportTypes.Invalid;
 			}
 			else
 			{
 				dt.ID = ID;
 				dt.Name = "Reserved";
 				dt.Description = "";
-				dt.TransportType = (DataTransport.TransportTypes)(DataTransport.TransportTypes.Field);
+				dt.TransportType = DataTransport.TransportTypes.Field;
 				dt.Error = Error;
 				dt.Value = GlobalFunctions.StringFromField(FieldData,Length,Mask,DisplayFormat);
 				dt.ValueDescription = "";
@@ -1074,7 +1074,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
-			tmp.Length=(UInt16)Math.Max((UInt16)(Length),(UInt16)(2));
+			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(2));
 #pragma warning disable 219
 			knownvaluei++;
 #pragma warning restore 219

@@ -107,7 +107,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		#region Load
 		public override bool Load(Stream packetReader, ref short type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)176, ref FieldData, 1);
+			return LoadGeneric(packetReader, ref type, 176, ref FieldData, 1);
 		}
 		#endregion
 

@@ -99,7 +99,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		#region Load
 		public override bool Load(Stream packetReader, ref short type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)177, ref FieldData, 1);
+			return LoadGeneric(packetReader, ref type, 177, ref FieldData, 1);
 		}
 		#endregion
 

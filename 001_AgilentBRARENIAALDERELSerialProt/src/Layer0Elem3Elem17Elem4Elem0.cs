@@ -113,7 +113,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		#region Load
 		public override bool Load(Stream packetReader, ref short type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)179, ref FieldData);
+			return LoadGeneric(packetReader, ref type, 179, ref FieldData);
 		}
 		#endregion
 

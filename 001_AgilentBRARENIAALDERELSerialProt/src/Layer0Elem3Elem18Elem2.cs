@@ -269,7 +269,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
       returnValue.MinValue = 0;
       // 2^8 - 1 = 255, the largest 8-bit code.
-      returnValue.MaxValue = ((ulong)(Math.Pow(2, ((double)(8))) - 1));
+      returnValue.MaxValue = ((ulong)(Math.Pow(2, 8) - 1));
         returnValue.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[26];
 
         // Arguments are the name, the raw code, the ValueID and the width. For example,

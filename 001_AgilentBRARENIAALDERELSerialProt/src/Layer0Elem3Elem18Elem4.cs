@@ -59,11 +59,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		public override void Save(Stream packetWriter)
 		{
-			SaveGeneric(packetWriter, (short)227, FieldData, 4);
+			SaveGeneric(packetWriter, 227, FieldData, 4);
 		}
 		public override bool Load(Stream packetReader, ref Int16 type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)227, ref FieldData, 4);
+			return LoadGeneric(packetReader, ref type, 227, ref FieldData, 4);
 		}
 		public override DataTransport GetVisual()
 		{
@@ -299,11 +299,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		public override void Save(Stream packetWriter)
 		{
-			SaveGeneric(packetWriter, (short)230, FieldData, 1);
+			SaveGeneric(packetWriter, 230, FieldData, 1);
 		}
 		public override bool Load(Stream packetReader, ref Int16 type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)230, ref FieldData, 1);
+			return LoadGeneric(packetReader, ref type, 230, ref FieldData, 1);
 		}
 		public override DataTransport GetVisual()
 		{
@@ -507,11 +507,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		public override void Save(Stream packetWriter)
 		{
-			SaveGeneric(packetWriter, (short)231, FieldData, 1);
+			SaveGeneric(packetWriter, 231, FieldData, 1);
 		}
 		public override bool Load(Stream packetReader, ref Int16 type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)231, ref FieldData, 1);
+			return LoadGeneric(packetReader, ref type, 231, ref FieldData, 1);
 		}
 		public override DataTransport GetVisual()
 		{
@@ -713,11 +713,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 		public override void Save(Stream packetWriter)
 		{
-			SaveGeneric(packetWriter, (short)232, FieldData, 1);
+			SaveGeneric(packetWriter, 232, FieldData, 1);
 		}
 		public override bool Load(Stream packetReader, ref Int16 type)
 		{
-			return LoadGeneric(packetReader, ref type, (short)232, ref FieldData, 1);
+			return LoadGeneric(packetReader, ref type, 232, ref FieldData, 1);
 		}
 		public override DataTransport GetVisual()
 		{

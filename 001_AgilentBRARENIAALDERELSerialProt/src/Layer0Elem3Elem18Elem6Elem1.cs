@@ -151,7 +151,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 		Result.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[1];
 		// The raw value 0x15B4 pairs with ID 0xEC. This is the same pair that ExecuteValue and
 		// Value1.Check use.
-		Result.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Agilent Technologies", (object)(0X15B4), 0XEC, (long)Result.Length); 
+		Result.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Agilent Technologies", 0X15B4, 0XEC, (long)Result.Length); 
 		Result.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ ProtocolInterface.DisplayTypes.Decimal,ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex};
 		return Result;
 	}  // GetFieldType()

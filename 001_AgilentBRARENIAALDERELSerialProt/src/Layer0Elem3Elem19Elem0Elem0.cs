@@ -28,7 +28,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 	{
 		// Assigns rather than ORs, so it resets CompID. It must run before the device number ORs
 		// its bits in. For example, bus 3 gives 0x0300.
-		TheVariables.CompID = (UInt16)((UInt32)(FieldData) << 8);
+		TheVariables.CompID = (UInt16)(FieldData << 8);
 	}
 
     protected override bool ExecuteConditions(int DataLeft)

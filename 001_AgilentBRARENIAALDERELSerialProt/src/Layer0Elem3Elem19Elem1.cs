@@ -181,10 +181,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             // The known values are 0, 1, 2 and 4, with IDs 244 to 247 in the same order as in
             // ExecuteValue.
             field.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[4];
-            field.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("SC (Successful Completion)", 0, (UInt16)244, field.Length);
-            field.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("UR (Unsupported Request)", 1, (UInt16)245, field.Length);
-            field.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("CRS (Configuration Request Retry Status)", 2, (UInt16)246, field.Length);
-            field.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("CA (Completer Abort)", 4, (UInt16)247, field.Length);
+            field.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("SC (Successful Completion)", 0, 244, field.Length);
+            field.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("UR (Unsupported Request)", 1, 245, field.Length);
+            field.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("CRS (Configuration Request Retry Status)", 2, 246, field.Length);
+            field.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("CA (Completer Abort)", 4, 247, field.Length);
             field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal, ProtocolInterface.DisplayTypes.Hex };
 
             return field;

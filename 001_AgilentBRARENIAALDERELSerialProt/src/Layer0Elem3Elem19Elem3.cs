@@ -220,7 +220,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       int i=0;
       for (;(i<this.Length)&&(i<Data.Length);i++)
       {
-        this.FieldData|=((int)((Data[i]&0x01))<<(this.Length-i-1));
+        this.FieldData|=((Data[i]&0x01)<<(this.Length-i-1));
       }
       // The mask is sized to at least Length even when fewer bits were supplied.
       this.Mask=new byte[Math.Max(i,this.Length)];

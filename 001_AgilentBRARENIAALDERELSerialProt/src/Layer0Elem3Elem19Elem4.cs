@@ -89,7 +89,7 @@ public class Layer0Elem3Elem19Elem4 : Group
       PacketWriter.Write(BitConverter.GetBytes((short)250),0,2);
 
     // The combined value is written as 4 bytes, and Load reads exactly 4 bytes back.
-    PacketWriter.Write(BitConverter.GetBytes((uint)FieldData),0,System.Runtime.InteropServices.Marshal.SizeOf(FieldData));
+    PacketWriter.Write(BitConverter.GetBytes(FieldData),0,System.Runtime.InteropServices.Marshal.SizeOf(FieldData));
 
     // Children are saved in the same order that Load reads them.
     Elems[0].Save(PacketWriter);

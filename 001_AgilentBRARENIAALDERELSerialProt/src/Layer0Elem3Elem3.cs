@@ -215,19 +215,19 @@ public class Layer0Elem3Elem3 : Field
         fieldInf.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		fieldInf.Variability = ProtocolInterface.FieldVariability.Constant;
         int pos = 0;
-        fieldInf.Length = Math.Max(Length, (ushort)0x02);
+        fieldInf.Length = Math.Max(Length, 0x02);
         pos++;
         {
             fieldInf.MinValue = 0;
             fieldInf.MaxValue = (ulong)(Math.Pow(2, 2) - 1);
         }
         fieldInf.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[4];
-		fieldInf.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Message", 0x02, (UInt16)130, fieldInf.Length);
-		fieldInf.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Message with Payload", 0x02, (UInt16)131, fieldInf.Length);
+		fieldInf.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Message", 0x02, 130, fieldInf.Length);
+		fieldInf.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Message with Payload", 0x02, 131, fieldInf.Length);
 		// The known raw values are 2, 2, 3, 3: each of the two raw values is listed twice under
 		// different names.
-		fieldInf.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Message for Advanced Switching", 0x03, (UInt16)132, fieldInf.Length);
-		fieldInf.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Message for Advanced Switching with Payload", 0x03, (UInt16)133, fieldInf.Length);
+		fieldInf.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Message for Advanced Switching", 0x03, 132, fieldInf.Length);
+		fieldInf.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Message for Advanced Switching with Payload", 0x03, 133, fieldInf.Length);
 		
 	   fieldInf.SupportedDisplayTypes = new  ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal};
 	    

@@ -547,7 +547,7 @@ public class Layer0Elem3Elem4 : Field
         int pos = 0;
         // Length can be longer than the nominal five bits after SetValue, but it is never reported
         // as shorter.
-        fieldInf.Length = Math.Max(Length, (ushort)0x05);
+        fieldInf.Length = Math.Max(Length, 0x05);
         pos++;
         {
             fieldInf.MinValue = 0;
@@ -556,19 +556,19 @@ public class Layer0Elem3Elem4 : Field
         fieldInf.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[13];
 		// The raw values in this table are listed without Fmt, so one raw value such as 0x00
 		// appears under several names.
-		fieldInf.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Memory Read", 0x00, (UInt16)135, fieldInf.Length);
-		fieldInf.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Memory Read - Locked", 0x01, (UInt16)136, fieldInf.Length);
-		fieldInf.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Memory Write", 0x00, (UInt16)137, fieldInf.Length);
-		fieldInf.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("I/O Read", 0x02, (UInt16)138, fieldInf.Length);
-		fieldInf.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("I/O Write", 0x02, (UInt16)139, fieldInf.Length);
-		fieldInf.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("Config Read Type 0", 0x04, (UInt16)140, fieldInf.Length);
-		fieldInf.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("Config Write Type 0", 0x04, (UInt16)141, fieldInf.Length);
-		fieldInf.KnownValues[7] = new ProtocolInterface.FieldInformation.KnownValueType("Config Read Type 1", 0x05, (UInt16)142, fieldInf.Length);
-		fieldInf.KnownValues[8] = new ProtocolInterface.FieldInformation.KnownValueType("Config Write Type 1", 0x05, (UInt16)143, fieldInf.Length);
-		fieldInf.KnownValues[9] = new ProtocolInterface.FieldInformation.KnownValueType("Completion", 0x0a, (UInt16)144, fieldInf.Length);
-		fieldInf.KnownValues[10] = new ProtocolInterface.FieldInformation.KnownValueType("Completion with data", 0x0a, (UInt16)145, fieldInf.Length);
-		fieldInf.KnownValues[11] = new ProtocolInterface.FieldInformation.KnownValueType("Completion for Locked Memory Read", 0x0b, (UInt16)146, fieldInf.Length);
-		fieldInf.KnownValues[12] = new ProtocolInterface.FieldInformation.KnownValueType("Completion for Locked Memory Read with Data", 0x0b, (UInt16)147, fieldInf.Length);
+		fieldInf.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Memory Read", 0x00, 135, fieldInf.Length);
+		fieldInf.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Memory Read - Locked", 0x01, 136, fieldInf.Length);
+		fieldInf.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Memory Write", 0x00, 137, fieldInf.Length);
+		fieldInf.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("I/O Read", 0x02, 138, fieldInf.Length);
+		fieldInf.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("I/O Write", 0x02, 139, fieldInf.Length);
+		fieldInf.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("Config Read Type 0", 0x04, 140, fieldInf.Length);
+		fieldInf.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("Config Write Type 0", 0x04, 141, fieldInf.Length);
+		fieldInf.KnownValues[7] = new ProtocolInterface.FieldInformation.KnownValueType("Config Read Type 1", 0x05, 142, fieldInf.Length);
+		fieldInf.KnownValues[8] = new ProtocolInterface.FieldInformation.KnownValueType("Config Write Type 1", 0x05, 143, fieldInf.Length);
+		fieldInf.KnownValues[9] = new ProtocolInterface.FieldInformation.KnownValueType("Completion", 0x0a, 144, fieldInf.Length);
+		fieldInf.KnownValues[10] = new ProtocolInterface.FieldInformation.KnownValueType("Completion with data", 0x0a, 145, fieldInf.Length);
+		fieldInf.KnownValues[11] = new ProtocolInterface.FieldInformation.KnownValueType("Completion for Locked Memory Read", 0x0b, 146, fieldInf.Length);
+		fieldInf.KnownValues[12] = new ProtocolInterface.FieldInformation.KnownValueType("Completion for Locked Memory Read with Data", 0x0b, 147, fieldInf.Length);
 		
 	   fieldInf.SupportedDisplayTypes = new  ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Decimal};
 	    

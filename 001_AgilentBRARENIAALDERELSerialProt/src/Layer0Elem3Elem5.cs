@@ -26,7 +26,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         protected override void ExecuteActions(byte[] Data, ref int DataPtr, int DataLeft)
         {
-            TheVariables.RoutingType = (uint)FieldData;
+            TheVariables.RoutingType = FieldData;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override bool ExecuteConditions(int DataLeft)
         {
             Boolean ret = true;
-            ret &= (TheVariables.TypeA == (uint)2);
+            ret &= (TheVariables.TypeA == 2);
             return ret;
         }
 
@@ -104,7 +104,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public override void Save(Stream packetWriter)
         {
-            SaveGeneric(packetWriter, (short)148, FieldData, 1);
+            SaveGeneric(packetWriter, 148, FieldData, 1);
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public override Boolean Load(Stream packetReader, ref short type)
         {
-            return LoadGeneric(packetReader, ref type, (short)148, ref FieldData, 1);
+            return LoadGeneric(packetReader, ref type, 148, ref FieldData, 1);
         }
 
         public override DataTransport GetVisual()
@@ -246,12 +246,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[6];
             // Each entry pairs a raw value with its known-value ID. Raw 0 goes with 149 and so on
             // up to raw 5 with 5, ID 154, the same pairing ExecuteValue produces.
-            FieldInfo.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Routed to Root Complex",(object)0,(ushort)149,FieldInfo.Length);
-            FieldInfo.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Routed by Address",(object)1,(ushort)150,FieldInfo.Length);
-            FieldInfo.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Routed by ID",(object)2,(ushort)151,FieldInfo.Length);
-            FieldInfo.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Broadcast from Root Complex",(object)3,(ushort)152,FieldInfo.Length);
-            FieldInfo.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("Local",(object)4,(ushort)153,FieldInfo.Length);
-            FieldInfo.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("Gathered and routed to Root Complex",(object)5,(ushort)154,FieldInfo.Length);
+            FieldInfo.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Routed to Root Complex",0,149,FieldInfo.Length);
+            FieldInfo.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Routed by Address",1,150,FieldInfo.Length);
+            FieldInfo.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Routed by ID",2,151,FieldInfo.Length);
+            FieldInfo.KnownValues[3] = new ProtocolInterface.FieldInformation.KnownValueType("Broadcast from Root Complex",3,152,FieldInfo.Length);
+            FieldInfo.KnownValues[4] = new ProtocolInterface.FieldInformation.KnownValueType("Local",4,153,FieldInfo.Length);
+            FieldInfo.KnownValues[5] = new ProtocolInterface.FieldInformation.KnownValueType("Gathered and routed to Root Complex",5,154,FieldInfo.Length);
             FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
 
  
@@ -436,8 +436,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override bool ExecuteConditions(int DataLeft)
         {
             Boolean ret = true;
-            ret &= (TheVariables.Fmt == (uint)1);
-            ret &= (TheVariables.TypeA == (uint)3);
+            ret &= (TheVariables.Fmt == 1);
+            ret &= (TheVariables.TypeA == 3);
             return ret;
         }
 
@@ -471,12 +471,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public override void Save(Stream packetWriter)
         {
-            SaveGeneric(packetWriter, (short)155, FieldData, 1);
+            SaveGeneric(packetWriter, 155, FieldData, 1);
         }
 
         public override Boolean Load(Stream packetReader, ref short type)
         {
-            return LoadGeneric(packetReader, ref type, (short)155, ref FieldData, 1);
+            return LoadGeneric(packetReader, ref type, 155, ref FieldData, 1);
         }
 
         public override DataTransport GetVisual()
@@ -699,8 +699,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         protected override bool ExecuteConditions(int DataLeft)
         {
             Boolean ret = true;
-            ret &= (TheVariables.Fmt == (uint)3);
-            ret &= (TheVariables.TypeA == (uint)3);
+            ret &= (TheVariables.Fmt == 3);
+            ret &= (TheVariables.TypeA == 3);
             return ret;
         }
 
@@ -730,12 +730,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public override void Save(Stream packetWriter)
         {
-            SaveGeneric(packetWriter, (short)156, FieldData, 1);
+            SaveGeneric(packetWriter, 156, FieldData, 1);
         }
 
         public override Boolean Load(Stream packetReader, ref short type)
         {
-            return LoadGeneric(packetReader, ref type, (short)156, ref FieldData, 1);
+            return LoadGeneric(packetReader, ref type, 156, ref FieldData, 1);
         }
 
         public override DataTransport GetVisual()
@@ -988,12 +988,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public override void Save(Stream packetWriter)
         {
-            SaveGeneric(packetWriter, (short)157, FieldData, 1);
+            SaveGeneric(packetWriter, 157, FieldData, 1);
         }
 
         public override Boolean Load(Stream packetReader, ref short type)
         {
-            return LoadGeneric(packetReader, ref type, (short)157, ref FieldData, 1);
+            return LoadGeneric(packetReader, ref type, 157, ref FieldData, 1);
         }
 
         public override DataTransport GetVisual()
@@ -1241,12 +1241,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public override void Save(Stream packetWriter)
         {
-            SaveGeneric(packetWriter, (short)158, FieldData, 1);
+            SaveGeneric(packetWriter, 158, FieldData, 1);
         }
 
         public override Boolean Load(Stream packetReader, ref short type)
         {
-            return LoadGeneric(packetReader, ref type, (short)158, ref FieldData, 1);
+            return LoadGeneric(packetReader, ref type, 158, ref FieldData, 1);
         }
 
         public override DataTransport GetVisual()

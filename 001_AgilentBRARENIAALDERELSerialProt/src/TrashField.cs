@@ -35,7 +35,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				Array.Copy(mask,DataPtr,Mask,0,Length);
 			}
 			int i;
-			int FieldBytes=(int)Math.Ceiling((double)Length/8.0d);
+			int FieldBytes=(int)Math.Ceiling(Length/8.0d);
 			FieldData=new byte[FieldBytes];
 			int j=0;
 			// Leading Length%8 bits go right-aligned into the first byte.
@@ -50,7 +50,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			for (;j<FieldBytes;j=j+1)
 			{
 				// Packs eight one-bit bytes, most significant first.
-				FieldData[j]=(byte)(((UInt32)Data[DataPtr]<<(UInt16)7)+((UInt32)Data[DataPtr+1]<<(UInt16)6)+((UInt32)Data[DataPtr+2]<<(UInt16)5)+((UInt32)Data[DataPtr+3]<<(UInt16)4)+((UInt32)Data[DataPtr+4]<<(UInt16)3)+((UInt32)Data[DataPtr+5]<<(UInt16)2)+((UInt32)Data[DataPtr+6]<<(UInt16)1)+(UInt32)Data[DataPtr+7]);
+				FieldData[j]=(byte)(((UInt32)Data[DataPtr]<<7)+((UInt32)Data[DataPtr+1]<<6)+((UInt32)Data[DataPtr+2]<<5)+((UInt32)Data[DataPtr+3]<<4)+((UInt32)Data[DataPtr+4]<<3)+((UInt32)Data[DataPtr+5]<<2)+((UInt32)Data[DataPtr+6]<<1)+Data[DataPtr+7]);
 				DataPtr=DataPtr+8;
 			}
 			DataValid=true;
@@ -172,7 +172,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			if ((Length%8)>0)
 				FieldPos++;
-			int FieldLength=(int)Math.Ceiling((double)Length/8.0d);
+			int FieldLength=(int)Math.Ceiling(Length/8.0d);
 			for (;FieldPos<FieldLength;FieldPos++)
 			{
 				for (int j=7;j>=0;j--)
@@ -204,7 +204,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid)
 			{
 				int i;
-				int FieldBytes=(int)Math.Ceiling((double)Length/8.0d);
+				int FieldBytes=(int)Math.Ceiling(Length/8.0d);
 				FieldData=new byte[FieldBytes];
 				int j=0;
 				for (i=0;i<Length%8;i++)

@@ -153,11 +153,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewField.FieldType = FieldTypes.Unsigned;
 			NewField.Variability = FieldVariability.Variable;
 
-			int Counter = 0;
 
 			// The reported length is never below 16 bits, even if Length is smaller.
 			NewField.Length = System.Math.Max(Length, 16);
-			Counter++;
 
 			NewField.MinValue = 0;
 			// 2^16 - 1 = 65535, the largest value a 16-bit field can hold.

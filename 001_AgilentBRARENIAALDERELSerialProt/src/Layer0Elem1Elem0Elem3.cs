@@ -217,10 +217,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewField.FieldType = FieldTypes.Unsigned;
 			NewField.Variability = FieldVariability.Variable;
 
-			int Counter = 0;
 
 			NewField.Length = System.Math.Max(Length, 16);
-			Counter++;
 
 			NewField.MinValue = 0;
 			NewField.MaxValue = (ulong)System.Math.Pow(2, 16) - 1;

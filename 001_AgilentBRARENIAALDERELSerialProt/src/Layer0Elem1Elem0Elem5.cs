@@ -322,10 +322,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			NewField.FieldType = FieldTypes.Array;
 			NewField.Variability = FieldVariability.Variable;
 
-			int Counter = 0;
 
 			NewField.Length = System.Math.Max(Length, 160);
-			Counter++;
 
 			NewField.MinValue = 0;
 			// For this array field, MaxValue is the byte count (20), not a numeric limit.

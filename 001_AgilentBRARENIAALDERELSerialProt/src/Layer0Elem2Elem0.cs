@@ -260,10 +260,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Constant;
-      int index = 0;
       // Never reports fewer than 5 bits, even when Length is not yet set.
       info.Length = (ushort)Math.Max(Length, 5);
-      ++index;
       info.MinValue = 0;
       // 2^5 - 1 = 31, the largest 5-bit value.
       info.MaxValue = (ulong)Math.Pow(2.0, 5.0) -1;
@@ -524,10 +522,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       // Never reports fewer than 3 bits.
       info.Length = (ushort)Math.Max(Length, 3);
-      ++index;
       info.MinValue = 0;
       // 2^3 - 1 = 7.
       info.MaxValue = (ulong)Math.Pow(2.0, 3.0) -1;
@@ -800,9 +796,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Signed;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       info.Length = (ushort)Math.Max(Length, 12);
-      ++index;
       // For 12 signed bits, -2^11 = -2048 is the minimum.
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
       // 2^11 - 1 = 2047 is the maximum.
@@ -1041,9 +1035,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Signed;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       info.Length = (ushort)Math.Max(Length, 12);
-      ++index;
       // For 12 signed bits, the range is -2048 to 2047.
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;

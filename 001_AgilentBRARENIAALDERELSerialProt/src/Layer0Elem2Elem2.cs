@@ -135,9 +135,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       // Unsigned, because the bits are read unsigned: 0 to 2^24 - 1.
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       info.Length = (ushort)Math.Max(Length, 24);
-      ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 24.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;

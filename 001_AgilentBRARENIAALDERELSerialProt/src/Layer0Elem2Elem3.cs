@@ -126,9 +126,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       info.Length = (ushort)Math.Max(Length, 8);
-      ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 8.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
@@ -367,9 +365,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       info.Length = (ushort)Math.Max(Length, 2);
-      ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 2.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;
@@ -602,9 +598,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
       info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       info.Variability = ProtocolInterface.FieldVariability.Variable;
-      int index = 0;
       info.Length = (ushort)Math.Max(Length, 12);
-      ++index;
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 12.0) -1;
       ProtocolInterface.FieldInformation fieldInformation1 = info;

@@ -113,13 +113,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation tmp = new FieldInformation();
-			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			// The reported width is at least the fixed 4 bits even if Length is smaller.
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(4));
 #pragma warning disable 219
-			knownvaluei++;
 #pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 4 bits is 2^4 - 1 = 15.
@@ -403,12 +401,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation tmp = new FieldInformation();
-			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(1));
 #pragma warning disable 219
-			knownvaluei++;
 #pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 1 bit is 2^1 - 1 = 1, so the two known values cover the whole
@@ -665,12 +661,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation tmp = new FieldInformation();
-			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(1));
 #pragma warning disable 219
-			knownvaluei++;
 #pragma warning restore 219
 			tmp.MinValue=0;
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 1) - 1);
@@ -869,12 +863,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation tmp = new FieldInformation();
-			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(2));
 #pragma warning disable 219
-			knownvaluei++;
 #pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 2 bits is 2^2 - 1 = 3.
@@ -1071,12 +1063,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override FieldInformation GetFieldType()
 		{
 			FieldInformation tmp = new FieldInformation();
-			int knownvaluei=0;
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(2));
 #pragma warning disable 219
-			knownvaluei++;
 #pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 2 bits is 2^2 - 1 = 3.

@@ -262,10 +262,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       returnValue.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       returnValue.Variability = ProtocolInterface.FieldVariability.Constant;
 
-      int curExit = 0;
       // The reported length is never below 8, even if Length is currently smaller.
       returnValue.Length = (ushort)System.Math.Max(Length, 8);
-      curExit++;
 
       returnValue.MinValue = 0;
       // 2^8 - 1 = 255, the largest 8-bit code.

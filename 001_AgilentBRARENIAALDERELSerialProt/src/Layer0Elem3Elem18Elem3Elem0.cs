@@ -115,9 +115,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       returnValue.FieldType = ProtocolInterface.FieldTypes.Array;
       returnValue.Variability = ProtocolInterface.FieldVariability.Constant;
 
-      int curExit = 0;
       returnValue.Length = (ushort)System.Math.Max(Length, 64);
-      curExit++;
 
       returnValue.MinValue = 0;
       // This is a Bits field. MaxValue here is 8, which does not follow the 2^n - 1 pattern used

@@ -49,9 +49,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
 //Length=DynamicLength
-			int Length = 0x20;  // by default the fixed length	 will be used
-
-			return (int)Length;
+			return 0x20;  // by default the fixed length	 will be used
 		}
 		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
 		{
@@ -112,10 +110,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			FieldInformation fi = new FieldInformation();
 			fi.FieldType = FieldTypes.Unsigned;
 			fi.Variability = FieldVariability.Variable;
-			int nSymIndex;
-			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)32);
-			nSymIndex++;
 
 			fi.MinValue = 0;
 			// 2^32-1 is an exact double, so the cast gives 0xFFFFFFFF.
@@ -289,9 +284,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
 //Length=DynamicLength
-			int Length = 0x8;  // by default the fixed length	 will be used
-
-			return (int)Length;
+			return 0x8;  // by default the fixed length	 will be used
 		}
 		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
 		{
@@ -352,10 +345,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			FieldInformation fi = new FieldInformation();
 			fi.FieldType = FieldTypes.Unsigned;
 			fi.Variability = FieldVariability.Variable;
-			int nSymIndex;
-			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)8);
-			nSymIndex++;
 
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 8)-1;
@@ -497,9 +487,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
 //Length=DynamicLength
-			int Length = 0x5;  // by default the fixed length	 will be used
-
-			return (int)Length;
+			return 0x5;  // by default the fixed length	 will be used
 		}
 		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
 		{
@@ -560,10 +548,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			FieldInformation fi = new FieldInformation();
 			fi.FieldType = FieldTypes.Unsigned;
 			fi.Variability = FieldVariability.Variable;
-			int nSymIndex;
-			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)5);
-			nSymIndex++;
 
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 5)-1;
@@ -703,9 +688,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
 		{
 //Length=DynamicLength
-			int Length = 0x3;  // by default the fixed length	 will be used
-
-			return (int)Length;
+			return 0x3;  // by default the fixed length	 will be used
 		}
 		public override bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
 		{
@@ -766,10 +749,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			FieldInformation fi = new FieldInformation();
 			fi.FieldType = FieldTypes.Unsigned;
 			fi.Variability = FieldVariability.Variable;
-			int nSymIndex;
-			nSymIndex = 0;
 			fi.Length = Math.Max((ushort)Length, (ushort)3);
-			nSymIndex++;
 
 			fi.MinValue = 0;
 			fi.MaxValue = (ulong)System.Math.Pow(2, 3)-1;

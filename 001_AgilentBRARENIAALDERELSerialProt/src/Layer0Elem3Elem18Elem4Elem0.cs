@@ -123,9 +123,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       returnValue.FieldType = ProtocolInterface.FieldTypes.Unsigned;
       returnValue.Variability = ProtocolInterface.FieldVariability.Constant;
 
-      int curExit = 0;
       returnValue.Length = (ushort)System.Math.Max(Length, 64);
-      curExit++;
 
       returnValue.MinValue = 0;
       // The full 64-bit maximum; the double 2^64 has no ulong value to cast.

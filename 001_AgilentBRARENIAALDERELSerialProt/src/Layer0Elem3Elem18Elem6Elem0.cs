@@ -142,9 +142,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
 		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		Result.Variability = ProtocolInterface.FieldVariability.Variable;
-		int Count = 0;
 		Result.Length = Math.Max(Length,16); 
-		Count++;
 		// The bounds are the signed 16-bit range, -32768 to 32767, while the display format is
 		// unsigned.
 		Result.MinValue = (long) -Math.Pow(2, 16-1);

@@ -141,9 +141,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
 		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		Result.Variability = ProtocolInterface.FieldVariability.Variable;
-		int Count = 0;
 		Result.Length = Math.Max(Length,16); 
-		Count++;
 		// Signed 16-bit bounds, -32768 to 32767, while the known value 0x15B4 (5556) lies inside
 		// them.
 		Result.MinValue = (long) -Math.Pow(2, 16-1);

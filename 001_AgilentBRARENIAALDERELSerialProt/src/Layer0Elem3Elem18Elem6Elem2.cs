@@ -131,9 +131,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
 		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		Result.Variability = ProtocolInterface.FieldVariability.Variable;
-		int Count = 0;
 		Result.Length = Math.Max(Length,32); 
-		Count++;
 		// Bounds are the signed 32-bit range, -2147483648 to 2147483647.
 		Result.MinValue = (long) -Math.Pow(2, 32-1);
 		Result.MaxValue = (ulong) Math.Pow(2, 32-1)-1; 

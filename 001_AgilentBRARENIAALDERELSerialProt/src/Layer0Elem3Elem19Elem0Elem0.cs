@@ -133,9 +133,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
 		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		Result.Variability = ProtocolInterface.FieldVariability.Variable;
-		int Count = 0;
 		Result.Length = Math.Max(Length,8); 
-		Count++;
 		Result.MinValue = (long) 0;
 		// Unsigned range 0 to 255.
 		Result.MaxValue = (ulong) Math.Pow(2, 8)-1; 

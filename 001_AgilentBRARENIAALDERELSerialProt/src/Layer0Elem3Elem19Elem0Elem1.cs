@@ -132,9 +132,7 @@ public class Layer0Elem3Elem19Elem0Elem1: Field
 		ProtocolInterface.FieldInformation Result = new ProtocolInterface.FieldInformation();
 		Result.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		Result.Variability = ProtocolInterface.FieldVariability.Variable;
-		int Count = 0;
 		Result.Length = Math.Max(Length,5); 
-		Count++;
 		Result.MinValue = (long) 0;
 		// Unsigned range 0 to 31.
 		Result.MaxValue = (ulong) Math.Pow(2, 5)-1; 

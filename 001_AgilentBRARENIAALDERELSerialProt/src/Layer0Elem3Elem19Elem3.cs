@@ -115,9 +115,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       retVal.FieldType=ProtocolInterface.FieldTypes.Signed;
       retVal.Variability=ProtocolInterface.FieldVariability.Dependent;
 
-      int index=0;
       // Reports at least 12 bits even when Length is smaller.
-      retVal.Length = Math.Max((ushort)Length,(ushort)12); index++;
+      retVal.Length = Math.Max((ushort)Length,(ushort)12);
 
       // The range is the unsigned 12 bits, 0 to 4095, so the 4096 stored for a decoded zero lies
       // outside it.

@@ -107,8 +107,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       retVal.FieldType=ProtocolInterface.FieldTypes.Unsigned;
       retVal.Variability=ProtocolInterface.FieldVariability.Dependent;
 
-      int index=0;
-      retVal.Length = Math.Max((ushort)Length,(ushort)8); index++;
+      retVal.Length = Math.Max((ushort)Length,(ushort)8);
 
       retVal.MinValue=0;
       retVal.MaxValue=

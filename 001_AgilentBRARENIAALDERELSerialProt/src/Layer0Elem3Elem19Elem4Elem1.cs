@@ -106,9 +106,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       retVal.FieldType=ProtocolInterface.FieldTypes.Unsigned;
       retVal.Variability=ProtocolInterface.FieldVariability.Dependent;
 
-      int index=0;
       // Reports at least 5 bits.
-      retVal.Length = Math.Max((ushort)Length,(ushort)5); index++;
+      retVal.Length = Math.Max((ushort)Length,(ushort)5);
 
       retVal.MinValue=0;
       retVal.MaxValue=

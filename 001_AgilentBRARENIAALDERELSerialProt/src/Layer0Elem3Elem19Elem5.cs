@@ -86,7 +86,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				string myDesc = "";
 				// No description is ever set here, so the value is always returned without a
 				// bracketed description.
-				int theID = (int)ValueID;
 
 
 				if (myDesc != "") {
@@ -111,10 +110,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
-			int i = 0;
 			data.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			data.Variability = ProtocolInterface.FieldVariability.Constant;
-			data.Length = (ushort)Math.Max(Length, 8); i++;
+			data.Length = (ushort)Math.Max(Length, 8);
 			data.MinValue = 0;
 			// The maximum is that of an 8-bit field, 255, kept in step with the length returned by
 			// ExecuteLength.

@@ -85,7 +85,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid)
       {
 				string myDesc = "";
-				int theID = (int)ValueID;
 
 
 				if (myDesc != "") {
@@ -110,10 +109,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
-			int i = 0;
 			data.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			data.Variability = ProtocolInterface.FieldVariability.Constant;
-			data.Length = (ushort)Math.Max(Length, 1); i++;
+			data.Length = (ushort)Math.Max(Length, 1);
 			data.MinValue = 0;
 			// The maximum is 2^1 - 1 = 1, the only nonzero value a one-bit field can hold.
 			data.MaxValue = (ulong)Math.Pow(2,1)-1;

@@ -83,7 +83,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid)
       {
 				string myDesc = "";
-				int theID = (int)ValueID;
 
 
 				if (myDesc != "") {
@@ -108,10 +107,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
-			int i = 0;
 			data.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			data.Variability = ProtocolInterface.FieldVariability.Constant;
-			data.Length = (ushort)Math.Max(Length, 7); i++;
+			data.Length = (ushort)Math.Max(Length, 7);
 			data.MinValue = 0;
 			// The maximum is 2^7 - 1 = 127, kept in step with the 7-bit length.
 			data.MaxValue = (ulong)Math.Pow(2,7)-1;

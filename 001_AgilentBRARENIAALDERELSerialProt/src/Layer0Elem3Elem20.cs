@@ -89,7 +89,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid)
       {
 				string myDesc = "";
-				int theID = (int)ValueID;
 
 
 				if (myDesc != "") {
@@ -114,10 +113,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
-			int i = 0;
 			data.FieldType = ProtocolInterface.FieldTypes.Array;
 			data.Variability = ProtocolInterface.FieldVariability.Constant;
-			data.Length = (ushort)Math.Max(Length, 96); i++;
+			data.Length = (ushort)Math.Max(Length, 96);
 			data.MinValue = 0;
 			// The maximum is 12 because 96 bits make 12 whole bytes.
 			data.MaxValue = 12;

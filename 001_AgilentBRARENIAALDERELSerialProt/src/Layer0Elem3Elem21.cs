@@ -91,7 +91,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if (DataValid)
       {
 				string myDesc = "";
-				int theID = (int)ValueID;
 
 
 				if (myDesc != "") {
@@ -116,12 +115,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			ProtocolInterface.FieldInformation data = new ProtocolInterface.FieldInformation();
 
-			int i = 0;
 			data.FieldType = ProtocolInterface.FieldTypes.Array;
 			data.Variability = ProtocolInterface.FieldVariability.Variable;
 			// The reported length is never below payloadLength, even if Length was smaller after
 			// decoding.
-			data.Length = (ushort)Math.Max(Length, TheVariables.payloadLength); i++;
+			data.Length = (ushort)Math.Max(Length, TheVariables.payloadLength);
 			data.MinValue = 0;
 			// The maximum is the payload in whole bytes; 100 bits give 12, dropping the 4 leftover
 			// bits.

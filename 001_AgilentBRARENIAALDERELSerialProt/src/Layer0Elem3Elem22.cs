@@ -113,10 +113,9 @@ public class Layer0Elem3Elem22 : Field
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
 			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
-			int it=0;
 			// Length is never reported below the fixed 32-bit width, even before a decode has set
 			// it.
-			info.Length = (ushort)Math.Max(Length,32);it++;
+			info.Length = (ushort)Math.Max(Length,32);
 			// These bounds follow from FieldData being an unsigned 32-bit number: 0 to
 			// 4294967295.
 			info.MinValue = (long)0;
@@ -418,8 +417,7 @@ public class Layer0Elem3Elem22 : Field
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
 			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
-			int it=0;
-			info.Length = (ushort)Math.Max(Length,32);it++;
+			info.Length = (ushort)Math.Max(Length,32);
 			// FieldData is unsigned here, so the range is 0 to 4294967295, unlike the signed ECRC.
 			info.MinValue = (long)0;
 			info.MaxValue = (ulong)Math.Pow(2,32)-1;
@@ -693,8 +691,7 @@ public class Layer0Elem3Elem22 : Field
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
 			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
-			int it=0;
-			info.Length = (ushort)Math.Max(Length,8);it++;
+			info.Length = (ushort)Math.Max(Length,8);
 			info.MinValue = (long)0;
 			info.MaxValue = (ulong)Math.Pow(2,8)-1;
 			info.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[2];
@@ -901,8 +898,7 @@ public class Layer0Elem3Elem22 : Field
 			ProtocolInterface.FieldInformation info = new ProtocolInterface.FieldInformation();
 			info.FieldType = ProtocolInterface.FieldTypes.Time;
 			info.Variability = ProtocolInterface.FieldVariability.Unique;
-			int it=0;
-			info.Length = (ushort)Math.Max(Length,(ushort)0);it++;
+			info.Length = (ushort)Math.Max(Length,0);
 			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{};
 			return info;
 		}

@@ -214,9 +214,7 @@ public class Layer0Elem3Elem3 : Field
         ProtocolInterface.FieldInformation fieldInf = new ProtocolInterface.FieldInformation();
         fieldInf.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		fieldInf.Variability = ProtocolInterface.FieldVariability.Constant;
-        int pos = 0;
         fieldInf.Length = Math.Max(Length, 0x02);
-        pos++;
         {
             fieldInf.MinValue = 0;
             fieldInf.MaxValue = (ulong)(Math.Pow(2, 2) - 1);

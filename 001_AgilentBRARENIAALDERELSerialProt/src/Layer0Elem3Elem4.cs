@@ -544,11 +544,9 @@ public class Layer0Elem3Elem4 : Field
         ProtocolInterface.FieldInformation fieldInf = new ProtocolInterface.FieldInformation();
         fieldInf.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		fieldInf.Variability = ProtocolInterface.FieldVariability.Constant;
-        int pos = 0;
         // Length can be longer than the nominal five bits after SetValue, but it is never reported
         // as shorter.
         fieldInf.Length = Math.Max(Length, 0x05);
-        pos++;
         {
             fieldInf.MinValue = 0;
             fieldInf.MaxValue = (ulong)(Math.Pow(2, 5) - 1);

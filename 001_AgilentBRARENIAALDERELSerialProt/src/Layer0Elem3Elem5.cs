@@ -236,11 +236,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
             FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
-            int StructureNum = 0;
             // Math.Max keeps the reported length at least 3 even before Length has been set by
             // decoding.
             FieldInfo.Length = (ushort)Math.Max(Length,3);
-            StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
             FieldInfo.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[6];
@@ -543,9 +541,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
             FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
-            int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,3);
-            StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
             FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
@@ -801,9 +797,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
             FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
-            int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,3);
-            StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
             FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
@@ -1059,9 +1053,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
             FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
-            int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,1);
-            StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,1)-1;
             FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};
@@ -1312,9 +1304,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.FieldType = ProtocolInterface.FieldTypes.Unsigned;
             FieldInfo.Variability = ProtocolInterface.FieldVariability.Constant;
 
-            int StructureNum = 0;
             FieldInfo.Length = (ushort)Math.Max(Length,3);
-            StructureNum ++;
             FieldInfo.MinValue= 0;
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
             FieldInfo.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] {ProtocolInterface.DisplayTypes.Binary,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Decimal};

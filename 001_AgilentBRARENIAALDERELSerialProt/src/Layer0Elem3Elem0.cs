@@ -870,9 +870,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                                 // field, so Fmt must be decoded before this field. A match is also
                                 // counted in statistics under "Msg", and the count rises each time
                                 // Check returns true.
-                                bool EXECUTE = ((Value == 2) && (TheVariables.Fmt == 1));
-                if (EXECUTE == true) Statistics.Increase("Msg");
-                return EXECUTE;
+                                bool Result = ((Value == 2) && (TheVariables.Fmt == 1));
+                if (Result == true) Statistics.Increase("Msg");
+                return Result;
                             }
         }
         public class Layer0Elem3Elem3Value2
@@ -880,9 +880,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             public static bool Check(uint Value, Variables TheVariables)
             {
                                 // This is the same type code with Fmt 3, counted under "MsgD".
-                                bool EXECUTE = ((Value == 2) && (TheVariables.Fmt == 3));
-                if (EXECUTE == true) Statistics.Increase("MsgD");
-                return EXECUTE;
+                                bool Result = ((Value == 2) && (TheVariables.Fmt == 3));
+                if (Result == true) Statistics.Increase("MsgD");
+                return Result;
                             }
         }
         public class Layer0Elem3Elem3Value3

@@ -184,7 +184,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					// The unsigned search value is made signed with cond.Sign so it can be
 					// compared with the uint. For example, a value of 3 with Sign -1 gives -3, and
 					// no tag is ever less than that.
-					long dummy=(long)((ulong)cond.Value) * cond.Sign;
+					long value=(long)((ulong)cond.Value) * cond.Sign;
 					switch(cond.Type)
 					{
 						case ProtocolInterface.SearchType.Equal:
@@ -192,21 +192,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 							// symbolic value ID and ignores FieldData.
 							if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 							{
-								if (FieldData == dummy) return true;
+								if (FieldData == value) return true;
 							}
 							else if (cond.ValueID == this.ValueID) return true;
 							break;
 						case ProtocolInterface.SearchType.LessEqual:
-							if (FieldData <= dummy) return true;
+							if (FieldData <= value) return true;
 							break;
 						case ProtocolInterface.SearchType.Less:
-							if (FieldData < dummy) return true;
+							if (FieldData < value) return true;
 							break;
 						case ProtocolInterface.SearchType.GreaterEqual:
-							if (FieldData >= dummy) return true;
+							if (FieldData >= value) return true;
 							break;
 						case ProtocolInterface.SearchType.Greater:
-							if (FieldData > dummy) return true;
+							if (FieldData > value) return true;
 							break;
 					}
 				}

@@ -190,7 +190,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					// The sign is applied before comparing. For example, a Less search for 0 never
 					// matches, because the value is unsigned.
-					long dummy=(long)((ulong)cond.Value) * cond.Sign;
+					long value=(long)((ulong)cond.Value) * cond.Sign;
 					switch(cond.Type)
 					{
 						case ProtocolInterface.SearchType.Equal:
@@ -198,21 +198,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 							// compared.
 							if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 							{
-								if (FieldData == dummy) return true;
+								if (FieldData == value) return true;
 							}
 							else if (cond.ValueID == this.ValueID) return true;
 							break;
 						case ProtocolInterface.SearchType.LessEqual:
-							if (FieldData <= dummy) return true;
+							if (FieldData <= value) return true;
 							break;
 						case ProtocolInterface.SearchType.Less:
-							if (FieldData < dummy) return true;
+							if (FieldData < value) return true;
 							break;
 						case ProtocolInterface.SearchType.GreaterEqual:
-							if (FieldData >= dummy) return true;
+							if (FieldData >= value) return true;
 							break;
 						case ProtocolInterface.SearchType.Greater:
-							if (FieldData > dummy) return true;
+							if (FieldData > value) return true;
 							break;
 					}
 				}

@@ -181,7 +181,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				{
 					// Signed comparison value. For example, a search value of 5 with Sign -1
 					// compares against -5.
-					long dummy=(long)((ulong)cond.Value) * cond.Sign;
+					long value=(long)((ulong)cond.Value) * cond.Sign;
 					switch(cond.Type)
 					{
 						case ProtocolInterface.SearchType.Equal:
@@ -189,21 +189,21 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 							// ID.
 							if (cond.ValueID == VALUEID_UNKNOWN_VALUE)
 							{
-								if (FieldData == dummy) return true;
+								if (FieldData == value) return true;
 							}
 							else if (cond.ValueID == this.ValueID) return true;
 							break;
 						case ProtocolInterface.SearchType.LessEqual:
-							if (FieldData <= dummy) return true;
+							if (FieldData <= value) return true;
 							break;
 						case ProtocolInterface.SearchType.Less:
-							if (FieldData < dummy) return true;
+							if (FieldData < value) return true;
 							break;
 						case ProtocolInterface.SearchType.GreaterEqual:
-							if (FieldData >= dummy) return true;
+							if (FieldData >= value) return true;
 							break;
 						case ProtocolInterface.SearchType.Greater:
-							if (FieldData > dummy) return true;
+							if (FieldData > value) return true;
 							break;
 					}
 				}

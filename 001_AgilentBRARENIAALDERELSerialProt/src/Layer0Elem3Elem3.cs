@@ -246,7 +246,7 @@ public class Layer0Elem3Elem3 : Field
             return false;
             
         // Sign is applied after the cast to long, so a negative search value compares as a negative long.
-        long TempT = (long)(ulong)cond.Value * cond.Sign;
+        long value = (long)(ulong)cond.Value * cond.Sign;
         
         switch(cond.Type)
         {
@@ -257,7 +257,7 @@ public class Layer0Elem3Elem3 : Field
                         if(cond.ValueID == ValueID)
                             return true;
                     }
-                    else if((long)FieldData == TempT)
+                    else if((long)FieldData == value)
                         return true;
                 break;
             }
@@ -265,25 +265,25 @@ public class Layer0Elem3Elem3 : Field
             {
                 // The comparison has the field on the right: GreatEqual is true when the search
                 // value is at least FieldData, e.g. FieldData 2 with search value 3 matches.
-                if((long)FieldData <= TempT)
+                if((long)FieldData <= value)
                     return true;
                 break;
             }
             case ProtocolInterface.SearchType.Greater:
             {
-                if((long)FieldData < TempT)
+                if((long)FieldData < value)
                     return true;
                 break;
             }
             case ProtocolInterface.SearchType.LessEqual:
             {
-                if((long)FieldData >= TempT)
+                if((long)FieldData >= value)
                     return true;
                 break;
             }
             case ProtocolInterface.SearchType.Less:
             {
-                if((long)FieldData > TempT)
+                if((long)FieldData > value)
                     return true;
                 break;
             }

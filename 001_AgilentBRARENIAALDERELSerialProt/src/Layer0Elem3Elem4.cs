@@ -589,7 +589,7 @@ public class Layer0Elem3Elem4 : Field
             return false;
             
         // Sign is applied after the cast to long, so a negative search value compares as a negative long.
-        long TempT = (long)(ulong)cond.Value * cond.Sign;
+        long value = (long)(ulong)cond.Value * cond.Sign;
         
         switch(cond.Type)
         {
@@ -600,7 +600,7 @@ public class Layer0Elem3Elem4 : Field
                         if(cond.ValueID == ValueID)
                             return true;
                     }
-                    else if((long)FieldData == TempT)
+                    else if((long)FieldData == value)
                         return true;
                 break;
             }
@@ -608,25 +608,25 @@ public class Layer0Elem3Elem4 : Field
             {
                 // The field is on the right of the comparison, the same as in the two-bit field:
                 // GreatEqual is true when the search value is at least FieldData.
-                if((long)FieldData <= TempT)
+                if((long)FieldData <= value)
                     return true;
                 break;
             }
             case ProtocolInterface.SearchType.Greater:
             {
-                if((long)FieldData < TempT)
+                if((long)FieldData < value)
                     return true;
                 break;
             }
             case ProtocolInterface.SearchType.LessEqual:
             {
-                if((long)FieldData >= TempT)
+                if((long)FieldData >= value)
                     return true;
                 break;
             }
             case ProtocolInterface.SearchType.Less:
             {
-                if((long)FieldData > TempT)
+                if((long)FieldData > value)
                     return true;
                 break;
             }

@@ -144,9 +144,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                                 // The number is parsed through decimal so that any numeric type
                                 // can be handled through its string form. For example, 12 gives
                                 // Value 12 and Sign 1, and 0 gives Value 0 and Sign 0.
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                MemRd_Conds[0].Value = (ulong)bit40;
-                                MemRd_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                MemRd_Conds[0].Value = (ulong)number;
+                                MemRd_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -195,9 +195,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                MemRdLk_Conds[0].Value = (ulong)bit40;
-                                MemRdLk_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                MemRdLk_Conds[0].Value = (ulong)number;
+                                MemRdLk_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -244,9 +244,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                MemWr_Conds[0].Value = (ulong)bit40;
-                                MemWr_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                MemWr_Conds[0].Value = (ulong)number;
+                                MemWr_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -293,9 +293,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CfgRd0_Conds[0].Value = (ulong)bit40;
-                                CfgRd0_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CfgRd0_Conds[0].Value = (ulong)number;
+                                CfgRd0_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -342,9 +342,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CfgRd1_Conds[0].Value = (ulong)bit40;
-                                CfgRd1_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CfgRd1_Conds[0].Value = (ulong)number;
+                                CfgRd1_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -391,9 +391,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CfgWr0_Conds[0].Value = (ulong)bit40;
-                                CfgWr0_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CfgWr0_Conds[0].Value = (ulong)number;
+                                CfgWr0_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -440,9 +440,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CfgWr1_Conds[0].Value = (ulong)bit40;
-                                CfgWr1_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CfgWr1_Conds[0].Value = (ulong)number;
+                                CfgWr1_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -489,9 +489,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                IORd_Conds[0].Value = (ulong)bit40;
-                                IORd_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                IORd_Conds[0].Value = (ulong)number;
+                                IORd_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -538,9 +538,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                IOWr_Conds[0].Value = (ulong)bit40;
-                                IOWr_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                IOWr_Conds[0].Value = (ulong)number;
+                                IOWr_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -587,9 +587,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Msg_Conds[0].Value = (ulong)bit40;
-                                Msg_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Msg_Conds[0].Value = (ulong)number;
+                                Msg_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -636,9 +636,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                MsgD_Conds[0].Value = (ulong)bit40;
-                                MsgD_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                MsgD_Conds[0].Value = (ulong)number;
+                                MsgD_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -798,9 +798,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Cpl_Conds[0].Value = (ulong)bit40;
-                                Cpl_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Cpl_Conds[0].Value = (ulong)number;
+                                Cpl_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -952,9 +952,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CplD_Conds[0].Value = (ulong)bit40;
-                                CplD_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CplD_Conds[0].Value = (ulong)number;
+                                CplD_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1106,9 +1106,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CplLk_Conds[0].Value = (ulong)bit40;
-                                CplLk_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CplLk_Conds[0].Value = (ulong)number;
+                                CplLk_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1260,9 +1260,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                CplLkD_Conds[0].Value = (ulong)bit40;
-                                CplLkD_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                CplLkD_Conds[0].Value = (ulong)number;
+                                CplLkD_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1345,9 +1345,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                TLP_Conds[0].Value = (ulong)bit40;
-                                TLP_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                TLP_Conds[0].Value = (ulong)number;
+                                TLP_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1395,9 +1395,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Ack_Conds[0].Value = (ulong)bit40;
-                                Ack_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Ack_Conds[0].Value = (ulong)number;
+                                Ack_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1444,9 +1444,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Nak_Conds[0].Value = (ulong)bit40;
-                                Nak_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Nak_Conds[0].Value = (ulong)number;
+                                Nak_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1496,9 +1496,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Power_Management_Conds[0].Value = (ulong)bit40;
-                                Power_Management_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Power_Management_Conds[0].Value = (ulong)number;
+                                Power_Management_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1526,9 +1526,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Power_Management_Conds[1].Value = (ulong)bit40;
-                                Power_Management_Conds[1].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Power_Management_Conds[1].Value = (ulong)number;
+                                Power_Management_Conds[1].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1554,9 +1554,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Power_Management_Conds[2].Value = (ulong)bit40;
-                                Power_Management_Conds[2].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Power_Management_Conds[2].Value = (ulong)number;
+                                Power_Management_Conds[2].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1582,9 +1582,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Power_Management_Conds[3].Value = (ulong)bit40;
-                                Power_Management_Conds[3].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Power_Management_Conds[3].Value = (ulong)number;
+                                Power_Management_Conds[3].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1631,9 +1631,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Vendor_defined_Conds[0].Value = (ulong)bit40;
-                                Vendor_defined_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Vendor_defined_Conds[0].Value = (ulong)number;
+                                Vendor_defined_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1681,9 +1681,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                InitFC1_P_Conds[0].Value = (ulong)bit40;
-                                InitFC1_P_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                InitFC1_P_Conds[0].Value = (ulong)number;
+                                InitFC1_P_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1731,9 +1731,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                InitFC1_NP_Conds[0].Value = (ulong)bit40;
-                                InitFC1_NP_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                InitFC1_NP_Conds[0].Value = (ulong)number;
+                                InitFC1_NP_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1781,9 +1781,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                InitFC1_Cpl_Conds[0].Value = (ulong)bit40;
-                                InitFC1_Cpl_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                InitFC1_Cpl_Conds[0].Value = (ulong)number;
+                                InitFC1_Cpl_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1830,9 +1830,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                InitFC2_P_Conds[0].Value = (ulong)bit40;
-                                InitFC2_P_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                InitFC2_P_Conds[0].Value = (ulong)number;
+                                InitFC2_P_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1880,9 +1880,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                InitFC2_NP_Conds[0].Value = (ulong)bit40;
-                                InitFC2_NP_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                InitFC2_NP_Conds[0].Value = (ulong)number;
+                                InitFC2_NP_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1930,9 +1930,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                InitFC2_Cpl_Conds[0].Value = (ulong)bit40;
-                                InitFC2_Cpl_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                InitFC2_Cpl_Conds[0].Value = (ulong)number;
+                                InitFC2_Cpl_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -1979,9 +1979,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                UpdateFC_P_Conds[0].Value = (ulong)bit40;
-                                UpdateFC_P_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                UpdateFC_P_Conds[0].Value = (ulong)number;
+                                UpdateFC_P_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2029,9 +2029,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                UpdateFC_NP_Conds[0].Value = (ulong)bit40;
-                                UpdateFC_NP_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                UpdateFC_NP_Conds[0].Value = (ulong)number;
+                                UpdateFC_NP_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2079,9 +2079,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                UpdateFC_Cpl_Conds[0].Value = (ulong)bit40;
-                                UpdateFC_Cpl_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                UpdateFC_Cpl_Conds[0].Value = (ulong)number;
+                                UpdateFC_Cpl_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2150,9 +2150,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[0].Value = (ulong)bit40;
-                                FlowControl_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[0].Value = (ulong)number;
+                                FlowControl_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2178,9 +2178,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[1].Value = (ulong)bit40;
-                                FlowControl_Conds[1].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[1].Value = (ulong)number;
+                                FlowControl_Conds[1].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2206,9 +2206,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[2].Value = (ulong)bit40;
-                                FlowControl_Conds[2].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[2].Value = (ulong)number;
+                                FlowControl_Conds[2].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2234,9 +2234,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[3].Value = (ulong)bit40;
-                                FlowControl_Conds[3].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[3].Value = (ulong)number;
+                                FlowControl_Conds[3].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2262,9 +2262,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[4].Value = (ulong)bit40;
-                                FlowControl_Conds[4].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[4].Value = (ulong)number;
+                                FlowControl_Conds[4].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2290,9 +2290,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[5].Value = (ulong)bit40;
-                                FlowControl_Conds[5].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[5].Value = (ulong)number;
+                                FlowControl_Conds[5].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2318,9 +2318,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[6].Value = (ulong)bit40;
-                                FlowControl_Conds[6].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[6].Value = (ulong)number;
+                                FlowControl_Conds[6].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2346,9 +2346,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[7].Value = (ulong)bit40;
-                                FlowControl_Conds[7].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[7].Value = (ulong)number;
+                                FlowControl_Conds[7].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2374,9 +2374,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FlowControl_Conds[8].Value = (ulong)bit40;
-                                FlowControl_Conds[8].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FlowControl_Conds[8].Value = (ulong)number;
+                                FlowControl_Conds[8].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2436,9 +2436,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                DLLP_Conds[0].Value = (ulong)bit40;
-                                DLLP_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                DLLP_Conds[0].Value = (ulong)number;
+                                DLLP_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2486,9 +2486,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                TS1_Conds[0].Value = (ulong)bit40;
-                                TS1_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                TS1_Conds[0].Value = (ulong)number;
+                                TS1_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2535,9 +2535,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                TS2_Conds[0].Value = (ulong)bit40;
-                                TS2_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                TS2_Conds[0].Value = (ulong)number;
+                                TS2_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2584,9 +2584,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Compliance_Conds[0].Value = (ulong)bit40;
-                                Compliance_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Compliance_Conds[0].Value = (ulong)number;
+                                Compliance_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2633,9 +2633,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                FTS_Conds[0].Value = (ulong)bit40;
-                                FTS_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                FTS_Conds[0].Value = (ulong)number;
+                                FTS_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2682,9 +2682,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                EIDL_Conds[0].Value = (ulong)bit40;
-                                EIDL_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                EIDL_Conds[0].Value = (ulong)number;
+                                EIDL_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2731,9 +2731,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                SKP_Conds[0].Value = (ulong)bit40;
-                                SKP_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                SKP_Conds[0].Value = (ulong)number;
+                                SKP_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }
@@ -2793,9 +2793,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                             }
                             else
                             {
-                                decimal bit40 = decimal.Parse(kv.Number.ToString());
-                                Link_elements_Conds[0].Value = (ulong)bit40;
-                                Link_elements_Conds[0].Sign = (short)Math.Sign(bit40);
+                                decimal number = decimal.Parse(kv.Number.ToString());
+                                Link_elements_Conds[0].Value = (ulong)number;
+                                Link_elements_Conds[0].Sign = (short)Math.Sign(number);
                             }
                         }
                     }

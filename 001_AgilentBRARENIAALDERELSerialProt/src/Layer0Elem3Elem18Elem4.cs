@@ -882,19 +882,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override ulong GetNextID(ref ulong ID)
 		{
 			// groups fetch the next id in memory of their child's list
-			if ((ID == 0xFFFFFFFFFFFFFFFF) && DataValid)
+			if ((ID == ulong.MaxValue) && DataValid)
 				return this.ID;
 
 			// Once this group's own ID is reached, the ID is reset to all ones so the first valid
 			// child is returned next.
 			if (ID == this.ID)
-				ID = 0xFFFFFFFFFFFFFFFF; // after having reached the last one, return invalid
+				ID = ulong.MaxValue;
 
-			ulong next = 0xFFFFFFFFFFFFFFFF;
+			ulong next = ulong.MaxValue;
 			foreach (Element e in Elems)
 			{
 				next = e.GetNextID(ref ID);
-				if (next != 0xFFFFFFFFFFFFFFFF)
+				if (next != ulong.MaxValue)
 					break;
 			}
 

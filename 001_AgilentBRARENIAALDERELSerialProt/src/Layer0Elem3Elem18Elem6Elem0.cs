@@ -53,7 +53,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 	{
 		// 0xFFFF means no known value matches. This field has no named values, so it always
 		// returns 0xFFFF.
-		return 0XFFFF;
+		return VALUEID_UNKNOWN_VALUE;
 	} // ExecuteValue
 
 	protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -81,8 +81,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 
 	public override bool Load(Stream packetReader, ref Int16 type )
 	{
-		// 0234 is a decimal literal in C#, so this is the same type 234 as in Save.
-		return base.LoadGeneric( packetReader, ref type, 0234, ref FieldData, 2 ); 
+		return base.LoadGeneric( packetReader, ref type, 234, ref FieldData, 2 ); 
 	} // Load
 
 
@@ -169,7 +168,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 			case ProtocolInterface.SearchType.Equal: {
 				// A search on a known value compares value IDs and not raw bits. 0xFFFF means a
 				// raw numeric comparison.
-				if(cond.ValueID != 0XFFFF) // known value
+				if(cond.ValueID != VALUEID_UNKNOWN_VALUE) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
 				}

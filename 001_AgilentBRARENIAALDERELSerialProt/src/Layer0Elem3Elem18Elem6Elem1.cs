@@ -43,7 +43,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 		// Value ID 0xEC must match the case labels in GetVisual and GetValue and the KnownValues
 		// entry. Change all of them together.
 		if(Layer0Elem3Elem18Elem6Elem1Value1.Check(FieldData, TheVariables)) return 0XEC;
-		return 0XFFFF;
+		return VALUEID_UNKNOWN_VALUE;
 	} // ExecuteValue
 
 	protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -70,8 +70,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 
 	public override bool Load(Stream packetReader, ref Int16 type )
 	{
-		// 0235 is decimal 235, not octal, so it matches Save.
-		return base.LoadGeneric( packetReader, ref type, 0235, ref FieldData, 2 ); 
+		return base.LoadGeneric( packetReader, ref type, 235, ref FieldData, 2 ); 
 	} // Load
 
 
@@ -108,7 +107,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 			string ValueDescription = "";
 			// This guard skips the lookup for values that are not known. The switch alone would
 			// reach the same result.
-			if(ValueID != 0XFFFF)
+			if(ValueID != VALUEID_UNKNOWN_VALUE)
 			{
 				switch(ValueID)
 				{
@@ -168,7 +167,7 @@ public class Layer0Elem3Elem18Elem6Elem1 : Field
 		switch(cond.Type)
 		{
 			case ProtocolInterface.SearchType.Equal: {
-				if(cond.ValueID != 0XFFFF) // known value
+				if(cond.ValueID != VALUEID_UNKNOWN_VALUE) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
 				}

@@ -41,7 +41,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 
 	protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
 	{
-		return 0XFFFF;
+		return VALUEID_UNKNOWN_VALUE;
 	} // ExecuteValue
 
 	protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -70,8 +70,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 
 	public override bool Load(Stream packetReader, ref Int16 type )
 	{
-		// 0237 is decimal 237 and matches Save.
-		return base.LoadGeneric( packetReader, ref type, 0237, ref FieldData, 4 ); 
+		return base.LoadGeneric( packetReader, ref type, 237, ref FieldData, 4 ); 
 	} // Load
 
 
@@ -155,7 +154,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 		switch(cond.Type)
 		{
 			case ProtocolInterface.SearchType.Equal: {
-				if(cond.ValueID != 0XFFFF) // known value
+				if(cond.ValueID != VALUEID_UNKNOWN_VALUE) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
 				}

@@ -43,7 +43,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 
 	protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
 	{
-		return 0XFFFF;
+		return VALUEID_UNKNOWN_VALUE;
 	} // ExecuteValue
 
 	protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -72,8 +72,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 
 	public override bool Load(Stream packetReader, ref Int16 type )
 	{
-		// 0240 is decimal 240, matching Save.
-		return base.LoadGeneric( packetReader, ref type, 0240, ref FieldData, 1 ); 
+		return base.LoadGeneric( packetReader, ref type, 240, ref FieldData, 1 ); 
 	} // Load
 
 
@@ -155,7 +154,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 		switch(cond.Type)
 		{
 			case ProtocolInterface.SearchType.Equal: {
-				if(cond.ValueID != 0XFFFF) // known value
+				if(cond.ValueID != VALUEID_UNKNOWN_VALUE) // known value
 				{
 					if(cond.ValueID == ValueID) return true ;
 				}

@@ -31,19 +31,19 @@ public class Layer0Elem3Elem19Elem4 : Group
   {
     // The ID with all bits set asks for the first valid element, which is this group itself when
     // it holds data.
-    if ((ID==unchecked((ulong)-1))&&(DataValid))
+    if ((ID==ulong.MaxValue)&&(DataValid))
       return this.ID;
 
     // After this group is matched, its children are searched for the first valid ID that follows.
     if (ID==this.ID)
-      ID=unchecked((ulong)-1);
+      ID=ulong.MaxValue;
 
-    ulong retVal=unchecked((ulong)-1);
+    ulong retVal=ulong.MaxValue;
 
     foreach (Element elem in Elems)
     {
       retVal=elem.GetNextID(ref ID);
-      if (retVal!=unchecked((ulong)-1))
+      if (retVal!=ulong.MaxValue)
         break;
     }
 

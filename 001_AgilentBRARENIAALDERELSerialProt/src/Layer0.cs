@@ -99,7 +99,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
         return data;
       }
       data.TransportType = DataTransport.TransportTypes.Layer;
-      data.ID = 8473285500738928695;
+      data.ID = ID;
       data.Name = "PCI Express Packet Layer";
       data.Description = "";
       data.Value = "0";

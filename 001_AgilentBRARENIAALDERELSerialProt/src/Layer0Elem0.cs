@@ -93,7 +93,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
-				dt.ID=0x7597284500030038;
+				dt.ID=ID;
 				dt.Name="StartTag";
 				dt.Description="";
 				dt.TransportType=DataTransport.TransportTypes.Field;				

@@ -186,7 +186,7 @@ public class Layer0Elem1Elem1Elem0:Field
       Retval.TransportType = DataTransport.TransportTypes.Invalid;
     else
     {
-      Retval.ID = 8473285500738928722ul;
+      Retval.ID = ID;
       Retval.Name = "Type";
       Retval.Description = "";
       Retval.TransportType =  DataTransport.TransportTypes.Field;
@@ -622,7 +622,7 @@ public class Layer0Elem2Elem0Elem0:Field
       Retval.TransportType = DataTransport.TransportTypes.Invalid;
     else
     {
-      Retval.ID = 8473285500738928731ul;
+      Retval.ID = ID;
       Retval.Name = "Type";
       Retval.Description = "";
       Retval.TransportType =  DataTransport.TransportTypes.Field;

@@ -72,7 +72,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
-				dt.ID=0x7597284500030041;
+				dt.ID=ID;
 				dt.Name="LinkNumber";
 				dt.Description="";
 				dt.TransportType=DataTransport.TransportTypes.Field;				

@@ -68,7 +68,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
-				dt.ID=0x7597284500030043;
+				dt.ID=ID;
 				dt.Name="LaneNumber";
 				dt.Description="";
 				dt.TransportType=DataTransport.TransportTypes.Field;				

@@ -103,7 +103,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return RetVal;
                 }
 
-                RetVal.ID = 8473285500738928759;
+                RetVal.ID = ID;
                 RetVal.Name = "CRC";
                 RetVal.Description = "";
                 RetVal.TransportType = DataTransport.TransportTypes.Field;

@@ -72,7 +72,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return RetVal;
                 }
 
-                RetVal.ID = 8473285500738928761;
+                RetVal.ID = ID;
                 RetVal.Name = "Sequence Number";
                 RetVal.Description = "";
                 RetVal.TransportType = DataTransport.TransportTypes.Field;
@@ -321,7 +321,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return RetVal;
                 }
 
-                RetVal.ID = 8473285500738928762;
+                RetVal.ID = ID;
                 RetVal.Name = "Reserved";
                 RetVal.Description = "";
                 RetVal.TransportType = DataTransport.TransportTypes.Field;
@@ -630,7 +630,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return RetVal;
                 }
 
-                RetVal.ID = 8473285500738928763;
+                RetVal.ID = ID;
                 RetVal.Name = "Fmt";
                 RetVal.Description = "";
                 RetVal.TransportType = DataTransport.TransportTypes.Field;

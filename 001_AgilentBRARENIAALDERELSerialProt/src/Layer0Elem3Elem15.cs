@@ -93,9 +93,7 @@ public class Layer0Elem3Elem15 : Field
 	}
 	else
 	{
-	    // Must stay equal to the ID property so visual entries and searches refer to the same
-	    // field.
-	    Transport.ID = 8473285500738928806UL;
+	    Transport.ID = ID;
 	    Transport.Name = "Reserved";
 	    Transport.Description = "";
 	    Transport.TransportType = DataTransport.TransportTypes.Field;

@@ -107,8 +107,7 @@ public class Layer0Elem3Elem16 : Field
 	}
 	else
 	{
-	    // Must stay equal to the ID property.
-	    Transport.ID = 8473285500738928807UL;
+	    Transport.ID = ID;
 	    Transport.Name = "Length";
 	    Transport.Description = "";
 	    Transport.TransportType = DataTransport.TransportTypes.Field;

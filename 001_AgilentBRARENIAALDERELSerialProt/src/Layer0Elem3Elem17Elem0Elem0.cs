@@ -81,8 +81,7 @@ public class Layer0Elem3Elem17Elem0Elem0 : Field
 	}
 	else
 	{
-	    // Must stay equal to the ID property.
-	    Transport.ID = 8473285500738928810UL;
+	    Transport.ID = ID;
 	    Transport.Name = "Bus Number (Requester)";
 	    Transport.Description = "";
 	    Transport.TransportType = DataTransport.TransportTypes.Field;

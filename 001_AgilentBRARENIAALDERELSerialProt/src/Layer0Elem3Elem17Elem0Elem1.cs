@@ -82,8 +82,7 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	}
 	else
 	{
-	    // Must stay equal to the ID property.
-	    Transport.ID = 8473285500738928811UL;
+	    Transport.ID = ID;
 	    Transport.Name = "Device Number (Requester)";
 	    Transport.Description = "";
 	    Transport.TransportType = DataTransport.TransportTypes.Field;

@@ -81,8 +81,7 @@ public class Layer0Elem3Elem17Elem0Elem2 : Field
 	}
 	else
 	{
-	    // Must stay equal to the ID property.
-	    Transport.ID = 8473285500738928812UL;
+	    Transport.ID = ID;
 	    Transport.Name = "Function Number (Requester)";
 	    Transport.Description = "";
 	    Transport.TransportType = DataTransport.TransportTypes.Field;

@@ -114,7 +114,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return dt;
 			}
 
-			dt.ID = 8473285500738928813;
+			dt.ID = ID;
 			dt.Name = "Tag";;
 			dt.Description = "";
 			dt.TransportType = DataTransport.TransportTypes.Field;

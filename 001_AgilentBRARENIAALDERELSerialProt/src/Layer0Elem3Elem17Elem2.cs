@@ -121,7 +121,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return dt;
 			}
 
-			dt.ID = 8473285500738928814;
+			dt.ID = ID;
 			dt.Name = "Last DW BE";;
 			dt.Description = "";
 			dt.TransportType = DataTransport.TransportTypes.Field;

@@ -113,7 +113,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return dt;
 			}
 
-			dt.ID = 8473285500738928815;
+			dt.ID = ID;
 			dt.Name = "First DW BE";;
 			dt.Description = "";
 			dt.TransportType = DataTransport.TransportTypes.Field;

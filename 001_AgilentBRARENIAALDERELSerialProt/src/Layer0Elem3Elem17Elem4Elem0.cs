@@ -127,7 +127,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return dt;
 			}
 
-			dt.ID = 8473285500738928817;
+			dt.ID = ID;
 			dt.Name = "Address";;
 			dt.Description = "";
 			dt.TransportType = DataTransport.TransportTypes.Field;

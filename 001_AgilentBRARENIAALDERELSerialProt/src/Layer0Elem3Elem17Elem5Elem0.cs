@@ -147,7 +147,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport dt = new DataTransport();
 
-			dt.ID = 8473285500738928820;
+			dt.ID = ID;
 			dt.Name = "Completer ID";
 			dt.Description = "";
 

@@ -63,9 +63,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				theNode.TransportType = DataTransport.TransportTypes.Invalid;
 			else
 			{
-				// This must match the ID property so the display node and the element refer to the
-				// same field.
-				theNode.ID = 8473285500738928824;
+				theNode.ID = ID;
 				theNode.Name =  "Reserved";
 				theNode.Description = "";
 				theNode.TransportType = DataTransport.TransportTypes.Field;

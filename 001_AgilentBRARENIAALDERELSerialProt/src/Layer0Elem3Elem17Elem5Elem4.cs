@@ -60,8 +60,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				theNode.TransportType = DataTransport.TransportTypes.Invalid;
 			else
 			{
-				// This must match the ID property so the display node and the element line up.
-				theNode.ID = 8473285500738928827;
+				theNode.ID = ID;
 				theNode.Name =  "Reserved";
 				theNode.Description = "";
 				theNode.TransportType = DataTransport.TransportTypes.Field;

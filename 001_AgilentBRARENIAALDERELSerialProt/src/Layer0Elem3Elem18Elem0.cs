@@ -146,7 +146,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport dt = new DataTransport();
 
-			dt.ID = 8473285500738928829;
+			dt.ID = ID;
 			dt.Name = "Requester ID";
 			dt.Description = "";
 

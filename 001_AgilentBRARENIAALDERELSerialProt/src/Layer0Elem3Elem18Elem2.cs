@@ -135,7 +135,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       }
 
       // The same constant is returned by the ID property, so the two must change together.
-      field.ID = 8473285500738928834;
+      field.ID = ID;
       field.Name = "Message Code";
       field.Description = "";
       field.TransportType = DataTransport.TransportTypes.Field;

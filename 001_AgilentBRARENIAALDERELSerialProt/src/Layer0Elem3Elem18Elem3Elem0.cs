@@ -70,7 +70,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         return field;
       }
 
-      field.ID = 8473285500738928862;
+      field.ID = ID;
       field.Name = "Reserved";
       field.Description = "";
       field.TransportType = DataTransport.TransportTypes.Field;

@@ -73,7 +73,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return vis;
 			}
 
-			vis.ID = 8473285500738928865;
+			vis.ID = ID;
 			vis.Name = "Address";
 			vis.Description = "";
 			vis.TransportType = DataTransport.TransportTypes.Field;
@@ -308,7 +308,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return vis;
 			}
 
-			vis.ID = 8473285500738928868;
+			vis.ID = ID;
 			vis.Name = "Bus Number (Completer)";
 			vis.Description = "";
 			vis.TransportType = DataTransport.TransportTypes.Field;
@@ -511,7 +511,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return vis;
 			}
 
-			vis.ID = 8473285500738928869;
+			vis.ID = ID;
 			vis.Name = "Device Number (Completer)";
 			vis.Description = "";
 			vis.TransportType = DataTransport.TransportTypes.Field;
@@ -712,7 +712,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				return vis;
 			}
 
-			vis.ID = 8473285500738928870;
+			vis.ID = ID;
 			vis.Name = "Function Number (Completer)";
 			vis.Description = "";
 			vis.TransportType = DataTransport.TransportTypes.Field;
@@ -1008,7 +1008,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			DataTransport vis = new DataTransport();
 
-			vis.ID = 8473285500738928867;
+			vis.ID = ID;
 			vis.Name = "Completer ID";
 			vis.Description = "";
 

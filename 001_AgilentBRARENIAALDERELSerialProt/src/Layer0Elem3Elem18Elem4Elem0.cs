@@ -78,7 +78,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         return field;
       }
 
-      field.ID = 8473285500738928864;
+      field.ID = ID;
       field.Name = "Address";
       field.Description = "";
       field.TransportType = DataTransport.TransportTypes.Field;

@@ -91,7 +91,7 @@ public class Layer0Elem3Elem18Elem6Elem0: Field
 		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
-			Result.ID = 0X75972845000300E8;
+			Result.ID = ID;
 			Result.Name = "Reserved";
 			Result.Description = "";
 			Result.TransportType = DataTransport.TransportTypes.Field;

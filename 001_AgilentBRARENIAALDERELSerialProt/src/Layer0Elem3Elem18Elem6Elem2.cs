@@ -80,7 +80,7 @@ public class Layer0Elem3Elem18Elem6Elem2: Field
 		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
-			Result.ID = 0X75972845000300EB;
+			Result.ID = ID;
 			Result.Name = "Vendor defined";
 			Result.Description = "";
 			Result.TransportType = DataTransport.TransportTypes.Field;

@@ -172,7 +172,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         public override DataTransport GetVisual()
         {
             DataTransport Result = new DataTransport();
-            Result.ID = 0x75972845000300ED;
+            Result.ID = ID;
             Result.Name = "Completer ID";
             Result.Description = "";
 

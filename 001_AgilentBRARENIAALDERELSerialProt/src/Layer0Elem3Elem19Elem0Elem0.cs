@@ -82,7 +82,7 @@ public class Layer0Elem3Elem19Elem0Elem0: Field
 		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
-			Result.ID = 0X75972845000300EE;
+			Result.ID = ID;
 			Result.Name = "Bus Number (Completer)";
 			Result.Description = "";
 			Result.TransportType = DataTransport.TransportTypes.Field;

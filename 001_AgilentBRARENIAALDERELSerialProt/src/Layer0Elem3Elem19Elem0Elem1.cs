@@ -81,7 +81,7 @@ public class Layer0Elem3Elem19Elem0Elem1: Field
 		if(!DataValid) Result.TransportType = DataTransport.TransportTypes.Invalid;
 		else
 		{
-			Result.ID = 0X75972845000300EF;
+			Result.ID = ID;
 			Result.Name = "Device Number (Completer)";
 			Result.Description = "";
 			Result.TransportType = DataTransport.TransportTypes.Field;

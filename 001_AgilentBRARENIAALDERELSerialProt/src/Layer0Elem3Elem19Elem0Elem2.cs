@@ -81,7 +81,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return Result;
             }
 
-            Result.ID = 0x75972845000300F0;
+            Result.ID = ID;
             Result.Name = "Function Number (Completer)";
             Result.Description = "";
             Result.TransportType = DataTransport.TransportTypes.Field;

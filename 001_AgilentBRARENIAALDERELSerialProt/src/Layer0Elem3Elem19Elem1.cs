@@ -90,7 +90,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 return Result;
             }
 
-            Result.ID = 0x75972845000300F1;
+            Result.ID = ID;
             Result.Name = "Completion Status";
             Result.Description = "";
             Result.TransportType = DataTransport.TransportTypes.Field;

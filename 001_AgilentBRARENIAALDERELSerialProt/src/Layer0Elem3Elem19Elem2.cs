@@ -73,7 +73,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 Result.TransportType = DataTransport.TransportTypes.Invalid;
                 return Result;
             }
-            Result.ID = 0x75972845000300F6;
+            Result.ID = ID;
             Result.Name = "BCM";
             Result.Description = "";
             Result.TransportType = DataTransport.TransportTypes.Field;

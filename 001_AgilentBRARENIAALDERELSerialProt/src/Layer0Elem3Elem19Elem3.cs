@@ -75,7 +75,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         retVal.TransportType=DataTransport.TransportTypes.Invalid;
         return retVal;
       }
-      retVal.ID=8473285500738928887;
+      retVal.ID=ID;
       retVal.Name="Byte Count";
       retVal.Description="";
       retVal.TransportType=DataTransport.TransportTypes.Field;

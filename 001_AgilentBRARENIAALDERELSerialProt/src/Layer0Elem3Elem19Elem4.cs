@@ -147,7 +147,7 @@ public class Layer0Elem3Elem19Elem4 : Group
   override public DataTransport GetVisual()
   {
     DataTransport retVal=new DataTransport();
-    retVal.ID=8473285500738928888;
+    retVal.ID=ID;
     retVal.Name="Requester ID";
     retVal.Description="";
     if (!DataValid)

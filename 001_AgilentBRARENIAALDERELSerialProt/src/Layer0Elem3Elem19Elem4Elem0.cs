@@ -67,7 +67,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         retVal.TransportType=DataTransport.TransportTypes.Invalid;
         return retVal;
       }
-      retVal.ID=8473285500738928889;
+      retVal.ID=ID;
       retVal.Name="Bus Number (Requester)";
       retVal.Description="";
       retVal.TransportType=DataTransport.TransportTypes.Field;

@@ -62,7 +62,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				tData.TransportType = DataTransport.TransportTypes.Invalid;
       } else {
 				// This Element
-				tData.ID = 8473285500738928894;
+				tData.ID = ID;
 				tData.Name = "Lower Address";
 				tData.Description = "";
 

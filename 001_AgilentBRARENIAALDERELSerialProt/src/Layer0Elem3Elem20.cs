@@ -68,7 +68,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				tData.TransportType = DataTransport.TransportTypes.Invalid;
       } else {
 				// This Element
-				tData.ID = 8473285500738928895;
+				tData.ID = ID;
 				tData.Name = "Reserved";
 				tData.Description = "";
 

@@ -74,7 +74,7 @@ public class Layer0Elem3Elem22 : Field
 				data.TransportType = DataTransport.TransportTypes.Invalid;
 				return data;
 			}
-			data.ID = 8473285500738928897 ;
+			data.ID = ID;
 			data.Name = "ECRC";
 			data.Description = "";
 			data.TransportType = DataTransport.TransportTypes.Field;
@@ -378,7 +378,7 @@ public class Layer0Elem3Elem22 : Field
 				data.TransportType = DataTransport.TransportTypes.Invalid;
 				return data;
 			}
-			data.ID = 8473285500738928898 ;
+			data.ID = ID;
 			data.Name = "LCRC";
 			data.Description = "";
 			data.TransportType = DataTransport.TransportTypes.Field;
@@ -619,7 +619,7 @@ public class Layer0Elem3Elem22 : Field
 				data.TransportType = DataTransport.TransportTypes.Invalid;
 				return data;
 			}
-			data.ID = 8473285500738928899 ;
+			data.ID = ID;
 			data.Name = "EndTag";
 			data.Description = "";
 			data.TransportType = DataTransport.TransportTypes.Field;

@@ -76,7 +76,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			else
 			{
-				dt.ID=0x759728450003FFFF;
+				dt.ID=ID;
 				dt.Name="Unconsumed data";
 				dt.Description="";
 				dt.TransportType=DataTransport.TransportTypes.Field;				

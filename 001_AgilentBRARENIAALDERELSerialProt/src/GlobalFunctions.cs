@@ -12,16 +12,16 @@ namespace Agilent.BRARENIA
 		/// The lowest length bits of value in the given format. A masked bit shows as X; hex
 		/// starts with 0x.
 		/// </summary>
-		public static string StringFromField(long value, double length, byte[] Mask, ProtocolInterface.DisplayTypes format)
+		public static string StringFromField(long value, int length, byte[] Mask, ProtocolInterface.DisplayTypes format)
 		{
-			if (format == ProtocolInterface.DisplayTypes.SignedDecimal && !IsMasked(Mask, (int)length))
+			if (format == ProtocolInterface.DisplayTypes.SignedDecimal && !IsMasked(Mask, length))
 				return value.ToString();
 			return StringFromField(unchecked((ulong)value), length, Mask, format);
 		}
 
-		public static string StringFromField(ulong value, double length, byte[] Mask, ProtocolInterface.DisplayTypes format)
+		public static string StringFromField(ulong value, int length, byte[] Mask, ProtocolInterface.DisplayTypes format)
 		{
-			byte[] bits = new byte[Math.Max((int)length, 0)];
+			byte[] bits = new byte[Math.Max(length, 0)];
 			for (int i = 0; i < bits.Length; i++)
 				if (bits.Length - 1 - i < 64)
 					bits[i] = (byte)((value >> (bits.Length - 1 - i)) & 1);
@@ -29,11 +29,11 @@ namespace Agilent.BRARENIA
 		}
 
 		/// <summary>The array holds the length%8 leading bits right-aligned in its first byte, then whole bytes.</summary>
-		public static string StringFromField(byte[] value, double length, byte[] Mask, ProtocolInterface.DisplayTypes format)
+		public static string StringFromField(byte[] value, int length, byte[] Mask, ProtocolInterface.DisplayTypes format)
 		{
 			if (value == null)
 				return "";
-			byte[] bits = new byte[Math.Max(Math.Min((int)length, value.Length * 8), 0)];
+			byte[] bits = new byte[Math.Max(Math.Min(length, value.Length * 8), 0)];
 			int skip = value.Length * 8 - bits.Length;
 			for (int i = 0; i < bits.Length; i++)
 				bits[i] = (byte)((value[(skip + i) / 8] >> (7 - (skip + i) % 8)) & 1);
@@ -89,13 +89,13 @@ namespace Agilent.BRARENIA
 					for (int i = 0, first = (bits.Length - 1) % 4 + 1; i < bits.Length; i += (i == 0 ? first : 4))
 					{
 						int digit = 0;
-						bool x = false;
+						bool digitMasked = false;
 						for (int j = i; j < i + (i == 0 ? first : 4); j++)
 						{
 							digit = digit * 2 + bits[j];
-							x |= IsMasked(Mask, j);
+							digitMasked |= IsMasked(Mask, j);
 						}
-						text.Append(x ? 'X' : "0123456789ABCDEF"[digit]);
+						text.Append(digitMasked ? 'X' : "0123456789ABCDEF"[digit]);
 					}
 					return text.ToString();
 			}

@@ -16,9 +16,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 
 			// Only the raw value 2 is recognised as the named data rate.
-			bool Ok  = (Value == 2);
-
-			return Ok;
+			return Value == 2;
 
 		}
 	}

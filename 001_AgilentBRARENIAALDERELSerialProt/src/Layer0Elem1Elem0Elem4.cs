@@ -17,9 +17,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			// Each Value class tests one exact raw value, so combined flags such as 3 match none
 			// of them.
-			bool Ok  = (Value == 0);
-
-			return Ok;
+			return Value == 0;
 
 		}
 	}
@@ -34,9 +32,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public static bool Check(uint Value, Variables TheVariables)
 		{
 
-			bool Ok  = (Value == 1);
-
-			return Ok;
+			return Value == 1;
 
 		}
 	}
@@ -51,9 +47,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public static bool Check(uint Value, Variables TheVariables)
 		{
 
-			bool Ok  = (Value == 2);
-
-			return Ok;
+			return Value == 2;
 
 		}
 	}
@@ -68,9 +62,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public static bool Check(uint Value, Variables TheVariables)
 		{
 
-			bool Ok  = (Value == 4);
-
-			return Ok;
+			return Value == 4;
 
 		}
 	}
@@ -85,9 +77,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public static bool Check(uint Value, Variables TheVariables)
 		{
 
-			bool Ok  = (Value == 8);
-
-			return Ok;
+			return Value == 8;
 
 		}
 	}

@@ -500,7 +500,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 				// Rounds the bit count up to whole bytes: 160 bits gives 20 bytes, and 161 bits
 				// would give 21.
-				int ByteLength = (int)Math.Ceiling((decimal)(Length / 8.0));
+				int ByteLength = (int)Math.Ceiling(Length / 8.0);
 				FieldData = new byte[ByteLength];
 
 				int ByteCounter = 0;

@@ -268,7 +268,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return;
                 }
 
-                FieldData = new System.Int32();
+                FieldData = 0;
 
                 int i = 0;
                 // Input that is shorter than Length fills only the leading, most significant bits.

@@ -277,12 +277,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.KnownValues[6] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-P", 0x10, 106, info.Length);
       info.KnownValues[7] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-NP", 0x12, 107, info.Length);
       info.KnownValues[8] = new ProtocolInterface.FieldInformation.KnownValueType("UpdateFC-Cpl", 0x14, 108, info.Length);
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
       // Only slots 1 and 2 are assigned; slot 0 keeps the enum's default value.
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 
@@ -527,11 +526,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MinValue = 0;
       // 2^3 - 1 = 7.
       info.MaxValue = (ulong)Math.Pow(2.0, 3.0) -1;
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 
@@ -801,11 +799,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
       // 2^11 - 1 = 2047 is the maximum.
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 
@@ -1039,11 +1036,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       // For 12 signed bits, the range is -2048 to 2047.
       info.MinValue = -(long)System.Math.Pow(2.0, 11.0);
       info.MaxValue = (ulong)Math.Pow(2.0, 11.0) -1;
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 

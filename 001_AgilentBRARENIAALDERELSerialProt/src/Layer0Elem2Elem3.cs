@@ -129,11 +129,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.Length = (ushort)Math.Max(Length, 8);
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 8.0) -1;
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 
@@ -368,11 +367,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.Length = (ushort)Math.Max(Length, 2);
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 2.0) -1;
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 
@@ -601,11 +599,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       info.Length = (ushort)Math.Max(Length, 12);
       info.MinValue = 0;
       info.MaxValue = (ulong)Math.Pow(2.0, 12.0) -1;
-      ProtocolInterface.FieldInformation fieldInformation1 = info;
-      ProtocolInterface.DisplayTypes[] displayTypesArray1 = new ProtocolInterface.DisplayTypes[3];
-      displayTypesArray1[1] = ProtocolInterface.DisplayTypes.Binary;
-      displayTypesArray1[2] = ProtocolInterface.DisplayTypes.Hex;
-      fieldInformation1.SupportedDisplayTypes = displayTypesArray1;
+      ProtocolInterface.DisplayTypes[] displayTypes = new ProtocolInterface.DisplayTypes[3];
+      displayTypes[1] = ProtocolInterface.DisplayTypes.Binary;
+      displayTypes[2] = ProtocolInterface.DisplayTypes.Hex;
+      info.SupportedDisplayTypes = displayTypes;
       return info;
       }
 

@@ -228,7 +228,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return;
                 }
 
-                FieldData = new System.UInt32();
+                FieldData = 0;
 
                 int i = 0;
                 for (; (i < Length) & (i < Data.Length); i++)
@@ -478,7 +478,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return;
                 }
 
-                FieldData = new System.UInt32();
+                FieldData = 0;
 
                 int i = 0;
                 for (; (i < Length) & (i < Data.Length); i++)
@@ -841,7 +841,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return;
                 }
 
-                FieldData = new System.UInt32();
+                FieldData = 0;
 
                 int i = 0;
                 for (; (i < Length) & (i < Data.Length); i++)

@@ -117,8 +117,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			// The reported width is at least the fixed 4 bits even if Length is smaller.
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(4));
-#pragma warning disable 219
-#pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 4 bits is 2^4 - 1 = 15.
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 4) - 1);
@@ -404,8 +402,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(1));
-#pragma warning disable 219
-#pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 1 bit is 2^1 - 1 = 1, so the two known values cover the whole
 			// range.
@@ -664,8 +660,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(1));
-#pragma warning disable 219
-#pragma warning restore 219
 			tmp.MinValue=0;
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 1) - 1);
 			tmp.KnownValues=new FieldInformation.KnownValueType[2];
@@ -866,8 +860,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(2));
-#pragma warning disable 219
-#pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 2 bits is 2^2 - 1 = 3.
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 2) - 1);
@@ -1066,8 +1058,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			tmp.FieldType=ProtocolInterface.FieldTypes.Unsigned;
 			tmp.Variability=ProtocolInterface.FieldVariability.Constant;
 			tmp.Length=Math.Max((UInt16)(Length),(UInt16)(2));
-#pragma warning disable 219
-#pragma warning restore 219
 			tmp.MinValue=0;
 			// The largest value in 2 bits is 2^2 - 1 = 3.
 			tmp.MaxValue=(UInt16)(Math.Pow(2, 2) - 1);

@@ -115,7 +115,6 @@ public class Layer0Elem3Elem15 : Field
 	    // Check if this value id has translation
 	    string ValTrans = "";
 	    // ValTrans is never filled here, so the plain value is always returned.
-	    _ = this.ValueID;
 	    
 	    if (ValTrans != "")
 	    {

@@ -128,7 +128,6 @@ public class Layer0Elem3Elem16 : Field
 	{
 	    // Check if this value id has translation
 	    string ValTrans = "";
-	    _ = this.ValueID;
 	    
 	    if (ValTrans != "")
 	    {

@@ -103,7 +103,6 @@ public class Layer0Elem3Elem17Elem0Elem1 : Field
 	{
 	    // Check if this value id has translation
 	    string ValTrans = "";
-	    _ = this.ValueID;
 	    
 	    if (ValTrans != "")
 	    {

@@ -102,7 +102,6 @@ public class Layer0Elem3Elem17Elem0Elem2 : Field
 	{
 	    // Check if this value id has translation
 	    string ValTrans = "";
-	    _ = this.ValueID;
 	    
 	    if (ValTrans != "")
 	    {

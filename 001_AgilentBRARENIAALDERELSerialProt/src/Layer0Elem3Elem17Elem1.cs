@@ -161,7 +161,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			// Reports at least 8 bits even if Length was never set by a decode.
 			Field.Length = System.Math.Max((ushort)Length, (ushort)8);
 			Field.MinValue = 0;
-			Field.MaxValue = ((ulong)256)-1;
+			Field.MaxValue = 256-1;
 			
 			return Field;
 		}

@@ -159,7 +159,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			Field.Length = System.Math.Max((ushort)Length, (ushort)4);
 			Field.MinValue = 0;
-			Field.MaxValue = ((ulong)16)-1;
+			Field.MaxValue = 16-1;
 			
 			return Field;
 		}

@@ -235,7 +235,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			for (int i=0; i<Length; i++)
 			{
 				// Bit i of the output is bit (63 - i) of the address, most significant first.
-				tmp[i] = (byte) ((FieldData >> (Length - i - 1))&ulong.Parse("1"));		
+				tmp[i] = (byte) ((FieldData >> (Length - i - 1))&0x01);		
 			}
 			return tmp;
 		}

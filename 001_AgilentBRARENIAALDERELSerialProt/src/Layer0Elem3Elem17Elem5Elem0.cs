@@ -216,7 +216,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Field.Variability = ProtocolInterface.FieldVariability.Variable;
 			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal };
 			Field.MinValue = 0;
-			Field.MaxValue = 4294967295u;
+			Field.MaxValue = uint.MaxValue;
 			return Field;
 		}
 

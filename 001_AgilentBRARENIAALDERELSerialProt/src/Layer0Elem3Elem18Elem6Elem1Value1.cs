@@ -9,9 +9,7 @@ public class Layer0Elem3Elem18Elem6Elem1Value1
 	/// </summary>
 	public static bool Check(int Value, Variables TheVariables)
 	{
-		bool Choice = true;
-		Choice = Choice && ((Value == 0X15B4));
-		return Choice;
+		return Value == 0X15B4;
 	}
 }
 

@@ -9,7 +9,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		present = 162,
 		False = 164,
 		True = 165,
-		UNKNOWN = 0xFFFF,
+		UNKNOWN = Field.VALUEID_UNKNOWN_VALUE,
 		ANY = UNKNOWN,
 		UNTESTABLE = UNKNOWN
 	}

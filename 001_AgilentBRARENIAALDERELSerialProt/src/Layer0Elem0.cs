@@ -110,13 +110,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					case 62: dt.ValueDescription="Invalid 10b symbol Pseudo Packet"; break;
 					default: break;
 				}
-				bool FullMask=true;
+				bool Unmasked=true;
 				if (Mask!=null)
 					for (int i = 0; i < Mask.Length; i++)
-						FullMask&=Mask[i]==0;
+						Unmasked&=Mask[i]==0;
 				// When no bit is masked and the value is known, the symbol name replaces the hex
 				// value.
-				if ((FullMask)&&(ValueID!=UInt16.MaxValue))
+				if ((Unmasked)&&(ValueID!=UInt16.MaxValue))
 				{
 					dt.Value=dt.ValueDescription;
 				}
@@ -132,11 +132,11 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if(DataValid)
 			{
-				bool FullMask=true;
+				bool Unmasked=true;
 				if (Mask!=null)
 					for (int i = 0; i < Mask.Length; i++)
-						FullMask&=Mask[i]==0;
-				if ((FullMask)&&(ValueID!=UInt16.MaxValue))
+						Unmasked&=Mask[i]==0;
+				if ((Unmasked)&&(ValueID!=UInt16.MaxValue))
 				{
 					switch (ValueID)
 					{

@@ -217,11 +217,11 @@ public class Layer0Elem1Elem1Elem0:Field
       // The known-value text takes the place of the raw value only when no mask bit is set and the
       // value matched one of the known values; when any bit is masked, the raw formatted value is
       // shown instead.
-      bool mp=true;
+      bool unmasked=true;
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
-          mp &= Mask[i]==0; 
-      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
+          unmasked &= Mask[i]==0; 
+      if(unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
         Retval.Value = Retval.ValueDescription;
 
       // ValueDescription is cleared after it may have been copied into Value, so the description
@@ -234,11 +234,11 @@ public class Layer0Elem1Elem1Elem0:Field
   public override string GetValue(){
     if(DataValid)
     {
-      bool mp=true;
+      bool unmasked=true;
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
-          mp &= Mask[i]==0; 
-      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
+          unmasked &= Mask[i]==0; 
+      if(unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
       {
         switch(ValueID)
         {      
@@ -653,11 +653,11 @@ public class Layer0Elem2Elem0Elem0:Field
         Retval.ValueDescription = "Vendor Specific";
         break;
       }
-      bool mp=true;
+      bool unmasked=true;
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
-          mp &= Mask[i]==0; 
-      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
+          unmasked &= Mask[i]==0; 
+      if(unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
         Retval.Value = Retval.ValueDescription;
 
       Retval.ValueDescription = "";
@@ -668,11 +668,11 @@ public class Layer0Elem2Elem0Elem0:Field
   public override string GetValue(){
     if(DataValid)
     {
-      bool mp=true;
+      bool unmasked=true;
       if(Mask != null)
         for(int i=0;i< Mask.Length;i++)
-          mp &= Mask[i]==0; 
-      if(mp && ValueID != VALUEID_UNKNOWN_VALUE)
+          unmasked &= Mask[i]==0; 
+      if(unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
       {
         switch(ValueID)
         {      

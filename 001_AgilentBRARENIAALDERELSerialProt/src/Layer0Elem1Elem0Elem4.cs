@@ -246,19 +246,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			// A mask of all zeros, or no mask at all, means no bit is a wildcard, so the symbol
 			// name can replace the raw value.
-			bool AllMasked = true;
+			bool Unmasked = true;
 
 			if (Mask != null)
 			{
 				for (int Counter = 0; Counter < Mask.Length; Counter++)
 				{
-					AllMasked &= (Mask[Counter] == 0);
+					Unmasked &= (Mask[Counter] == 0);
 				}
 			}
 
 			// When some bits are masked, the raw value with wildcards is kept so the masked bits
 			// stay visible.
-			if (AllMasked && ValueID != VALUEID_UNKNOWN_VALUE)
+			if (Unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
 				NewDataTransport.Value = NewDataTransport.ValueDescription;
 
 			// The description is cleared because it is either now shown as the value or is not
@@ -282,19 +282,19 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				
 
-				bool AllMasked = true;
+				bool Unmasked = true;
 				
 				if (Mask != null)
 				{
 					for (int Counter = 0; Counter < Mask.Length; Counter++)
 					{
-						AllMasked &= (Mask[Counter] == 0);
+						Unmasked &= (Mask[Counter] == 0);
 					}
 				}
 				
 				// Returns the symbol name only for a fully specified value; otherwise it falls
 				// through to the raw string.
-				if (AllMasked && this.ValueID != VALUEID_UNKNOWN_VALUE)
+				if (Unmasked && this.ValueID != VALUEID_UNKNOWN_VALUE)
 				{
 
 					switch (this.ValueID)

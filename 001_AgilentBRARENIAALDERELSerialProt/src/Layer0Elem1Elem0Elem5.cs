@@ -226,18 +226,18 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					break;
 			}
 
-			bool AllMasked = true;
+			bool Unmasked = true;
 
 			if (Mask != null)
 			{
 				for (int Counter = 0; Counter < Mask.Length; Counter++)
 				{
-					AllMasked &= (Mask[Counter] == 0);
+					Unmasked &= (Mask[Counter] == 0);
 				}
 			}
 
 			// Shows "TS1" or "TS2" in place of the raw bytes only when no bit is masked.
-			if (AllMasked && ValueID != VALUEID_UNKNOWN_VALUE)
+			if (Unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
 				NewDataTransport.Value = NewDataTransport.ValueDescription;
 
 			NewDataTransport.ValueDescription = "";
@@ -259,17 +259,17 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				
 
-				bool AllMasked = true;
+				bool Unmasked = true;
 				
 				if (Mask != null)
 				{
 					for (int Counter = 0; Counter < Mask.Length; Counter++)
 					{
-						AllMasked &= (Mask[Counter] == 0);
+						Unmasked &= (Mask[Counter] == 0);
 					}
 				}
 				
-				if (AllMasked && this.ValueID != VALUEID_UNKNOWN_VALUE)
+				if (Unmasked && this.ValueID != VALUEID_UNKNOWN_VALUE)
 				{
 
 					switch (this.ValueID)

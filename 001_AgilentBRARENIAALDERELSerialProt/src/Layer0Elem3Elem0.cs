@@ -655,16 +655,16 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 // The named description replaces the numeric value only when no bit is masked.
                 // With masked bits the value is a pattern rather than a single code, so the raw
                 // bits are shown.
-                bool EQMask = true;
+                bool Unmasked = true;
                 if (Mask != null)
                 {
                     for (int i = 0; i < Mask.Length; i++)
                     {
-                        EQMask &= Mask[i] == 0;
+                        Unmasked &= Mask[i] == 0;
                     }
                 }
 
-                if ((EQMask == true) && (ValueID != ushort.MaxValue))
+                if ((Unmasked == true) && (ValueID != ushort.MaxValue))
                 {
                     RetVal.Value = RetVal.ValueDescription;
                 }
@@ -683,18 +683,18 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     return null;
                 }
 
-                                bool EQMask = true;
+                                bool Unmasked = true;
                 if (Mask != null)
                 {
                     for (int i = 0; i < Mask.Length; i++)
                     {
-                        EQMask &= Mask[i] == 0;
+                        Unmasked &= Mask[i] == 0;
                     }
                 }
 
                 // This uses the same rule as GetVisual: a name is shown only for a fully defined
                 // value that matched a known code.
-                if ((EQMask == true) && (ValueID != ushort.MaxValue))
+                if ((Unmasked == true) && (ValueID != ushort.MaxValue))
                 {
                     switch (ValueID)
                         {

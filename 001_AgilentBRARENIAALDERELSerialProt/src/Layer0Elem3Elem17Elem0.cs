@@ -299,7 +299,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			Field.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[] { ProtocolInterface.DisplayTypes.Hex, ProtocolInterface.DisplayTypes.Binary, ProtocolInterface.DisplayTypes.Decimal};
 
 			Field.MinValue = 0;
-			Field.MaxValue = 4294967295u;
+			Field.MaxValue = uint.MaxValue;
 			return Field;
 		}
 		#endregion

@@ -150,10 +150,10 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		public override byte[] CreateBitStream(byte[] payload)
 		{
 			if (!DataValid) return new byte[0];
-			byte[] dataa = new byte[Length];
+			byte[] bitstream = new byte[Length];
 			for (int i = 0; i < Length; i++)
-				dataa[i] = (byte)((FieldData >> (Length - i - 1)) & 1);
-			return dataa;
+				bitstream[i] = (byte)((FieldData >> (Length - i - 1)) & 1);
+			return bitstream;
 		}
 		public override byte[] GetMask(byte[] payloadMask)
 		{

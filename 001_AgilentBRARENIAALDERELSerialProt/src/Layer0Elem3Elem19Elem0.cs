@@ -63,7 +63,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             // The start position is kept so the code can tell afterwards whether any child used up
             // input.
-            int DataPtr2 = DataPtr;
+            int oldDataPtr = DataPtr;
             bool Success;
 
             // execute all and store
@@ -77,7 +77,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 }
             }
             //if something was found, update own value
-            if (DataPtr2 != DataPtr)
+            if (oldDataPtr != DataPtr)
             {
                 DataValid = true;
                 // Read only after every child has run, because the function number child ORs its

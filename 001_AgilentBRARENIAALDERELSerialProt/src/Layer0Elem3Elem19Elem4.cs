@@ -52,7 +52,7 @@ public class Layer0Elem3Elem19Elem4 : Group
   /////////////////////////////////////////
   override public bool Execute(byte[] Data, byte[] mask, ref int DataPtr, bool ignoreBufferUnderrun)
   {
-    long retVal=DataPtr;
+    long oldDataPtr=DataPtr;
     foreach (Element ele in Elems)
     {
       // A true result from a child is returned at once, and DataValid and FieldData stay
@@ -61,7 +61,7 @@ public class Layer0Elem3Elem19Elem4 : Group
       return true;
     }
     // The group is valid only if its children consumed data; the assembled ReqID is then copied.
-    if (retVal!=DataPtr)
+    if (oldDataPtr!=DataPtr)
     {
       DataValid=true;
       FieldData=TheVariables.ReqID;

@@ -139,18 +139,18 @@ public class Layer0Elem3Elem3 : Field
             
             // The field counts as unmasked only if every mask byte is zero; a null mask counts as
             // unmasked too.
-            bool Masked = true;
+            bool Unmasked = true;
             if(Mask != null)
             {
                 for (int i = 0; i < Mask.Length; i++)
                 {
-                    Masked &= (Mask[i] == 0);
+                    Unmasked &= (Mask[i] == 0);
                 }
             }
 
             // Show the name instead of the number only when no bit is masked and a known value
             // matched.
-            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
+            if(Unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 dt.Value = dt.ValueDescription;
             }
@@ -165,18 +165,18 @@ public class Layer0Elem3Elem3 : Field
     {
         if(DataValid)
         {
-            bool Masked = true;
+            bool Unmasked = true;
             {
                 if(Mask != null)
                 {
                     for (int i = 0; i < Mask.Length; i++)
                     {
-                        Masked &= (Mask[i] == 0);
+                        Unmasked &= (Mask[i] == 0);
                     }
                 }
             }
 
-            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
+            if(Unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 switch(ValueID)
                 {

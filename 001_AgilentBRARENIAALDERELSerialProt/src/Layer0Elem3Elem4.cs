@@ -442,18 +442,18 @@ public class Layer0Elem3Elem4 : Field
 				
             }
             
-            bool Masked = true;
+            bool Unmasked = true;
             if(Mask != null)
             {
                 for (int i = 0; i < Mask.Length; i++)
                 {
-                    Masked &= (Mask[i] == 0);
+                    Unmasked &= (Mask[i] == 0);
                 }
             }
 
             // The name replaces the number only when no bit is masked and a known value matched;
             // otherwise the formatted number stays.
-            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
+            if(Unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 dt.Value = dt.ValueDescription;
             }
@@ -468,18 +468,18 @@ public class Layer0Elem3Elem4 : Field
     {
         if(DataValid)
         {
-            bool Masked = true;
+            bool Unmasked = true;
             {
                 if(Mask != null)
                 {
                     for (int i = 0; i < Mask.Length; i++)
                     {
-                        Masked &= (Mask[i] == 0);
+                        Unmasked &= (Mask[i] == 0);
                     }
                 }
             }
 
-            if(Masked && ValueID != VALUEID_UNKNOWN_VALUE)
+            if(Unmasked && ValueID != VALUEID_UNKNOWN_VALUE)
             {
                 switch(ValueID)
                 {

@@ -2814,13 +2814,13 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         /// </summary>
         public static ProtocolWrapper.StatisticStruct Retrieve(ProtocolInterface proto)
         {
-            ProtocolWrapper.StatisticStruct search = new ProtocolWrapper.StatisticStruct();
-            search.Child = new ProtocolWrapper.StatisticStruct[3];
-            search.Child[0] = TLP_Get(proto);
-            search.Child[1] = DLLP_Get(proto);
-            search.Child[2] = Link_elements_Get(proto);
+            ProtocolWrapper.StatisticStruct root = new ProtocolWrapper.StatisticStruct();
+            root.Child = new ProtocolWrapper.StatisticStruct[3];
+            root.Child[0] = TLP_Get(proto);
+            root.Child[1] = DLLP_Get(proto);
+            root.Child[2] = Link_elements_Get(proto);
 
-            return search;
+            return root;
         }
 	}
 }

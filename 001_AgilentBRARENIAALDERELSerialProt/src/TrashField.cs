@@ -172,8 +172,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			}
 			if ((Length%8)>0)
 				FieldPos++;
-			int FieldLength=(int)Math.Ceiling(Length/8.0d);
-			for (;FieldPos<FieldLength;FieldPos++)
+			int FieldBytes=(int)Math.Ceiling(Length/8.0d);
+			for (;FieldPos<FieldBytes;FieldPos++)
 			{
 				for (int j=7;j>=0;j--)
 				{

@@ -30,7 +30,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite {
       };
       DataValid = false;
     }
-    /// <summary> returns the current layer number of this layer */</summary>
+    /// <summary> returns the current layer number of this layer</summary>
     public override int Level {
       get {
         return 0;

@@ -41,8 +41,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		}
 
 		/// <summary>
-		/// The order matters, because each Check that matches sets flags and counts statistics. The
-		/// first match wins, and at most one Check fires.
+		/// Each Check tests its own value, so at most one matches; a match sets flags and counts
+		/// statistics.
 		/// </summary>
 		protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
 		{

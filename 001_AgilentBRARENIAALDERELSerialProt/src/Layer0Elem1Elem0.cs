@@ -6,8 +6,8 @@ using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite{
 #region Group
 /// <summary>
-/// Group tried only when TheVariables.isTS is set; its six children are tried in array order and
-/// the first that decodes wins, so order decides which of them takes precedence.
+/// Group tried only when TheVariables.isTS is set; its six children are the fields of a training
+/// sequence, decoded in order until one stops the packet.
 /// </summary>
 public class Layer0Elem1Elem0:Group
 {

@@ -273,7 +273,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			while (Counter < Length)
 			{
 				// Bit stream is one byte per bit, most significant bit first; e.g. Length 16 and
-				// value 0x0002 gives fifteen 0s followed by 1, 0.
+				// value 0x0002 gives fourteen 0s followed by 1, 0.
 				Data[Counter] = (byte)(FieldData >> (Length - Counter - 1) & 1);
 				Counter++;
 			}

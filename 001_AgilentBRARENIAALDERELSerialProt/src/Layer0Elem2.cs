@@ -108,8 +108,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 RetVal.Description = "";
                 RetVal.TransportType = DataTransport.TransportTypes.Field;
                 RetVal.Error = Error;
-                // Mask controls how StringFromField renders the value. Masked bits come from
-                // SetValue.
+                // Mask controls how StringFromField renders the value. The mask comes from
+                // the decode or from SetValue.
                 RetVal.Value = GlobalFunctions.StringFromField(FieldData, Length, Mask, DisplayFormat);
                 RetVal.ValueDescription = "";
                 RetVal.ChildElems = null;

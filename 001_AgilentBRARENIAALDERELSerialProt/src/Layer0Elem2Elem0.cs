@@ -298,7 +298,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction. A value of 5 with Sign -1 compares against -5.
+      // Sign is the search value's sign. A value of 5 with Sign -1 compares against -5.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
@@ -546,7 +546,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction. A value of 5 with Sign -1 compares against -5.
+      // Sign is the search value's sign. A value of 5 with Sign -1 compares against -5.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
@@ -668,7 +668,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
     public class Layer0Elem2Elem1Elem0 : Field
     {
         /// <summary>
-        /// Signed int because the field is reported as SIGNED_INT_FIELD; the check below expects 0.
+        /// Signed int because the field is reported as FieldTypes.Signed; the check below expects 0.
         /// </summary>
         protected int FieldData = 0;
 
@@ -819,7 +819,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction, so negative search values can match this signed field.
+      // Sign is the search value's sign, so negative search values can match this signed field.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
@@ -1056,7 +1056,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction. A value of 5 with Sign -1 compares against -5.
+      // Sign is the search value's sign. A value of 5 with Sign -1 compares against -5.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {

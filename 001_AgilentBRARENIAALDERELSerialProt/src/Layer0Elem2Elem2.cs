@@ -158,7 +158,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction; FieldData is never negative.
+      // Sign is the search value's sign; FieldData is never negative.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
@@ -262,7 +262,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             
             // Excludes Ack/Nak (0x00, 0x10) and flow-control packets (VCField), which have their
-            // own bodies; otherwise the group returns false without moving DataPtr.
+            // own bodies; for those the group returns false without moving DataPtr.
             if (TheVariables.VCField || TheVariables.DLLPType == 0x00 || TheVariables.DLLPType == 0x10)
                 return false;
             foreach (Element e in Elems)

@@ -149,7 +149,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction; FieldData is never negative.
+      // Sign is the search value's sign; FieldData is never negative.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
@@ -387,7 +387,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction; FieldData is never negative.
+      // Sign is the search value's sign; FieldData is never negative.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {
@@ -619,7 +619,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
          return false;
       if (!(cond.Value is ulong))
          return false;
-      // Sign carries the search direction; FieldData is never negative.
+      // Sign is the search value's sign; FieldData is never negative.
       long searchValue = (long)(ulong)cond.Value * cond.Sign;
       switch (cond.Type)
          {

@@ -302,7 +302,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             public override void Save(System.IO.Stream packetWriter)
             {
-                // The stored tag is 123, in one byte.
+                // Tag 123; the value takes one byte.
                 SaveGeneric(packetWriter, 123, FieldData, 1);
             }
 
@@ -611,7 +611,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             public override void Save(System.IO.Stream packetWriter)
             {
-                // The stored tag is 124, in one byte, which is enough for 2 bits.
+                // Tag 124; the value takes one byte, which is enough for 2 bits.
                 SaveGeneric(packetWriter, 124, FieldData, 1);
             }
 

@@ -3,7 +3,7 @@ using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {
 	/// <summary>
-	/// Alternative group that applies only when TypeB is 0, 1, 2, 4 or 5. Its elements are tried in
+	/// Group that applies only when TypeB is 0, 1, 2, 4 or 5. Its elements are decoded in
 	/// array order.
 	/// </summary>
 	public class Layer0Elem3Elem17 : Group
@@ -28,8 +28,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			foreach(Element Elem in Elems)
 			{
-				// The first element whose Execute returns true ends the search. Later elements are
-				// not tried.
+				// A child returning true stops the packet. Later elements are not decoded.
 				if (Elem.Execute(Data, mask, ref DataPtr, ignoreBufferUnderrun)) return true;
 			}
 			return false;

@@ -222,7 +222,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				dt.TransportType = DataTransport.TransportTypes.Group;
 			
 				// The value is formatted as 16 bits. The check in GetFieldType allows up to
-				// 4294967295, but ToString of the uint ReqID is cut to that width when shown.
+				// 4294967295, but only the low 16 bits are shown.
 				dt.Value = GlobalFunctions.StringFromField((long)FieldData, 16, null, displayType);;
 				dt.ValueDescription = null;
 				dt.Error = "";

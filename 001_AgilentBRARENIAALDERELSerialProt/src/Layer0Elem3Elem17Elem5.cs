@@ -26,8 +26,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			foreach(Element Elem in Elems)
 			{
-				// Stops at the first element whose Execute returns true. Array order therefore
-				// decides which element wins.
+				// A child returning true stops the packet. Later elements are not decoded.
 				if (Elem.Execute(Data, mask, ref DataPtr, ignoreBufferUnderrun)) return true;
 			}
 			return false;

@@ -18,8 +18,8 @@ public class Layer0Elem3Elem18 : Group
 		Elems[3] = new Layer0Elem3Elem18Elem3(theVariables); 
 		Elems[4] = new Layer0Elem3Elem18Elem4(theVariables); 
 		Elems[5] = new Layer0Elem3Elem18Elem5(theVariables); 
-		// The vendor message group comes last. It depends on the fields before it having advanced
-		// DataPtr.
+		// The vendor message group comes last. It runs only when the message code field (Elems[2])
+		// has set VendorMsg.
 		Elems[6] = new Layer0Elem3Elem18Elem6(theVariables); 
 	}
 

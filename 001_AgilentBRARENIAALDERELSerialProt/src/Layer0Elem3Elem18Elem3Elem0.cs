@@ -118,8 +118,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
       returnValue.Length = (ushort)System.Math.Max(Length, 64);
 
       returnValue.MinValue = 0;
-      // This is a Bits field. MaxValue here is 8, which does not follow the 2^n - 1 pattern used
-      // by the numeric fields.
+      // For an array field MaxValue is the size in bytes: 64 bits make 8.
       returnValue.MaxValue = 8;
       returnValue.SupportedDisplayTypes = 
         new ProtocolInterface.DisplayTypes[]{

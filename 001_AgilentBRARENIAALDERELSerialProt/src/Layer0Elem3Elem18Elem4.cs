@@ -915,7 +915,6 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 					return true;
 			}
 
-			// Find out whether all elems are valid.
 			if (DataBefore != DataPtr)
 			{
 				DataValid = true;

@@ -105,7 +105,7 @@ public class Layer0Elem3Elem19Elem4 : Group
   /////////////////////////////////////////
   public override bool Load(Stream PacketReader, ref short Type)
   {
-  // return false if the file is broken
+  // Not this group's record.
   if (Math.Abs(Type)!=250)
     return false;
 

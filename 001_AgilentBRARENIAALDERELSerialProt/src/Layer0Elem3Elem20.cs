@@ -51,8 +51,8 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		// packetWriter
 		public override void Save(System.IO.Stream packetWriter)
 		{
-			// Type code 257 ties Save to Load, and this byte-array overload carries no bit width,
-			// unlike the fixed bit fields.
+			// Type code 257 ties Save to Load; the byte-array overload writes the array size before
+			// the bytes.
 			SaveGeneric(packetWriter, 257, FieldData);
     }
 		// packetReader

@@ -230,7 +230,7 @@ public class Layer0Elem3Elem22 : Field
 	public class Layer0Elem3 : Group
 	{
 		/// <summary>
-		/// The TLP Digest group holds alternative sub-elements that are tried in order. ECRC is the
+		/// The TLP group holds the fields of a TLP, decoded in order until one stops the packet. ECRC is the
 		/// last of them.
 		/// </summary>
 		public Layer0Elem3(Variables theVariables):base(theVariables)
@@ -418,7 +418,7 @@ public class Layer0Elem3Elem22 : Field
 			info.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 			info.Variability = ProtocolInterface.FieldVariability.Constant;
 			info.Length = (ushort)Math.Max(Length,32);
-			// FieldData is unsigned here, so the range is 0 to 4294967295, unlike the signed ECRC.
+			// FieldData is unsigned here, so the range is 0 to 4294967295, as for ECRC.
 			info.MinValue = (long)0;
 			info.MaxValue = (ulong)Math.Pow(2,32)-1;
 			info.SupportedDisplayTypes = new ProtocolInterface.DisplayTypes[]{ProtocolInterface.DisplayTypes.Automatic,ProtocolInterface.DisplayTypes.Hex,ProtocolInterface.DisplayTypes.Binary};
@@ -877,7 +877,7 @@ public class Layer0Elem3Elem22 : Field
 		public override DataTransport GetVisual()
 		{
 			DataTransport data = new DataTransport();
-			// This field is never shown as its own tree node. The error transport type marks it as
+			// This field is never shown as its own tree node. The Invalid transport type marks it as
 			// having no display entry.
 			data.TransportType = DataTransport.TransportTypes.Invalid;
 			return data;

@@ -54,7 +54,7 @@ public class Layer0Elem3Elem3 : Field
     protected override UInt16 ExecuteValue(ref string Error, bool DisableCheck)
     {
 
-        // Checks run in order and the first match wins; a Check can change TheVariables, so keep
+        // Checks run in order and the first match wins; a Check counts statistics, so keep
         // this order.
         if(Layer0Elem3Elem3Value1.Check(FieldData, TheVariables))
 		{
@@ -263,7 +263,7 @@ public class Layer0Elem3Elem3 : Field
             }
             case ProtocolInterface.SearchType.GreaterEqual:
             {
-                // The comparison has the field on the right: GreatEqual is true when the search
+                // The comparison has the field on the right: GreaterEqual is true when the search
                 // value is at least FieldData, e.g. FieldData 2 with search value 3 matches.
                 if((long)FieldData <= value)
                     return true;

@@ -544,7 +544,7 @@ public class Layer0Elem3Elem4 : Field
         ProtocolInterface.FieldInformation fieldInf = new ProtocolInterface.FieldInformation();
         fieldInf.FieldType = ProtocolInterface.FieldTypes.Unsigned;
 		fieldInf.Variability = ProtocolInterface.FieldVariability.Constant;
-        // Length can be longer than the nominal five bits after SetValue, but it is never reported
+        // Length can be longer than the nominal five bits after Load, but it is never reported
         // as shorter.
         fieldInf.Length = Math.Max(Length, 0x05);
         {
@@ -607,7 +607,7 @@ public class Layer0Elem3Elem4 : Field
             case ProtocolInterface.SearchType.GreaterEqual:
             {
                 // The field is on the right of the comparison, the same as in the two-bit field:
-                // GreatEqual is true when the search value is at least FieldData.
+                // GreaterEqual is true when the search value is at least FieldData.
                 if((long)FieldData <= value)
                     return true;
                 break;

@@ -119,7 +119,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         {
             DataTransport Result = new DataTransport();
 
-            // A field that was skipped during decoding is reported only as FIELD_SKIPPED. No name,
+            // A field that was skipped during decoding is reported only as an Invalid node. No name,
             // value or ID is filled in.
             if (! DataValid)
             {
@@ -243,7 +243,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             FieldInfo.MaxValue = (ulong)Math.Pow(2,3)-1;
             FieldInfo.KnownValues = new ProtocolInterface.FieldInformation.KnownValueType[6];
             // Each entry pairs a raw value with its known-value ID. Raw 0 goes with 149 and so on
-            // up to raw 5 with 5, ID 154, the same pairing ExecuteValue produces.
+            // up to raw 5 with ID 154, the same pairing ExecuteValue produces.
             FieldInfo.KnownValues[0] = new ProtocolInterface.FieldInformation.KnownValueType("Routed to Root Complex",0,149,FieldInfo.Length);
             FieldInfo.KnownValues[1] = new ProtocolInterface.FieldInformation.KnownValueType("Routed by Address",1,150,FieldInfo.Length);
             FieldInfo.KnownValues[2] = new ProtocolInterface.FieldInformation.KnownValueType("Routed by ID",2,151,FieldInfo.Length);
@@ -281,12 +281,12 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
             // The condition's magnitude is multiplied by its sign to give a signed value. For
             // example, Value 3 with Sign -1 gives -3. Because a 3-bit field is never negative, a
-            // negative EQUAL target never matches.
+            // negative Equal target never matches.
             Int64 ValueToCompare = (Int64)((ulong)cond.Value) * cond.Sign;
             switch (cond.Type)
             {
                 case ProtocolInterface.SearchType.Equal:
-                    // When the condition names a known-value ID, EQUAL compares IDs and ignores
+                    // When the condition names a known-value ID, Equal compares IDs and ignores
                     // the raw value. A mismatch then fails without falling back to the raw
                     // comparison.
                     if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
@@ -398,8 +398,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         }
 
         /// <summary>
-        /// A fixed identifier for this field type, also copied into the display record. The five
-        /// classes here use consecutive constants.
+        /// A fixed identifier for this field type, also copied into the display record.
         /// </summary>
         public override ulong ID
         {
@@ -445,7 +444,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
         }
 
         /// <summary>
-        /// There are no known values, so the ID is always 65535. An EQUAL search then falls through
+        /// There are no known values, so the ID is always 65535. An Equal search then falls through
         /// to the raw comparison unless the condition names a specific ID.
         /// </summary>
         protected override ushort ExecuteValue(ref string Error, Boolean DisableCheck)

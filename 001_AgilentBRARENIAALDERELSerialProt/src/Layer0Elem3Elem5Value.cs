@@ -2,8 +2,8 @@ using Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite;
 namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 {
 	/// <summary>
-	/// These value checks compare only the raw value and ignore TheVariables; unlike the ValueN
-	/// classes above, they set no PacketType and increase no counter.
+	/// These value checks compare only the raw value and ignore TheVariables; unlike the Value
+	/// classes of other fields, they set no PacketType and increase no counter.
 	/// </summary>
 	public class Layer0Elem3Elem5Value1
 	{

@@ -61,7 +61,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
 			if(!DisableCheck)
 				Error+="Invalid Value";
-			return UInt16.MaxValue;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -116,7 +116,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 						Unmasked&=Mask[i]==0;
 				// When no bit is masked and the value is known, the symbol name replaces the hex
 				// value.
-				if ((Unmasked)&&(ValueID!=UInt16.MaxValue))
+				if ((Unmasked)&&(ValueID!=VALUEID_UNKNOWN_VALUE))
 				{
 					dt.Value=dt.ValueDescription;
 				}
@@ -136,7 +136,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 				if (Mask!=null)
 					for (int i = 0; i < Mask.Length; i++)
 						Unmasked&=Mask[i]==0;
-				if ((Unmasked)&&(ValueID!=UInt16.MaxValue))
+				if ((Unmasked)&&(ValueID!=VALUEID_UNKNOWN_VALUE))
 				{
 					switch (ValueID)
 					{
@@ -201,7 +201,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			{
 				case ProtocolInterface.SearchType.Equal:
 					// A known ValueID in the condition takes priority over the numeric value.
-					if (cond.ValueID!=UInt16.MaxValue)
+					if (cond.ValueID!=VALUEID_UNKNOWN_VALUE)
 					{
 						if (cond.ValueID==ValueID)
 							return true;

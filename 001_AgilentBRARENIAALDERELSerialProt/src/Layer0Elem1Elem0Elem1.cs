@@ -36,7 +36,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 		{
 			if (Layer0Elem1Elem0Elem1Value1.Check(FieldData,TheVariables))
 				return 68;
-			return UInt16.MaxValue;
+			return VALUEID_UNKNOWN_VALUE;
 		}
 
 		protected override int ExecuteLength(int DataLeft, int DataPtr)
@@ -90,7 +90,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			if(DataValid)
 			{
 				string suffix="";
-				if (ValueID!=UInt16.MaxValue)
+				if (ValueID!=VALUEID_UNKNOWN_VALUE)
 				{
 					switch (ValueID)
 					{
@@ -144,7 +144,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 			switch(cond.Type)
 			{
 				case ProtocolInterface.SearchType.Equal:
-					if (cond.ValueID!=UInt16.MaxValue)
+					if (cond.ValueID!=VALUEID_UNKNOWN_VALUE)
 					{
 						if (cond.ValueID==ValueID)
 							return true;

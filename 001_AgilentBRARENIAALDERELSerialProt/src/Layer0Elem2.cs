@@ -68,7 +68,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
 //Make any checks and create error messages.
 //Return 0xffff on an error!
-                return ushort.MaxValue;
+                return VALUEID_UNKNOWN_VALUE;
             }
 
             protected override Int32 ExecuteLength(Int32 DataLeft, Int32 DataPtr)
@@ -180,9 +180,9 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 switch (cond.Type)
                 {
                     case ProtocolInterface.SearchType.Equal:
-                        // ValueID equal to ushort.MaxValue means no named value was chosen, so the
+                        // ValueID equal to VALUEID_UNKNOWN_VALUE means no named value was chosen, so the
                         // search falls back to comparing the raw number.
-                        if (cond.ValueID != ushort.MaxValue)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID)
                             {

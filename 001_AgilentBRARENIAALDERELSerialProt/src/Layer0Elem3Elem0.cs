@@ -36,7 +36,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
 //Make any checks and create error messages.
 //Return 0xffff on an error!
-                return ushort.MaxValue;
+                return VALUEID_UNKNOWN_VALUE;
             }
 
             protected override Int32 ExecuteLength(Int32 DataLeft, Int32 DataPtr)
@@ -146,7 +146,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 switch (cond.Type)
                 {
                     case ProtocolInterface.SearchType.Equal:
-                        if (cond.ValueID != ushort.MaxValue)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID)
                             {
@@ -286,7 +286,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
             {
 //Make any checks and create error messages.
 //Return 0xffff on an error!
-                return ushort.MaxValue;
+                return VALUEID_UNKNOWN_VALUE;
             }
 
             protected override Int32 ExecuteLength(Int32 DataLeft, Int32 DataPtr)
@@ -396,7 +396,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 switch (cond.Type)
                 {
                     case ProtocolInterface.SearchType.Equal:
-                        if (cond.ValueID != ushort.MaxValue)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID)
                             {
@@ -596,7 +596,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     Error += "Invalid Value";
                 }
 
-                return ushort.MaxValue;
+                return VALUEID_UNKNOWN_VALUE;
             }
 
             protected override Int32 ExecuteLength(Int32 DataLeft, Int32 DataPtr)
@@ -664,7 +664,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                     }
                 }
 
-                if ((Unmasked == true) && (ValueID != ushort.MaxValue))
+                if ((Unmasked == true) && (ValueID != VALUEID_UNKNOWN_VALUE))
                 {
                     RetVal.Value = RetVal.ValueDescription;
                 }
@@ -694,7 +694,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
 
                 // This uses the same rule as GetVisual: a name is shown only for a fully defined
                 // value that matched a known code.
-                if ((Unmasked == true) && (ValueID != ushort.MaxValue))
+                if ((Unmasked == true) && (ValueID != VALUEID_UNKNOWN_VALUE))
                 {
                     switch (ValueID)
                         {
@@ -759,7 +759,7 @@ namespace Agilent.BRARENIA.ALDEREL.Serial_Protocol_Suite
                 switch (cond.Type)
                 {
                     case ProtocolInterface.SearchType.Equal:
-                        if (cond.ValueID != ushort.MaxValue)
+                        if (cond.ValueID != VALUEID_UNKNOWN_VALUE)
                         {
                             if (cond.ValueID == ValueID)
                             {
